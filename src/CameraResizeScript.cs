@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CameraResizeScript : MonoBehaviour
+{
+	
+	
+	public void Start()
+	{
+		Camera c = gameObject.GetComponent<Camera>();
+		
+		float ratio = (float)Screen.width/(float)Screen.height;
+		c.orthographicSize = 30 / (ratio * 2);
+	}
+}

@@ -1,0 +1,14 @@
+public enum DropTypes
+{
+	AmmoGlock,
+	AmmoRifle,
+	AmmoNailgun,
+	Health,
+	Count,
+	LargeHealth,
+	DropGlockSpecial,
+	DropRifleSpecial,
+	DropNailgunSpecial,
+	DropKey,
+	None
+};

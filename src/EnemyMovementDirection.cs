@@ -1,0 +1,6 @@
+public enum EnemyMovementDirection
+{
+	Forward,
+	Backward,
+	Count
+};

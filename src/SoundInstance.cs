@@ -1,0 +1,8 @@
+public enum SoundInstance
+{
+	EnemyAttack,
+	EnemyMove,
+	EnemyDeath,
+	EnemyHit,
+	Count
+};

@@ -1,0 +1,8 @@
+public enum StatComparision
+{
+	Less,
+	More,
+	Equal,
+	LessEqual,
+	MoreEqual
+};
