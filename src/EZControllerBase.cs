@@ -1,5 +1,5 @@
 using UnityEngine;
-using Options.Controls;
+using static Options.Controls;
 
 public class EZControllerBase : MonoBehaviour
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Options;
+using static Options;
 
 public class EZNotificationsWindow : MonoBehaviour
 {
