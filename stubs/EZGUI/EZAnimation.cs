@@ -1,0 +1,115 @@
+// Stand-in for the EZ GUI asset's EZAnimation: a timed animation run frame by frame on its subject's object.
+using UnityEngine;
+
+public abstract class EZAnimation : MonoBehaviour
+{
+	public enum ANIM_MODE
+	{
+		By,
+		To
+	}
+
+	public enum EASING_TYPE
+	{
+		Linear
+	}
+
+	// The value at a time, from start moving by delta over duration.
+	public delegate float Interpolator(float time, float start, float delta, float duration);
+
+	public delegate void CompletionDelegate(EZAnimation anim);
+
+	protected Interpolator interpolator;
+
+	private float duration;
+
+	private float delay;
+
+	private float elapsed;
+
+	private bool started;
+
+	private bool running;
+
+	private CompletionDelegate startDelegate;
+
+	private CompletionDelegate endDelegate;
+
+	public static Interpolator GetInterpolator(EASING_TYPE type)
+	{
+		return Linear;
+	}
+
+	private static float Linear(float time, float start, float delta, float duration)
+	{
+		return start + delta * (time / duration);
+	}
+
+	protected void Begin(Interpolator interp, float duration, float delay, CompletionDelegate startDel, CompletionDelegate endDel)
+	{
+		interpolator = interp ?? GetInterpolator(EASING_TYPE.Linear);
+		this.duration = duration;
+		this.delay = delay;
+		startDelegate = startDel;
+		endDelegate = endDel;
+		elapsed = 0f;
+		started = false;
+		running = true;
+		enabled = true;
+		if (delay <= 0f)
+		{
+			TryStart();
+		}
+	}
+
+	private void TryStart()
+	{
+		if (!running || started || elapsed < delay)
+		{
+			return;
+		}
+		started = true;
+		elapsed = 0f;
+		OnStart();
+		if (startDelegate != null)
+		{
+			startDelegate(this);
+		}
+	}
+
+	// Protected so the engine finds it on the derived animations.
+	protected void Update()
+	{
+		if (!running)
+		{
+			return;
+		}
+		elapsed += Time.deltaTime;
+		if (!started)
+		{
+			TryStart();
+			return;
+		}
+		if (elapsed < duration)
+		{
+			Step(elapsed, duration);
+			return;
+		}
+		running = false;
+		enabled = false;
+		Finish();
+		if (endDelegate != null)
+		{
+			endDelegate(this);
+		}
+	}
+
+	// Captures the start values.
+	protected abstract void OnStart();
+
+	// Applies the values at a time before the end.
+	protected abstract void Step(float time, float duration);
+
+	// Applies the end values.
+	protected abstract void Finish();
+}
