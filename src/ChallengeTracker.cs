@@ -33,6 +33,7 @@ public class ChallengeTracker {
             Load();
             goalTracker.AddGoalCompleteListener(new GoalTracker.GoalCompletedNotifier(NewNotification));
             CreateChallenges();
+            CreateAchievements();
         }
 		}
 
@@ -1771,16 +1772,16 @@ public class ChallengeTracker {
     public int GetDamageBonus(int orgDamage){
         int damageBonus=0;
         float bonusModifier=0;
-        if(goalTracker.IsCompleted(activeWeapon+" 500 zombie kills")){
+        if(goalTracker.IsCompleted(getNotificationName(activeWeapon+" 500 zombie kills",NotificationType.ChallengeCompleted))){
             bonusModifier+=0.01f;
         }
-        if(goalTracker.IsCompleted(activeWeapon+" 1.000 zombie kills")){
+        if(goalTracker.IsCompleted(getNotificationName(activeWeapon+" 1.000 zombie kills",NotificationType.ChallengeCompleted))){
             bonusModifier+=0.01f;
         }
-        if(goalTracker.IsCompleted(activeWeapon+" 5.000 zombie kills")){
+        if(goalTracker.IsCompleted(getNotificationName(activeWeapon+" 5.000 zombie kills",NotificationType.ChallengeCompleted))){
             bonusModifier+=0.02f;
         }
-        if(goalTracker.IsCompleted(activeWeapon+" 10.000 zombie kills")){
+        if(goalTracker.IsCompleted(getNotificationName(activeWeapon+" 10.000 zombie kills",NotificationType.ChallengeCompleted))){
             bonusModifier+=0.02f;
         }
         return (int)(orgDamage*bonusModifier)+damageBonus;
@@ -1789,19 +1790,19 @@ public class ChallengeTracker {
     public int GetCritBonus(){
         int critBonus=0;
         float bonusModifier=1;
-        if(goalTracker.IsCompleted(activeWeapon+" 1000 zombie headshots")){
+        if(goalTracker.IsCompleted(getNotificationName(activeWeapon+" 1000 zombie headshots",NotificationType.ChallengeCompleted))){
             critBonus+=1;
         }
-        if(goalTracker.IsCompleted(activeWeapon+" 2500 zombie headshots")){
+        if(goalTracker.IsCompleted(getNotificationName(activeWeapon+" 2500 zombie headshots",NotificationType.ChallengeCompleted))){
             critBonus+=1;
         }
-        if(goalTracker.IsCompleted(activeWeapon+" 5000 zombie headshots")){
+        if(goalTracker.IsCompleted(getNotificationName(activeWeapon+" 5000 zombie headshots",NotificationType.ChallengeCompleted))){
             critBonus+=2;
         }
-        if(goalTracker.IsCompleted(activeWeapon+" 10000 zombie headshots")){
+        if(goalTracker.IsCompleted(getNotificationName(activeWeapon+" 10000 zombie headshots",NotificationType.ChallengeCompleted))){
             critBonus+=2;
         }
-        if(goalTracker.IsCompleted(activeWeapon+" 20000 zombie headshots")){
+        if(goalTracker.IsCompleted(getNotificationName(activeWeapon+" 20000 zombie headshots",NotificationType.ChallengeCompleted))){
             critBonus+=2;
         }
         return critBonus;
@@ -1816,16 +1817,16 @@ public class ChallengeTracker {
     public int GetHealthBonus(int orgHealth){
         int healthBonus=0;
         float bonusModifier=0;
-        if(goalTracker.IsCompleted("10.000 damage taken from zombies")){
+        if(goalTracker.IsCompleted(getNotificationName("10.000 damage taken from zombies",NotificationType.ChallengeCompleted))){
             bonusModifier+=0.05f;
         }
-        if(goalTracker.IsCompleted("25.000 damage taken from zombies")){
+        if(goalTracker.IsCompleted(getNotificationName("25.000 damage taken from zombies",NotificationType.ChallengeCompleted))){
             bonusModifier+=0.05f;
         }
-        if(goalTracker.IsCompleted("50.000 damage taken from zombies")){
+        if(goalTracker.IsCompleted(getNotificationName("50.000 damage taken from zombies",NotificationType.ChallengeCompleted))){
             bonusModifier+=0.10f;
         }
-        if(goalTracker.IsCompleted("100.000 damage taken from zombies")){
+        if(goalTracker.IsCompleted(getNotificationName("100.000 damage taken from zombies",NotificationType.ChallengeCompleted))){
             bonusModifier+=0.10f;
         }
         return (int)(orgHealth*bonusModifier)+healthBonus;
@@ -1834,16 +1835,16 @@ public class ChallengeTracker {
     public int GetHealBonus(int orgHeal){
         int healBonus=0;
         float bonusModifier=0;
-        if(goalTracker.IsCompleted("50 MedKits used")){
+        if(goalTracker.IsCompleted(getNotificationName("50 MedKits used",NotificationType.ChallengeCompleted))){
             bonusModifier+=0.02f;
         }
-        if(goalTracker.IsCompleted("100 MedKits used")){
+        if(goalTracker.IsCompleted(getNotificationName("100 MedKits used",NotificationType.ChallengeCompleted))){
             bonusModifier+=0.02f;
         }
-        if(goalTracker.IsCompleted("250 MedKits used")){
+        if(goalTracker.IsCompleted(getNotificationName("250 MedKits used",NotificationType.ChallengeCompleted))){
             bonusModifier+=0.04f;
         }
-        if(goalTracker.IsCompleted("500 MedKits used")){
+        if(goalTracker.IsCompleted(getNotificationName("500 MedKits used",NotificationType.ChallengeCompleted))){
             bonusModifier+=0.04f;
         }
         return (int)(orgHeal*bonusModifier)+healBonus;
