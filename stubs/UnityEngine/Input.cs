@@ -1,0 +1,118 @@
+// Stand-in for the Unity engine's Input: the keys the host presses (Engine.PressKey, held for one frame),
+// axes the host sets (Engine.Axes) and touches it adds (Engine.Touches).
+namespace UnityEngine
+{
+	public static class Input
+	{
+		public static bool GetKey(KeyCode key)
+		{
+			return Engine.keysNow.Contains(key);
+		}
+
+		public static bool GetKeyDown(KeyCode key)
+		{
+			return Engine.keysNow.Contains(key) && !Engine.keysBefore.Contains(key);
+		}
+
+		public static bool GetKeyUp(KeyCode key)
+		{
+			return !Engine.keysNow.Contains(key) && Engine.keysBefore.Contains(key);
+		}
+
+		public static bool anyKey
+		{
+			get { return Engine.keysNow.Count > 0; }
+		}
+
+		public static bool anyKeyDown
+		{
+			get
+			{
+				foreach (KeyCode k in Engine.keysNow)
+				{
+					if (!Engine.keysBefore.Contains(k))
+					{
+						return true;
+					}
+				}
+				return false;
+			}
+		}
+
+		public static float GetAxis(string axisName)
+		{
+			float v;
+			return Engine.Axes.TryGetValue(axisName, out v) ? v : 0f;
+		}
+
+		public static int touchCount
+		{
+			get { return Engine.Touches.Count; }
+		}
+
+		public static Touch[] touches
+		{
+			get { return Engine.Touches.ToArray(); }
+		}
+
+		public static Touch GetTouch(int index)
+		{
+			return Engine.Touches[index];
+		}
+	}
+
+	public enum TouchPhase
+	{
+		Began,
+		Moved,
+		Stationary,
+		Ended,
+		Canceled
+	}
+
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position;
+		public Vector2 deltaPosition;
+		public float deltaTime;
+		public int tapCount;
+		public TouchPhase phase;
+	}
+
+	public enum KeyCode
+	{
+		None = 0,
+		Backspace = 8,
+		Tab = 9,
+		Return = 13,
+		Pause = 19,
+		Escape = 27,
+		Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		Delete = 127,
+		UpArrow = 273,
+		DownArrow = 274,
+		RightArrow = 275,
+		LeftArrow = 276,
+		Insert = 277,
+		Home = 278,
+		End = 279,
+		PageUp = 280,
+		PageDown = 281,
+		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+		RightShift = 303,
+		LeftShift = 304,
+		RightControl = 305,
+		LeftControl = 306,
+		RightAlt = 307,
+		LeftAlt = 308,
+		Menu = 319,
+		Mouse0 = 323, Mouse1, Mouse2,
+		JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4,
+		JoystickButton5, JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9,
+		JoystickButton10, JoystickButton11, JoystickButton12, JoystickButton13, JoystickButton14,
+		JoystickButton15, JoystickButton16, JoystickButton17, JoystickButton18, JoystickButton19
+	}
+}

@@ -1,0 +1,287 @@
+// Stand-in for the Unity engine's Physics, Ray, RaycastHit, Rigidbody, Collision and LayerMask: raycasts
+// against the enabled colliders of active objects, and in each fixed step rigidbody velocity and the
+// trigger messages (OnTriggerEnter/Stay/Exit) of colliders touching a trigger. No solid collision response.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = ~(1 << 2);
+		public const int AllLayers = ~0;
+
+		static readonly HashSet<long> ignored = new HashSet<long>();
+		static Dictionary<long, Collider[]> touching = new Dictionary<long, Collider[]>();
+
+		internal static void Reset()
+		{
+			ignored.Clear();
+			touching.Clear();
+		}
+
+		static long Key(Collider a, Collider b)
+		{
+			int x = a.id < b.id ? a.id : b.id, y = a.id < b.id ? b.id : a.id;
+			return ((long)x << 32) | (uint)y;
+		}
+
+		public static void IgnoreCollision(Collider collider1, Collider collider2)
+		{
+			IgnoreCollision(collider1, collider2, true);
+		}
+
+		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
+		{
+			if (collider1 == null || collider2 == null)
+			{
+				return;
+			}
+			if (ignore)
+			{
+				ignored.Add(Key(collider1, collider2));
+			}
+			else
+			{
+				ignored.Remove(Key(collider1, collider2));
+			}
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			hitInfo = new RaycastHit();
+			bool found = false;
+			foreach (RaycastHit hit in RaycastAll(ray, distance, layerMask))
+			{
+				if (!found || hit.distance < hitInfo.distance)
+				{
+					hitInfo = hit;
+					found = true;
+				}
+			}
+			return found;
+		}
+
+		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			RaycastHit hit;
+			return Raycast(ray, out hit, distance, layerMask);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			RaycastHit hit;
+			return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
+		}
+
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return RaycastAll(new Ray(origin, direction), distance, layerMask);
+		}
+
+		/// Every collider the ray enters within the distance, in scene order (not sorted).
+		public static RaycastHit[] RaycastAll(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			List<RaycastHit> hits = new List<RaycastHit>();
+			if (ray.direction.sqrMagnitude < 1e-12f)
+			{
+				return hits.ToArray();
+			}
+			foreach (Collider c in Colliders())
+			{
+				float t;
+				Vector3 normal;
+				if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Hit(ray, out t, out normal) && t <= distance)
+				{
+					hits.Add(new RaycastHit { point = ray.GetPoint(t), normal = normal, distance = t, collider = c });
+				}
+			}
+			return hits.ToArray();
+		}
+
+		static List<Collider> Colliders()
+		{
+			List<Collider> list = new List<Collider>();
+			foreach (GameObject go in Engine.objects)
+			{
+				if (go.active && !go.destroyed)
+				{
+					foreach (Component c in go.components)
+					{
+						Collider col = c as Collider;
+						if (col != null && col.enabled && !col.destroyed)
+						{
+							list.Add(col);
+						}
+					}
+				}
+			}
+			return list;
+		}
+
+		/// One fixed step: rigidbodies move by their velocity, then trigger contacts begin, stay or end.
+		internal static void Step(float dt)
+		{
+			foreach (GameObject go in Engine.objects.ToArray())
+			{
+				Rigidbody rb = go.active && !go.destroyed ? go.rigidbody : null;
+				if (rb != null && !rb.isKinematic && !rb.IsSleeping())
+				{
+					go.transform.position += rb.velocity * dt;
+				}
+			}
+			List<Collider> cols = Colliders();
+			Dictionary<long, Collider[]> now = new Dictionary<long, Collider[]>();
+			for (int i = 0; i < cols.Count; i++)
+			{
+				for (int j = i + 1; j < cols.Count; j++)
+				{
+					Collider a = cols[i], b = cols[j];
+					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && !ignored.Contains(Key(a, b)))
+					{
+						Rigidbody ra = a.attachedRigidbody;
+						if ((ra == null || ra != b.attachedRigidbody) && Shapes.Overlap(a, b))
+						{
+							now[Key(a, b)] = new Collider[] { a, b };
+						}
+					}
+				}
+			}
+			Dictionary<long, Collider[]> before = touching;
+			touching = now;
+			foreach (KeyValuePair<long, Collider[]> pair in now)
+			{
+				Tell(pair.Value, before.ContainsKey(pair.Key) ? "OnTriggerStay" : "OnTriggerEnter");
+			}
+			foreach (KeyValuePair<long, Collider[]> pair in before)
+			{
+				if (!now.ContainsKey(pair.Key) && Object.Alive(pair.Value[0]) && Object.Alive(pair.Value[1]))
+				{
+					Tell(pair.Value, "OnTriggerExit");
+				}
+			}
+		}
+
+		static void Tell(Collider[] pair, string message)
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				Collider self = pair[i], other = pair[1 - i];
+				if (!Object.Alive(self) || !Object.Alive(other))
+				{
+					return;
+				}
+				self.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+				Rigidbody rb = self.attachedRigidbody;
+				if (rb != null && rb.gameObject != self.gameObject)
+				{
+					rb.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+				}
+			}
+		}
+	}
+
+	public struct Ray
+	{
+		public Vector3 origin;
+		Vector3 dir;
+
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			this.origin = origin;
+			dir = direction.normalized;
+		}
+
+		public Vector3 direction
+		{
+			get { return dir; }
+			set { dir = value.normalized; }
+		}
+
+		public Vector3 GetPoint(float distance)
+		{
+			return origin + dir * distance;
+		}
+
+		public override string ToString()
+		{
+			return "Origin: " + origin + ", Dir: " + dir;
+		}
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point;
+		public Vector3 normal;
+		public float distance;
+		public Collider collider;
+
+		public Transform transform
+		{
+			get { return collider != null ? collider.transform : null; }
+		}
+
+		public Rigidbody rigidbody
+		{
+			get { return collider != null ? collider.attachedRigidbody : null; }
+		}
+	}
+
+	public class Rigidbody : Component
+	{
+		public float mass = 1f;
+		public bool isKinematic;
+		Vector3 currentVelocity;
+		[System.NonSerialized] bool sleeping;
+
+		public Vector3 velocity
+		{
+			get { return currentVelocity; }
+			set
+			{
+				currentVelocity = value;
+				sleeping = false;
+			}
+		}
+
+		public void Sleep()
+		{
+			sleeping = true;
+			currentVelocity = Vector3.zero;
+		}
+
+		public void WakeUp()
+		{
+			sleeping = false;
+		}
+
+		public bool IsSleeping()
+		{
+			return sleeping;
+		}
+	}
+
+	/// Handed to OnCollisionEnter handlers; the stand-in simulates no solid contacts, so none are sent.
+	public class Collision
+	{
+	}
+
+	public struct LayerMask
+	{
+		public int value;
+
+		public static implicit operator int(LayerMask mask)
+		{
+			return mask.value;
+		}
+
+		public static implicit operator LayerMask(int intVal)
+		{
+			return new LayerMask { value = intVal };
+		}
+	}
+}

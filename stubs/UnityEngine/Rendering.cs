@@ -1,0 +1,102 @@
+// Stand-in for the Unity engine's Renderer, MeshRenderer, SkinnedMeshRenderer, Material, Texture,
+// Texture2D, ParticleEmitter, LightmapSettings and LightmapData: nothing is drawn; their state is kept
+// for the scripts (and the host) to read back.
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public int width;
+		public int height;
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+		}
+	}
+
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Texture mainTexture;
+
+		public Material()
+		{
+		}
+
+		public Material(Material source)
+		{
+			name = source.name;
+			color = source.color;
+			mainTexture = source.mainTexture;
+		}
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material sharedMaterial;
+		[System.NonSerialized] bool ownMaterial;
+
+		/// The renderer's own material: on first use a copy of the shared one, as the engine makes it.
+		public Material material
+		{
+			get
+			{
+				if (!ownMaterial)
+				{
+					sharedMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material();
+					ownMaterial = true;
+				}
+				return sharedMaterial;
+			}
+			set
+			{
+				sharedMaterial = value;
+				ownMaterial = true;
+			}
+		}
+	}
+
+	public class MeshRenderer : Renderer
+	{
+	}
+
+	public class SkinnedMeshRenderer : Renderer
+	{
+	}
+
+	public class ParticleEmitter : Component
+	{
+		public bool enabled = true;
+		/// Whether it emits particles continuously.
+		public bool emit;
+		/// How many times Emit was called (for the host to read).
+		[System.NonSerialized] public int emitCount;
+
+		/// Emits a burst of particles at once.
+		public void Emit()
+		{
+			emitCount++;
+		}
+
+		public void Emit(int count)
+		{
+			emitCount++;
+		}
+	}
+
+	public sealed class LightmapData
+	{
+		public Texture2D lightmapFar;
+		public Texture2D lightmapNear;
+	}
+
+	public static class LightmapSettings
+	{
+		public static LightmapData[] lightmaps = new LightmapData[0];
+	}
+}
