@@ -39,10 +39,7 @@ namespace UnityEngine
 		public bool enabled;
 		public WrapMode wrapMode;
 
-		public float length
-		{
-			get { return clip != null ? clip.length : 0f; }
-		}
+		public float length { get { return clip != null ? clip.length : 0f; } }
 
 		public float normalizedTime
 		{
@@ -50,10 +47,7 @@ namespace UnityEngine
 			set { time = value * length; }
 		}
 
-		internal AnimationState Copy()
-		{
-			return (AnimationState)MemberwiseClone();
-		}
+		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 	}
 
 	public class Animation : Behaviour, IEnumerable
@@ -73,10 +67,7 @@ namespace UnityEngine
 			}
 		}
 
-		public void RemoveClip(string clipName)
-		{
-			states.RemoveAll(s => s.name == clipName);
-		}
+		public void RemoveClip(string clipName) { states.RemoveAll(s => s.name == clipName); }
 
 		public AnimationClip GetClip(string name)
 		{
@@ -84,25 +75,10 @@ namespace UnityEngine
 			return s != null ? s.clip : null;
 		}
 
-		public int GetClipCount()
-		{
-			return states.Count;
-		}
-
-		public AnimationState this[string name]
-		{
-			get { return states.Find(s => s.name == name); }
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return states.ToArray().GetEnumerator();
-		}
-
-		public bool isPlaying
-		{
-			get { return states.Exists(s => s.enabled); }
-		}
+		public int GetClipCount() { return states.Count; }
+		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
+		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
+		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
 
 		public bool IsPlaying(string name)
 		{
@@ -116,10 +92,7 @@ namespace UnityEngine
 			return s != null && Play(s.name, PlayMode.StopSameLayer);
 		}
 
-		public bool Play(string animation)
-		{
-			return Play(animation, PlayMode.StopSameLayer);
-		}
+		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
 
 		/// Starts the clip from its start (unless it is playing already) and stops the others on its layer,
 		/// or all others; a clip that does not exist is logged and nothing plays.
@@ -148,20 +121,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void CrossFade(string animation)
-		{
-			Play(animation, PlayMode.StopSameLayer);
-		}
-
-		public void CrossFade(string animation, float fadeLength)
-		{
-			Play(animation, PlayMode.StopSameLayer);
-		}
-
-		public void CrossFade(string animation, float fadeLength, PlayMode mode)
-		{
-			Play(animation, mode);
-		}
+		public void CrossFade(string animation) { Play(animation, PlayMode.StopSameLayer); }
+		public void CrossFade(string animation, float fadeLength) { Play(animation, PlayMode.StopSameLayer); }
+		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 
 		public void Stop()
 		{

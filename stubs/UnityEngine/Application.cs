@@ -13,10 +13,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		/// The level loads at once outside a frame, at the end of the frame inside one.
-		public static void LoadLevel(string name)
-		{
-			Engine.LoadLevel(name);
-		}
+		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 
 		public static void LoadLevel(int index)
 		{
@@ -29,15 +26,8 @@ namespace UnityEngine
 			Engine.LoadLevel(name);
 		}
 
-		public static string loadedLevelName
-		{
-			get { return Engine.CurrentScene; }
-		}
-
-		public static int loadedLevel
-		{
-			get { return Engine.LevelIndex(Engine.CurrentScene); }
-		}
+		public static string loadedLevelName { get { return Engine.CurrentScene; } }
+		public static int loadedLevel { get { return Engine.LevelIndex(Engine.CurrentScene); } }
 
 		public static void Quit()
 		{
@@ -45,29 +35,16 @@ namespace UnityEngine
 			Engine.QuitRequested = true;
 		}
 
-		public static string persistentDataPath
-		{
-			get { return Engine.DataPath; }
-		}
+		public static string persistentDataPath { get { return Engine.DataPath; } }
 
 		/// The stand-in plays the part of the device build, never the editor.
-		public static bool isEditor
-		{
-			get { return false; }
-		}
-
-		public static RuntimePlatform platform
-		{
-			get { return RuntimePlatform.Android; }
-		}
+		public static bool isEditor { get { return false; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 	}
 
 	public static class SystemInfo
 	{
-		public static string deviceModel
-		{
-			get { return Engine.DeviceModel; }
-		}
+		public static string deviceModel { get { return Engine.DeviceModel; } }
 	}
 
 	public static class SleepTimeout

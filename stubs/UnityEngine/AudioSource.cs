@@ -25,10 +25,7 @@ namespace UnityEngine
 		}
 
 		/// Seconds into the clip.
-		public float time
-		{
-			get { return playing ? (paused ? pausedAt : Time.realtimeSinceStartup - startedAt) * pitch : 0f; }
-		}
+		public float time { get { return playing ? (paused ? pausedAt : Time.realtimeSinceStartup - startedAt) * pitch : 0f; } }
 
 		/// Plays the clip from its start (or resumes it after Pause); a source without a clip plays nothing.
 		public void Play()
@@ -66,15 +63,8 @@ namespace UnityEngine
 		}
 
 		/// Plays a clip over whatever the source plays; it does not change the source's own clip or state.
-		public void PlayOneShot(AudioClip clip)
-		{
-			PlayOneShot(clip, 1f);
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			lastOneShot = clip;
-		}
+		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
 
 		/// The last clip PlayOneShot played, for the host to see.
 		[System.NonSerialized] public AudioClip lastOneShot;

@@ -27,10 +27,7 @@ namespace UnityEngine
 			}
 		}
 
-		public float aspect
-		{
-			get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; }
-		}
+		public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
 
 		/// Half the view's height and width at distance 1 (perspective) or in units (orthographic).
 		Vector2 HalfExtents()
@@ -52,10 +49,7 @@ namespace UnityEngine
 			return new Ray(t.position + dir * nearClipPlane, dir);
 		}
 
-		public Ray ScreenPointToRay(Vector3 position)
-		{
-			return ViewportPointToRay(ScreenToViewport(position));
-		}
+		public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewport(position)); }
 
 		/// x and y from 0 to 1 across the view, z the distance in front of the camera.
 		public Vector3 WorldToViewportPoint(Vector3 position)

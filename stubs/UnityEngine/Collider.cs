@@ -32,10 +32,7 @@ namespace UnityEngine
 		/// The first point where the ray enters the shape (none when it starts inside, as in the engine).
 		internal abstract bool Hit(Ray ray, out float distance, out Vector3 normal);
 
-		internal static float MaxAbs(float a, float b)
-		{
-			return Math.Max(Math.Abs(a), Math.Abs(b));
-		}
+		internal static float MaxAbs(float a, float b) { return Math.Max(Math.Abs(a), Math.Abs(b)); }
 	}
 
 	/// A sphere or capsule: every point within radius of the segment a..b.

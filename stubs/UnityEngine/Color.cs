@@ -50,15 +50,8 @@ namespace UnityEngine
 			return Math.Abs(a.r - b.r) < 1e-5f && Math.Abs(a.g - b.g) < 1e-5f && Math.Abs(a.b - b.b) < 1e-5f && Math.Abs(a.a - b.a) < 1e-5f;
 		}
 
-		public static bool operator !=(Color a, Color b)
-		{
-			return !(a == b);
-		}
-
-		public override bool Equals(object other)
-		{
-			return other is Color && this == (Color)other;
-		}
+		public static bool operator !=(Color a, Color b) { return !(a == b); }
+		public override bool Equals(object other) { return other is Color && this == (Color)other; }
 
 		public override int GetHashCode()
 		{

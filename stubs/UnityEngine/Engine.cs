@@ -118,25 +118,10 @@ namespace UnityEngine
 			}
 		}
 
-		public static GameObject[] SceneObjects()
-		{
-			return objects.Where(go => !go.destroyed).ToArray();
-		}
-
-		public static void PressKey(KeyCode key)
-		{
-			keysPending.Add(key);
-		}
-
-		public static void ClickGui(string caption)
-		{
-			clicksPending.Add(caption);
-		}
-
-		public static void TypeGui(int index, string text)
-		{
-			typedPending[index] = text;
-		}
+		public static GameObject[] SceneObjects() { return objects.Where(go => !go.destroyed).ToArray(); }
+		public static void PressKey(KeyCode key) { keysPending.Add(key); }
+		public static void ClickGui(string caption) { clicksPending.Add(caption); }
+		public static void TypeGui(int index, string text) { typedPending[index] = text; }
 
 		public static void RunFrames(int n)
 		{
@@ -306,15 +291,8 @@ namespace UnityEngine
 			}
 		}
 
-		internal static int LevelIndex(string name)
-		{
-			return sceneOrder.IndexOf(name);
-		}
-
-		internal static string LevelName(int index)
-		{
-			return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null;
-		}
+		internal static int LevelIndex(string name) { return sceneOrder.IndexOf(name); }
+		internal static string LevelName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null; }
 
 		internal static void Register(GameObject go)
 		{
@@ -587,10 +565,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static bool Alive(Object o)
-		{
-			return (object)o != null && !o.destroyed;
-		}
+		internal static bool Alive(Object o) { return (object)o != null && !o.destroyed; }
 
 		internal static bool GuiButton(string caption)
 		{

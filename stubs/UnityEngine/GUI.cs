@@ -21,21 +21,11 @@ namespace UnityEngine
 			set { currentSkin = value; }
 		}
 
-		public static bool Button(Rect position, string text)
-		{
-			return Engine.GuiButton(text);
-		}
+		public static bool Button(Rect position, string text) { return Engine.GuiButton(text); }
 
 		/// An image button: its caption is the texture's name.
-		public static bool Button(Rect position, Texture image)
-		{
-			return Engine.GuiButton(image != null ? image.name : "");
-		}
-
-		public static string TextField(Rect position, string text)
-		{
-			return Engine.GuiTextField(text);
-		}
+		public static bool Button(Rect position, Texture image) { return Engine.GuiButton(image != null ? image.name : ""); }
+		public static string TextField(Rect position, string text) { return Engine.GuiTextField(text); }
 
 		public static string TextField(Rect position, string text, int maxLength)
 		{
@@ -43,10 +33,7 @@ namespace UnityEngine
 			return typed.Length > maxLength ? typed.Substring(0, maxLength) : typed;
 		}
 
-		public static void Label(Rect position, string text)
-		{
-			Engine.GuiShown.Add(text);
-		}
+		public static void Label(Rect position, string text) { Engine.GuiShown.Add(text); }
 
 		public static void DrawTexture(Rect position, Texture image)
 		{
@@ -56,10 +43,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
-		{
-			return scrollPosition;
-		}
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) { return scrollPosition; }
 
 		public static void EndScrollView()
 		{

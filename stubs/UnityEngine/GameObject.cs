@@ -75,10 +75,7 @@ namespace UnityEngine
 			}
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return this.tag == tag;
-		}
+		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		internal void Attach(Component c)
 		{
@@ -115,10 +112,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetComponent<T>()
-		{
-			return (T)(object)GetComponent(typeof(T));
-		}
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
 		public Component GetComponent(string type)
 		{
@@ -132,15 +126,8 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			return Gather(type, false, false);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return (T[])(object)Gather(typeof(T), false, false);
-		}
+		public Component[] GetComponents(Type type) { return Gather(type, false, false); }
+		public T[] GetComponents<T>() { return (T[])(object)Gather(typeof(T), false, false); }
 
 		public Component GetComponentInChildren(Type type)
 		{
@@ -148,30 +135,21 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			return (T)(object)GetComponentInChildren(typeof(T));
-		}
+		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			return Gather(type, true, includeInactive);
 		}
 
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return Gather(type, true, false);
-		}
+		public Component[] GetComponentsInChildren(Type type) { return Gather(type, true, false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			return (T[])(object)Gather(typeof(T), true, includeInactive);
 		}
 
-		public T[] GetComponentsInChildren<T>()
-		{
-			return (T[])(object)Gather(typeof(T), true, false);
-		}
+		public T[] GetComponentsInChildren<T>() { return (T[])(object)Gather(typeof(T), true, false); }
 
 		/// The components of the type on this object (first) and, when asked, its children depth first,
 		/// in an array of that element type; inactive objects only when includeInactive.
@@ -209,20 +187,14 @@ namespace UnityEngine
 			return (Component[])result;
 		}
 
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
+		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string methodName, object value)
 		{
 			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		/// Calls the method (public or not, with no parameter or one) on every script of the object.
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -272,10 +244,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
+		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{

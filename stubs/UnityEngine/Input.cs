@@ -4,25 +4,10 @@ namespace UnityEngine
 {
 	public static class Input
 	{
-		public static bool GetKey(KeyCode key)
-		{
-			return Engine.keysNow.Contains(key);
-		}
-
-		public static bool GetKeyDown(KeyCode key)
-		{
-			return Engine.keysNow.Contains(key) && !Engine.keysBefore.Contains(key);
-		}
-
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return !Engine.keysNow.Contains(key) && Engine.keysBefore.Contains(key);
-		}
-
-		public static bool anyKey
-		{
-			get { return Engine.keysNow.Count > 0; }
-		}
+		public static bool GetKey(KeyCode key) { return Engine.keysNow.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return Engine.keysNow.Contains(key) && !Engine.keysBefore.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return !Engine.keysNow.Contains(key) && Engine.keysBefore.Contains(key); }
+		public static bool anyKey { get { return Engine.keysNow.Count > 0; } }
 
 		public static bool anyKeyDown
 		{
@@ -45,20 +30,9 @@ namespace UnityEngine
 			return Engine.Axes.TryGetValue(axisName, out v) ? v : 0f;
 		}
 
-		public static int touchCount
-		{
-			get { return Engine.Touches.Count; }
-		}
-
-		public static Touch[] touches
-		{
-			get { return Engine.Touches.ToArray(); }
-		}
-
-		public static Touch GetTouch(int index)
-		{
-			return Engine.Touches[index];
-		}
+		public static int touchCount { get { return Engine.Touches.Count; } }
+		public static Touch[] touches { get { return Engine.Touches.ToArray(); } }
+		public static Touch GetTouch(int index) { return Engine.Touches[index]; }
 	}
 
 	public enum TouchPhase

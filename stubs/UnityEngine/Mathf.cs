@@ -53,40 +53,18 @@ namespace UnityEngine
 			return m;
 		}
 
-		public static float Clamp(float value, float min, float max)
-		{
-			return value < min ? min : value > max ? max : value;
-		}
-
-		public static int Clamp(int value, int min, int max)
-		{
-			return value < min ? min : value > max ? max : value;
-		}
-
-		public static float Clamp01(float value)
-		{
-			return Clamp(value, 0f, 1f);
-		}
-
-		public static float Lerp(float a, float b, float t)
-		{
-			return a + (b - a) * Clamp01(t);
-		}
-
-		public static float InverseLerp(float a, float b, float value)
-		{
-			return a == b ? 0f : Clamp01((value - a) / (b - a));
-		}
+		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
+		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		public static float InverseLerp(float a, float b, float value) { return a == b ? 0f : Clamp01((value - a) / (b - a)); }
 
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
 			return Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
 		}
 
-		public static float Repeat(float t, float length)
-		{
-			return t - Floor(t / length) * length;
-		}
+		public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
 
 		public static float DeltaAngle(float current, float target)
 		{
@@ -94,10 +72,7 @@ namespace UnityEngine
 			return d > 180f ? d - 360f : d;
 		}
 
-		public static float LerpAngle(float a, float b, float t)
-		{
-			return a + DeltaAngle(a, b) * Clamp01(t);
-		}
+		public static float LerpAngle(float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
 
 		public static bool Approximately(float a, float b)
 		{

@@ -30,10 +30,7 @@ namespace UnityEngine
 			}
 		}
 
-		public void Invoke(string methodName, float time)
-		{
-			StartCoroutine(Delayed(methodName, time, -1f));
-		}
+		public void Invoke(string methodName, float time) { StartCoroutine(Delayed(methodName, time, -1f)); }
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
@@ -66,10 +63,7 @@ namespace UnityEngine
 			while (repeatRate >= 0f);
 		}
 
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
+		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction
@@ -80,10 +74,7 @@ namespace UnityEngine
 	{
 		internal readonly float seconds;
 
-		public WaitForSeconds(float seconds)
-		{
-			this.seconds = seconds;
-		}
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	/// A running coroutine: resumed each frame, after a WaitForSeconds when the scaled time has passed,

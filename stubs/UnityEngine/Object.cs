@@ -19,20 +19,9 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return id;
-		}
-
-		internal static bool Alive(Object o)
-		{
-			return (object)o != null && !o.destroyed;
-		}
-
-		public static implicit operator bool(Object o)
-		{
-			return Alive(o);
-		}
+		public int GetInstanceID() { return id; }
+		internal static bool Alive(Object o) { return (object)o != null && !o.destroyed; }
+		public static implicit operator bool(Object o) { return Alive(o); }
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -44,25 +33,10 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 
-		public static bool operator !=(Object a, Object b)
-		{
-			return !(a == b);
-		}
-
-		public override bool Equals(object other)
-		{
-			return ReferenceEquals(this, other);
-		}
-
-		public override int GetHashCode()
-		{
-			return id;
-		}
-
-		public override string ToString()
-		{
-			return name + " (" + GetType().Name + ")";
-		}
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public override bool Equals(object other) { return ReferenceEquals(this, other); }
+		public override int GetHashCode() { return id; }
+		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static Object Instantiate(Object original)
 		{
@@ -80,20 +54,9 @@ namespace UnityEngine
 		}
 
 		/// Destroys at the end of the current frame (at once outside a frame), or after t seconds.
-		public static void Destroy(Object obj, float t)
-		{
-			Engine.Destroy(obj, t);
-		}
-
-		public static void Destroy(Object obj)
-		{
-			Engine.Destroy(obj, 0f);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			Engine.DestroyNow(obj);
-		}
+		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
+		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
+		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -148,10 +111,7 @@ namespace UnityEngine
 			return (Object[])result;
 		}
 
-		public static Object[] FindSceneObjectsOfType(Type type)
-		{
-			return FindObjectsOfType(type);
-		}
+		public static Object[] FindSceneObjectsOfType(Type type) { return FindObjectsOfType(type); }
 
 		internal Object ShallowCopy()
 		{

@@ -202,15 +202,8 @@ namespace UnityEngine
 			set { dir = value.normalized; }
 		}
 
-		public Vector3 GetPoint(float distance)
-		{
-			return origin + dir * distance;
-		}
-
-		public override string ToString()
-		{
-			return "Origin: " + origin + ", Dir: " + dir;
-		}
+		public Vector3 GetPoint(float distance) { return origin + dir * distance; }
+		public override string ToString() { return "Origin: " + origin + ", Dir: " + dir; }
 	}
 
 	public struct RaycastHit
@@ -220,15 +213,8 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 
-		public Transform transform
-		{
-			get { return collider != null ? collider.transform : null; }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return collider != null ? collider.attachedRigidbody : null; }
-		}
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public class Rigidbody : Component
@@ -254,15 +240,8 @@ namespace UnityEngine
 			currentVelocity = Vector3.zero;
 		}
 
-		public void WakeUp()
-		{
-			sleeping = false;
-		}
-
-		public bool IsSleeping()
-		{
-			return sleeping;
-		}
+		public void WakeUp() { sleeping = false; }
+		public bool IsSleeping() { return sleeping; }
 	}
 
 	/// Handed to OnCollisionEnter handlers; the stand-in simulates no solid contacts, so none are sent.
@@ -274,10 +253,7 @@ namespace UnityEngine
 	{
 		public int value;
 
-		public static implicit operator int(LayerMask mask)
-		{
-			return mask.value;
-		}
+		public static implicit operator int(LayerMask mask) { return mask.value; }
 
 		public static implicit operator LayerMask(int intVal)
 		{

@@ -17,21 +17,11 @@ namespace UnityEngine
 		}
 
 		/// An int from min (inclusive) to max (exclusive); min when the range is empty.
-		public static int Range(int min, int max)
-		{
-			return max <= min ? min : rng.Next(min, max);
-		}
+		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 
 		/// A float from min to max, both inclusive.
-		public static float Range(float min, float max)
-		{
-			return min + (max - min) * value;
-		}
-
-		public static float value
-		{
-			get { return (float)rng.Next(0, (1 << 24) + 1) / (1 << 24); }
-		}
+		public static float Range(float min, float max) { return min + (max - min) * value; }
+		public static float value { get { return (float)rng.Next(0, (1 << 24) + 1) / (1 << 24); } }
 
 		public static Vector3 insideUnitSphere
 		{

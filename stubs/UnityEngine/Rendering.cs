@@ -78,15 +78,8 @@ namespace UnityEngine
 		[System.NonSerialized] public int emitCount;
 
 		/// Emits a burst of particles at once.
-		public void Emit()
-		{
-			emitCount++;
-		}
-
-		public void Emit(int count)
-		{
-			emitCount++;
-		}
+		public void Emit() { emitCount++; }
+		public void Emit(int count) { emitCount++; }
 	}
 
 	public sealed class LightmapData

@@ -16,30 +16,11 @@ namespace UnityEngine
 		public static int frameCount { get; private set; }
 
 		/// The frame's scaled step; inside FixedUpdate the fixed step, as the engine reports it there.
-		public static float deltaTime
-		{
-			get { return Engine.inFixed ? fixedDeltaTime : frameDelta; }
-		}
-
-		public static float time
-		{
-			get { return (float)(Engine.inFixed ? fixedNow : now); }
-		}
-
-		public static float fixedTime
-		{
-			get { return (float)fixedNow; }
-		}
-
-		public static float realtimeSinceStartup
-		{
-			get { return (float)realNow; }
-		}
-
-		public static float timeSinceLevelLoad
-		{
-			get { return (float)(now - levelStart); }
-		}
+		public static float deltaTime { get { return Engine.inFixed ? fixedDeltaTime : frameDelta; } }
+		public static float time { get { return (float)(Engine.inFixed ? fixedNow : now); } }
+		public static float fixedTime { get { return (float)fixedNow; } }
+		public static float realtimeSinceStartup { get { return (float)realNow; } }
+		public static float timeSinceLevelLoad { get { return (float)(now - levelStart); } }
 
 		internal static void Reset()
 		{
@@ -58,10 +39,7 @@ namespace UnityEngine
 			realNow += step;
 		}
 
-		internal static void LevelLoaded()
-		{
-			levelStart = now;
-		}
+		internal static void LevelLoaded() { levelStart = now; }
 
 		/// Moves the fixed clock one step when it is behind the scaled time; false when it has caught up.
 		internal static bool NextFixedStep()

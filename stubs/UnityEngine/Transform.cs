@@ -76,15 +76,8 @@ namespace UnityEngine
 			set { rotation = Quaternion.LookRotation(value); }
 		}
 
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-		}
-
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
-		}
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		/// Setting the parent keeps the world position, rotation and (roughly) scale; an object moved under
 		/// a prefab leaves the scene, one moved under a scene object joins it.
@@ -120,25 +113,10 @@ namespace UnityEngine
 			}
 		}
 
-		public Transform root
-		{
-			get { return parentTransform == null ? this : parentTransform.root; }
-		}
-
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return children.ToArray().GetEnumerator();
-		}
+		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
+		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		/// The descendant at the path ("Child" or "Child/Grandchild"), active or not, or null.
 		public Transform Find(string name)
@@ -164,10 +142,7 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Transform FindChild(string name)
-		{
-			return Find(name);
-		}
+		public Transform FindChild(string name) { return Find(name); }
 
 		public bool IsChildOf(Transform parent)
 		{
@@ -181,10 +156,7 @@ namespace UnityEngine
 			return false;
 		}
 
-		public Vector3 TransformPoint(Vector3 point)
-		{
-			return position + rotation * Vector3.Scale(lossyScale, point);
-		}
+		public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
 
 		public Vector3 InverseTransformPoint(Vector3 point)
 		{
@@ -193,40 +165,18 @@ namespace UnityEngine
 			return new Vector3(Div(p.x, s.x), Div(p.y, s.y), Div(p.z, s.z));
 		}
 
-		public Vector3 TransformDirection(Vector3 direction)
-		{
-			return rotation * direction;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction)
-		{
-			return Quaternion.Inverse(rotation) * direction;
-		}
-
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
+		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
+		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
+		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
 			position += relativeTo == Space.Self ? rotation * translation : translation;
 		}
 
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Rotate(Vector3 eulerAngles)
-		{
-			Rotate(eulerAngles, Space.Self);
-		}
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
+		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
 
 		public void Rotate(Vector3 eulerAngles, Space relativeTo)
 		{
@@ -241,15 +191,8 @@ namespace UnityEngine
 			}
 		}
 
-		public void Rotate(float x, float y, float z)
-		{
-			Rotate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Rotate(Vector3 axis, float angle)
-		{
-			localRot = localRot * Quaternion.AngleAxis(angle, axis);
-		}
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+		public void Rotate(Vector3 axis, float angle) { localRot = localRot * Quaternion.AngleAxis(angle, axis); }
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
@@ -258,20 +201,9 @@ namespace UnityEngine
 			rotation = q * rotation;
 		}
 
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position, Vector3.up);
-		}
-
-		public void LookAt(Vector3 worldPosition)
-		{
-			LookAt(worldPosition, Vector3.up);
-		}
-
-		public void LookAt(Transform target, Vector3 worldUp)
-		{
-			LookAt(target.position, worldUp);
-		}
+		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
@@ -289,9 +221,6 @@ namespace UnityEngine
 			localScl = world ? from.lossyScale : from.localScl;
 		}
 
-		static float Div(float a, float b)
-		{
-			return b == 0f ? 0f : a / b;
-		}
+		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 	}
 }
