@@ -27,7 +27,7 @@ public abstract class EZAnimation : MonoBehaviour
 
 	private float elapsed;
 
-	private bool started;
+	private bool begun;
 
 	private bool running;
 
@@ -53,7 +53,7 @@ public abstract class EZAnimation : MonoBehaviour
 		startDelegate = startDel;
 		endDelegate = endDel;
 		elapsed = 0f;
-		started = false;
+		begun = false;
 		running = true;
 		enabled = true;
 		if (delay <= 0f)
@@ -64,11 +64,11 @@ public abstract class EZAnimation : MonoBehaviour
 
 	private void TryStart()
 	{
-		if (!running || started || elapsed < delay)
+		if (!running || begun || elapsed < delay)
 		{
 			return;
 		}
-		started = true;
+		begun = true;
 		elapsed = 0f;
 		OnStart();
 		if (startDelegate != null)
@@ -85,7 +85,7 @@ public abstract class EZAnimation : MonoBehaviour
 			return;
 		}
 		elapsed += Time.deltaTime;
-		if (!started)
+		if (!begun)
 		{
 			TryStart();
 			return;
