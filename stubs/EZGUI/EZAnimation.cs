@@ -1,4 +1,5 @@
 // Stand-in for the EZ GUI asset's EZAnimation: a timed animation run frame by frame on its subject's object.
+using System;
 using UnityEngine;
 
 public abstract class EZAnimation : MonoBehaviour
@@ -29,6 +30,8 @@ public abstract class EZAnimation : MonoBehaviour
 
 	private bool begun;
 
+	// A copy made by Instantiate does not go on with the original's fade.
+	[NonSerialized]
 	private bool running;
 
 	private CompletionDelegate startDelegate;
