@@ -12,7 +12,7 @@ public class Larva : MonoBehaviour
 	public LarvaeController controller;
 
 	private LarvaFollowPathState followPathState;
-	private AttackState attackState;
+	private LarvaAttackState attackState;
 
 	private AudioManager audioManager;
 	private LevelGlobalSettings globalSettings;
@@ -46,7 +46,7 @@ public class Larva : MonoBehaviour
 		fsm.Setup (gameObject, MyKnowledge);
 				
 		followPathState = new LarvaFollowPathState();
-		attackState = new AttackState();
+		attackState = new LarvaAttackState();
 		
 		fsm.AddState ("Spawn", new LarvaSpawn());
 		fsm.AddState ("FollowPath", followPathState);
@@ -81,6 +81,7 @@ public class Larva : MonoBehaviour
 	public void Spawn()
 	{
 		gameObject.SetActiveRecursively(true);
+		followPathState.larvaController = attackState.larvaController = controller;
 		fsm.ChangeState ("Spawn");
 		alive = true;
 		enemyStatus.RestartEnemy();
