@@ -125,7 +125,7 @@ namespace UnityEngine
 
 		public static void RunFrames(int n)
 		{
-			for (int i = 0; i < n && !QuitRequested; i++)
+			for (int i = 0; i < n; i++)
 			{
 				Frame();
 			}
@@ -193,25 +193,25 @@ namespace UnityEngine
 						Call(mb, "OnGUI");
 					}
 				}
+				foreach (KeyValuePair<float, Object> t in timedDestroy.ToArray())
+				{
+					if (Time.time >= t.Key)
+					{
+						timedDestroy.Remove(t);
+						toDestroy.Add(t.Value);
+					}
+				}
+				foreach (Object o in toDestroy.ToArray())
+				{
+					DestroyNow(o);
+				}
+				toDestroy.Clear();
 			}
 			finally
 			{
 				inFixed = false;
 				inFrame = false;
 			}
-			foreach (KeyValuePair<float, Object> t in timedDestroy.ToArray())
-			{
-				if (Time.time >= t.Key)
-				{
-					timedDestroy.Remove(t);
-					toDestroy.Add(t.Value);
-				}
-			}
-			foreach (Object o in toDestroy.ToArray())
-			{
-				DestroyNow(o);
-			}
-			toDestroy.Clear();
 			LoadPending();
 		}
 
