@@ -81,8 +81,49 @@ public static class MenuScenes
 	/// </summary>
 	public static EZOptionsPage OptionsPages(Transform parent)
 	{
-		EZOptionsPage top = Object<EZOptionsPage>("OptionsTop", parent);
+		EZOptionsPage top = Page("OptionsTop", parent);
+		top.PageButtons = new UIButton[] { Button("TouchControls", "TOUCH CONTROLS", top.transform), Button("XperiaControls", "XPERIA PLAY CONTROLS", top.transform) };
+		
+		EZOptionsPage touchPage = Page("TouchPage", top.transform);
+		EZFirstController touch = Controller<EZFirstController>("TouchController", touchPage);
+		// Thumbstick 0 (move): distance, dead zone; thumbstick 1 (aim): distance, speed x, speed y, dead zone
+		touch.LeftSliders = new UISlider[] { Slider("LeftDistance", touch.transform), Slider("LeftDeadZone", touch.transform) };
+		touch.LeftTexts = new SpriteText[] { Text("LeftDistanceLabel", "DISTANCE", touch.transform), Text("LeftDeadZoneLabel", "DEAD ZONE", touch.transform) };
+		touch.RightSliders = new UISlider[] { Slider("RightDistance", touch.transform), Slider("RightSpeedX", touch.transform), Slider("RightSpeedY", touch.transform), Slider("RightDeadZone", touch.transform) };
+		touch.RightTexts = new SpriteText[] { Text("RightDistanceLabel", "DISTANCE", touch.transform), Text("RightSpeedXLabel", "SPEED X", touch.transform), Text("RightSpeedYLabel", "SPEED Y", touch.transform), Text("RightDeadZoneLabel", "DEAD ZONE", touch.transform) };
+		touch.LStick = Button("LeftStick", "LEFT STICK", touch.transform);
+		touch.RStick = Button("RightStick", "RIGHT STICK", touch.transform);
+		touchPage.ResetButton = Button("TouchReset", "RESET", touchPage.transform);
+		
+		EZOptionsPage xperiaPage = Page("XperiaPage", top.transform);
+		EZXperiaController xperia = Controller<EZXperiaController>("XperiaController", xperiaPage);
+		// Thumbstick 1 on the Xperia Play's pad: acceleration, speed x, speed y, force dead zone
+		xperia.Sliders = new UISlider[] { Slider("XperiaAcceleration", xperia.transform), Slider("XperiaSpeedX", xperia.transform), Slider("XperiaSpeedY", xperia.transform), Slider("XperiaDeadZone", xperia.transform) };
+		xperia.Texts = new SpriteText[] { Text("XperiaAccelerationLabel", "ACCELERATION", xperia.transform), Text("XperiaSpeedXLabel", "SPEED X", xperia.transform), Text("XperiaSpeedYLabel", "SPEED Y", xperia.transform), Text("XperiaDeadZoneLabel", "DEAD ZONE", xperia.transform) };
+		xperiaPage.ResetButton = Button("XperiaReset", "RESET", xperiaPage.transform);
+		
+		top.Pages = new EZOptionsPage[] { touchPage, xperiaPage };
 		return top;
+	}
+	
+	private static EZOptionsPage Page(string name, Transform parent)
+	{
+		EZOptionsPage page = Object<EZOptionsPage>(name, parent);
+		page.PageButtons = new UIButton[0];
+		page.Pages = new EZOptionsPage[0];
+		return page;
+	}
+	
+	/// <summary>
+	/// The controls a page edits, on an object with its own panel
+	/// </summary>
+	private static T Controller<T>(string name, EZOptionsPage page) where T : EZControllerBase
+	{
+		T controller = Object<T>(name, page.transform);
+		controller.gameObject.AddComponent<UIPanel>();
+		controller.PlacementContainers = None();
+		page.Controller = controller;
+		return controller;
 	}
 	
 	private static UIPanel HowToPlayMenu()

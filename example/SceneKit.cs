@@ -39,6 +39,11 @@ public static class SceneKit
 		return button;
 	}
 	
+	public static UISlider Slider(string name, Transform parent)
+	{
+		return Object<UISlider>(name, parent);
+	}
+	
 	public static SpriteText Text(string name, string text, Transform parent)
 	{
 		SpriteText spriteText = Object<SpriteText>(name, parent);
@@ -66,6 +71,7 @@ public static class SceneKit
 	{
 		AudioSource source = Object<AudioSource>(name, parent);
 		source.clip = new AudioClip();
+		source.clip.name = name;
 		return source;
 	}
 	
