@@ -100,7 +100,7 @@ public static class Program
 				}
 				break;
 			case "seed":
-				Random.seed = int.Parse(rest);
+				UnityEngine.Random.seed = int.Parse(rest);
 				break;
 			case "device":
 				Engine.DeviceModel = rest;
