@@ -35,6 +35,8 @@ public static class LevelScenes
 		
 		Object<LevelSpawnController>("LevelSpawnController", null);
 		Object<SceneManager>("SceneManager", null);
+		// Kept across scenes; the copy of a scene loaded later goes away on its own
+		Object<OpenFeint_Android_Wrapper>("OpenFeintAndroid", null);
 		Audio();
 		
 		Transform[] doors = Cabin();
@@ -232,7 +234,6 @@ public static class LevelScenes
 	private static PlayerInformation Player()
 	{
 		GameObject body = At("Player", null, new Vector3(0f, 1f, -2f));
-		body.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
 		body.tag = "Player";
 		body.layer = WallLayer;
 		CapsuleCollider capsule = body.AddComponent<CapsuleCollider>();
@@ -260,6 +261,9 @@ public static class LevelScenes
 		Gun("Gun01", PlayerInformation.Weapon.Glock, player.WeaponDummy, 0.3f, false, 0f);
 		Gun("Gun02", PlayerInformation.Weapon.Rifle, player.WeaponDummy, 1f, true, 0f);
 		Gun("Gun03", PlayerInformation.Weapon.Nailgun, player.WeaponDummy, 0.1f, false, 1.5f);
+		
+		// Turned once whole, so that the view and the guns turn with him
+		body.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
 		return player;
 	}
 	
@@ -345,10 +349,11 @@ public static class LevelScenes
 		hud.GameOverPanel.gameObject.SetActiveRecursively(false);
 		
 		// The message lines EZGuiMessageHandler copies, and the blood on the screen's sides
+		// (clear: a message fades in by full white)
 		hud.PickupShow = Engine.CreatePrefab("HitMessage");
-		hud.PickupShow.AddComponent<SpriteText>();
+		hud.PickupShow.AddComponent<SpriteText>().color = new Color(1f, 1f, 1f, 0f);
 		hud.PickupShow2 = Engine.CreatePrefab("PickupMessage");
-		hud.PickupShow2.AddComponent<SpriteText>();
+		hud.PickupShow2.AddComponent<SpriteText>().color = new Color(1f, 1f, 1f, 0f);
 		string[] sides = { "BloodFront", "BloodRight", "BloodBack", "BloodLeft" };
 		for(int i = 0; i < 4; ++i)
 		{
@@ -467,6 +472,8 @@ public static class LevelScenes
 			MeshRenderer plane = Object<MeshRenderer>("TextPlane", Object("Container", slide).transform);
 			plane.material.color = new Color(0f, 0f, 0f, 0.6f);
 		}
+		// Out of sight until LevelGlobalSettings plays it
+		story.gameObject.SetActiveRecursively(false);
 		return story;
 	}
 	
