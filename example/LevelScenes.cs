@@ -26,12 +26,9 @@ public static class LevelScenes
 	
 	public static void Build(string level, int levelID)
 	{
-		// A level opened directly, not from the main menu, plays as itself
-		if(LevelSpawnController.LevelName.Length == 0)
-		{
-			LevelSpawnController.LevelName = level;
-			LevelSpawnController.LevelID = levelID;
-		}
+		// The scene is the level played, also when opened directly and not from the main menu
+		LevelSpawnController.LevelName = level;
+		LevelSpawnController.LevelID = levelID;
 		
 		Object<LevelSpawnController>("LevelSpawnController", null);
 		Object<SceneManager>("SceneManager", null);
@@ -39,8 +36,7 @@ public static class LevelScenes
 		Object<OpenFeint_Android_Wrapper>("OpenFeintAndroid", null);
 		Audio();
 		
-		Transform[] doors = Cabin();
-		Navigation(doors);
+		Navigation(Cabin());
 		Items();
 		
 		PlayerInformation player = Player();
@@ -67,10 +63,10 @@ public static class LevelScenes
 	/// <summary>
 	/// Walls with a gap in the middle of each side, the doors in the gaps, the two rooms and the furniture
 	/// </summary>
-	private static Transform[] Cabin()
+	private static DoorScript[] Cabin()
 	{
 		Transform cabin = Object("Cabin", null).transform;
-		Transform[] doors = new Transform[4];
+		DoorScript[] doors = new DoorScript[4];
 		for(int i = 0; i < 4; ++i)
 		{
 			Vector3 normal = Outward[i];
@@ -85,10 +81,8 @@ public static class LevelScenes
 			doors[i] = Door(i, cabin);
 		}
 		
-		BoxCollider kitchen = Room("Kitchen", cabin, 3f);
-		BoxCollider livingRoom = Room("LivingRoom", cabin, -3f);
-		MiniBossSpawn(kitchen.transform, new Vector3(-3f, 0f, 3f));
-		MiniBossSpawn(livingRoom.transform, new Vector3(3f, 0f, -3f));
+		Room("Kitchen", cabin, 3f, new Vector3(-3f, 0f, 3f));
+		Room("LivingRoom", cabin, -3f, new Vector3(3f, 0f, -3f));
 		
 		// Volumes the zombies are pushed out of
 		Volume("Table", "CB", cabin, new Vector3(-1.5f, 0.5f, 1.5f), new Vector3(1.2f, 1f, 0.8f));
@@ -107,7 +101,7 @@ public static class LevelScenes
 		return doors;
 	}
 	
-	private static Transform Door(int side, Transform cabin)
+	private static DoorScript Door(int side, Transform cabin)
 	{
 		GameObject door = At("Door" + Sides[side], cabin, Outward[side] * 6f);
 		Clips(door, "fall1", 0.6f, "fall2", 0.6f);
@@ -119,7 +113,7 @@ public static class LevelScenes
 		script.doorCollisionBottom = DoorPart("Door" + Sides[side] + "Bottom", door.transform, side, 0.75f);
 		script.BreakDoor1 = Sound("BreakDoor1", door.transform, 1f);
 		script.BreakDoor2 = Sound("BreakDoor2", door.transform, 1f);
-		return door.transform;
+		return script;
 	}
 	
 	private static GameObject DoorPart(string name, Transform door, int side, float height)
@@ -133,16 +127,14 @@ public static class LevelScenes
 		return part.gameObject;
 	}
 	
-	private static BoxCollider Room(string name, Transform cabin, float z)
+	/// <summary>
+	/// A half of the cabin, with the point where a mini-boss comes in while the player is elsewhere
+	/// </summary>
+	private static void Room(string name, Transform cabin, float z, Vector3 miniBossSpawn)
 	{
 		BoxCollider room = Volume(name, "Untagged", cabin, new Vector3(0f, 1.5f, z), new Vector3(11.6f, 3f, 5.8f));
 		room.gameObject.AddComponent<RoomTrigger>();
-		return room;
-	}
-	
-	private static void MiniBossSpawn(Transform room, Vector3 position)
-	{
-		At("MiniBossSpawn" + room.name, room, position).tag = "MiniBossSpawn";
+		At("MiniBossSpawn" + name, room.transform, miniBossSpawn).tag = "MiniBossSpawn";
 	}
 	
 	private static BoxCollider Volume(string name, string tag, Transform parent, Vector3 position, Vector3 size)
@@ -157,7 +149,7 @@ public static class LevelScenes
 	/// <summary>
 	/// Spawn points and entry routes outside each door, and a ring of eight nodes inside
 	/// </summary>
-	private static void Navigation(Transform[] doors)
+	private static void Navigation(DoorScript[] doors)
 	{
 		NavigationScript navigation = Object<NavigationScript>("Navigation", null);
 		for(int i = 0; i < 4; ++i)
@@ -165,7 +157,7 @@ public static class LevelScenes
 			Vector3 normal = Outward[i];
 			Vector3 along = new Vector3(normal.z, 0f, -normal.x);
 			navigation.spawnPositions[i] = At("SpawnPoint" + (i + 1), navigation.transform, normal * 14f).transform;
-			navigation.EntryRouteDoor[i] = doors[i].GetComponent<DoorScript>();
+			navigation.EntryRouteDoor[i] = doors[i];
 			
 			// Four waypoints each, the last before the door
 			Transform route = Object("EntryRoute" + (i + 1), null).transform;
@@ -179,11 +171,12 @@ public static class LevelScenes
 		for(int i = 0; i < nodes.Length; ++i)
 		{
 			float angle = i * Mathf.PI / 4f;
-			nodes[i] = At("Node" + (i + 1), navigation.transform, new Vector3(Mathf.Sin(angle), 0f, Mathf.Cos(angle)) * 4f).AddComponent<NavigationNode>();
-			SphereCollider sphere = nodes[i].gameObject.AddComponent<SphereCollider>();
+			GameObject node = At("Node" + (i + 1), navigation.transform, new Vector3(Mathf.Sin(angle), 0f, Mathf.Cos(angle)) * 4f);
+			node.layer = NodeLayer;
+			SphereCollider sphere = node.AddComponent<SphereCollider>();
 			sphere.radius = 0.3f;
 			sphere.isTrigger = true;
-			nodes[i].gameObject.layer = NodeLayer;
+			nodes[i] = node.AddComponent<NavigationNode>();
 		}
 		// Clockwise seen from above: north, north-east, east...
 		for(int i = 0; i < nodes.Length; ++i)
@@ -196,11 +189,12 @@ public static class LevelScenes
 	private static void Items()
 	{
 		DropManager drops = Object<DropManager>("DropManager", null);
-		drops.DropPosLargeHealth = At("DropPosLargeHealth", drops.transform, new Vector3(0f, 0.5f, -4f)).transform;
-		drops.DropPosGlock = At("DropPosGlock", drops.transform, new Vector3(2f, 0.5f, -1f)).transform;
-		drops.DropPosRifle = At("DropPosRifle", drops.transform, new Vector3(-2f, 0.5f, -1f)).transform;
-		drops.DropPosNailgun = At("DropPosNailgun", drops.transform, new Vector3(2f, 0.5f, 1f)).transform;
-		drops.DropPosKey = At("DropPosKey", drops.transform, new Vector3(0f, 0.5f, 1f)).transform;
+		Transform t = drops.transform;
+		drops.DropPosLargeHealth = At("DropPosLargeHealth", t, new Vector3(0f, 0.5f, -4f)).transform;
+		drops.DropPosGlock = At("DropPosGlock", t, new Vector3(2f, 0.5f, -1f)).transform;
+		drops.DropPosRifle = At("DropPosRifle", t, new Vector3(-2f, 0.5f, -1f)).transform;
+		drops.DropPosNailgun = At("DropPosNailgun", t, new Vector3(2f, 0.5f, 1f)).transform;
+		drops.DropPosKey = At("DropPosKey", t, new Vector3(0f, 0.5f, 1f)).transform;
 		drops.DropRateStart = 40f;
 		drops.dropRateWave = 2f;
 		drops.DropTypesInWaves = new int[] { 0, 3, 0, 3, 1, 3, 2, 3, 1, 2 };
