@@ -1,4 +1,5 @@
 // Stand-in for the EZ GUI asset's EZAnimation: a timed animation run frame by frame on its subject's object.
+using System;
 using UnityEngine;
 
 public abstract class EZAnimation : MonoBehaviour
@@ -27,8 +28,10 @@ public abstract class EZAnimation : MonoBehaviour
 
 	private float elapsed;
 
-	private bool started;
+	private bool begun;
 
+	// A copy made by Instantiate does not go on with the original's fade.
+	[NonSerialized]
 	private bool running;
 
 	private CompletionDelegate startDelegate;
@@ -53,7 +56,7 @@ public abstract class EZAnimation : MonoBehaviour
 		startDelegate = startDel;
 		endDelegate = endDel;
 		elapsed = 0f;
-		started = false;
+		begun = false;
 		running = true;
 		enabled = true;
 		if (delay <= 0f)
@@ -64,11 +67,11 @@ public abstract class EZAnimation : MonoBehaviour
 
 	private void TryStart()
 	{
-		if (!running || started || elapsed < delay)
+		if (!running || begun || elapsed < delay)
 		{
 			return;
 		}
-		started = true;
+		begun = true;
 		elapsed = 0f;
 		OnStart();
 		if (startDelegate != null)
@@ -85,7 +88,7 @@ public abstract class EZAnimation : MonoBehaviour
 			return;
 		}
 		elapsed += Time.deltaTime;
-		if (!started)
+		if (!begun)
 		{
 			TryStart();
 			return;
