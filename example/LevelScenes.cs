@@ -3,7 +3,6 @@
 // zombies' spawn points and entry routes outside, the navigation ring inside, the player, the HUD and
 // the level's screens. Missing art is a blank placeholder.
 using System;
-using System.Reflection;
 using UnityEngine;
 using static SceneKit;
 
@@ -20,16 +19,12 @@ public static class LevelScenes
 	
 	public static void Register()
 	{
-		Engine.RegisterScene("Level1", delegate { Build("Level1", 0); });
-		Engine.RegisterScene("Level2", delegate { Build("Level2", 1); });
+		Engine.RegisterScene("Level1", Build);
+		Engine.RegisterScene("Level2", Build);
 	}
 	
-	public static void Build(string level, int levelID)
+	public static void Build()
 	{
-		// The scene is the level played, also when opened directly and not from the main menu
-		LevelSpawnController.LevelName = level;
-		LevelSpawnController.LevelID = levelID;
-		
 		Object<LevelSpawnController>("LevelSpawnController", null);
 		Object<SceneManager>("SceneManager", null);
 		// Kept across scenes; the copy of a scene loaded later goes away on its own
@@ -359,7 +354,6 @@ public static class LevelScenes
 	
 	/// <summary>
 	/// The two sticks and the fast turn swipe, the steering schemes, and ControlManager, made after them
-	/// (these classes are internal to the game, so they are added and set by name)
 	/// </summary>
 	private static void Controls(EZGuiContentLoader hud)
 	{
@@ -371,18 +365,14 @@ public static class LevelScenes
 		EZGuiController controller = hud.gameObject.AddComponent<EZGuiController>();
 		controller.joysticks = new EZJoystick[] { move, rotate };
 		
-		Component first = Internal("ControlFirst", Object("ControlFirst", null));
-		Set(first, "moveStick", move);
-		Set(first, "rotateStick", rotate);
-		Set(first, "fastTurnSwipeButton", fastTurn);
-		Component gameloft = Internal("ControlGameloft", Object("ControlGameloft", null));
-		Set(gameloft, "moveStick", move);
+		ControlFirst first = Object<ControlFirst>("ControlFirst", null);
+		first.moveStick = move;
+		first.rotateStick = rotate;
+		first.fastTurnSwipeButton = fastTurn;
+		ControlGameloft gameloft = Object<ControlGameloft>("ControlGameloft", null);
+		gameloft.moveStick = move;
 		
-		Component manager = Internal("ControlManager", Object("ControlManager", null));
-		Array controls = Array.CreateInstance(first.GetType().BaseType, 2);
-		controls.SetValue(first, 0);
-		controls.SetValue(gameloft, 1);
-		Set(manager, "Controls", controls);
+		Object<ControlManager>("ControlManager", null).Controls = new ControllerBase[] { first, gameloft };
 	}
 	
 	private static EZJoystick Stick(string name, Transform hud, float x)
@@ -404,7 +394,7 @@ public static class LevelScenes
 	{
 		foreach(GameObject go in objects)
 		{
-			Internal("PauseComponent", go);
+			go.AddComponent<PauseComponent>();
 		}
 	}
 	
@@ -616,15 +606,5 @@ public static class LevelScenes
 	private static Vector3 Abs(Vector3 v)
 	{
 		return new Vector3(Mathf.Abs(v.x), Mathf.Abs(v.y), Mathf.Abs(v.z));
-	}
-	
-	private static Component Internal(string type, GameObject go)
-	{
-		return go.AddComponent(typeof(LevelSpawnController).Assembly.GetType(type, true));
-	}
-	
-	private static void Set(Component component, string field, object value)
-	{
-		component.GetType().GetField(field, BindingFlags.Public | BindingFlags.Instance).SetValue(component, value);
 	}
 }

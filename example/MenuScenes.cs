@@ -145,8 +145,6 @@ public static class MenuScenes
 		credits.backButton = Button("CreditsBack", "BACK", panel.transform);
 		UIButton roller = Button("CreditsRoller", null, panel.transform);
 		credits.creditsRoller = roller.transform;
-		// The roller's own input goes to the menu's grab handler, as the scene wires it
-		roller.AddInputDelegate((EZInputDelegate)Delegate.CreateDelegate(typeof(EZInputDelegate), credits, "CreditsGrab"));
 		credits.PlacementContainers = None();
 		return panel;
 	}

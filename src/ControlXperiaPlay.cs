@@ -31,6 +31,7 @@ internal class ControlXperiaPlay : ControllerBase
 		pauseController = LevelSpawnController.PauseControllerInstance;
 		
 		base.Awake();
+		Activate();
 	} 
 	
 	override public void Activate()

@@ -57,6 +57,7 @@ public class EZCreditsMenu : MonoBehaviour
 	public void Init()
 	{
 		this.backButton.AddInputDelegate(new EZInputDelegate(this.ClickBackCredits));
+		this.creditsRoller.GetComponent<UIButton>().AddInputDelegate(new EZInputDelegate(this.CreditsGrab));
 		this.startPositionY = this.creditsRoller.transform.position.y;
 	}
 

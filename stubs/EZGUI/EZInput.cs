@@ -49,7 +49,7 @@ public static class EZInput
 		return true;
 	}
 
-	// PRESS, DRAG by (dx, dy) pixels, RELEASE; on a control already held by Press, only the DRAG, and it stays held.
+	// PRESS (unless held already), then DRAG by (dx, dy) pixels; the pointer stays held on the control until Release.
 	public static bool Drag(GameObject target, float dx, float dy)
 	{
 		AutoSpriteControlBase control = Reachable(target);
@@ -57,8 +57,7 @@ public static class EZInput
 		{
 			return false;
 		}
-		bool held = control.pressed;
-		if (!held)
+		if (!control.pressed)
 		{
 			Down(control);
 		}
@@ -67,14 +66,6 @@ public static class EZInput
 		if (control.IsReachable())
 		{
 			Send(control, POINTER_INFO.INPUT_EVENT.DRAG, delta);
-		}
-		if (!held)
-		{
-			control.pressed = false;
-			if (control.IsReachable())
-			{
-				Send(control, POINTER_INFO.INPUT_EVENT.RELEASE, Vector3.zero);
-			}
 		}
 		return true;
 	}
