@@ -246,6 +246,7 @@ public class PlayerInformation : MonoBehaviour {
 		{
 			Key = 0;
 			CurrentScore = 0;
+			CurrentHealth = DefaultHealth;
 			currentWeapon = Weapon.Glock;
 			ClaimedWeapons = GetWeaponFlag(Weapon.Glock);
 			previousWeapon = -1;
@@ -280,9 +281,6 @@ public class PlayerInformation : MonoBehaviour {
 		this.HasReloaded = false;
 		this.UpdateWeaponInfo = false;
 		this.PlayerSpoke = false;
-		
-		// Full health
-		this.CurrentHealth = DefaultHealth;
 		
 		// Get Damage of Weapon being used 
 		SetWeaponDamage();
