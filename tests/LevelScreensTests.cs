@@ -52,14 +52,14 @@ public class LevelScreensTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("RestartButton", "RESTART GAME. ARE YOU SURE?")]
-	[InlineData("QuitToMainButton", "EXIT TO MAIN MENU. ARE YOU SURE?")]
-	public void PauseMenuAsksFirstAndNoKeepsIt(string button, string question)
+	[InlineData("RestartButton", "RESTART GAME. ARE YOU SURE?", "tap No")]
+	[InlineData("QuitToMainButton", "EXIT TO MAIN MENU. ARE YOU SURE?", "key Escape")]
+	public void PauseMenuAsksFirstAndNoKeepsIt(string button, string question, string answer)
 	{
 		StartLevel();
 		Run("tap PauseButton", "frames 2", "tap " + button, "frames 15");
 		Assert.Contains(question, Show("ConfirmationText"));
-		Run("tap No", "frames 15");
+		Run(answer, "frames 15");
 		Assert.Null(Find("ConfirmationText").active ? "shown" : null);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.DoesNotContain("hidden", Show("ResumeButton"));
@@ -71,15 +71,20 @@ public class LevelScreensTests : GameTest
 	{
 		StartLevel();
 		PlayerInformation player = LevelSpawnController.PlayerInformationInstance;
+		LevelSpawnController.WaveControllerInstance.Cheat();
 		Run("frames 300");
 		player.CurrentScore = 500;
 		player.TakeDamage(40, Vector3.forward);
 		Assert.True(LevelSpawnController.EnemyManagerInstance.ActiveEnemies() > 0);
+		Assert.True(Find("LargeHealth(Clone)").active);
+		Assert.Contains("WAVE 2 START", Show("WaveText"));
 		Run("tap PauseButton", "frames 2", "tap RestartButton", "frames 15", "tap Yes", "frames 90");
 		Assert.Contains("RESET DATA", Log);
 		Assert.Equal("Level1", Engine.CurrentScene);
 		Assert.Same(player, LevelSpawnController.PlayerInformationInstance);
 		Assert.Equal(0, LevelSpawnController.EnemyManagerInstance.ActiveEnemies());
+		Assert.False(Find("LargeHealth(Clone)").active);
+		Assert.False(File.Exists(SavePath));
 		Assert.Equal(0, player.CurrentScore);
 		Assert.Contains("progress bar 1", Show("HealthBar"));
 		Assert.Equal(1f, Time.timeScale);
@@ -123,12 +128,14 @@ public class LevelScreensTests : GameTest
 		Assert.Equal(0, LevelSpawnController.GlobalLevelInstance.CurrentWave);
 	}
 
-	[Fact]
-	public void GameOverMainMenuLoadsTheMainMenu()
+	[Theory]
+	[InlineData("tap QuitToMainGameOver")]
+	[InlineData("key Escape")]
+	public void GameOverMainMenuLoadsTheMainMenu(string command)
 	{
 		StartLevel();
 		LevelSpawnController.PlayerInformationInstance.TakeDamage(1000, Vector3.forward);
-		Run("frames 90", "tap QuitToMainGameOver", "frames 80");
+		Run("frames 90", command, "frames 80");
 		Assert.Equal("MainMenu", Engine.CurrentScene);
 	}
 
