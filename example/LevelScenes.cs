@@ -435,6 +435,13 @@ public static class LevelScenes
 		}
 		
 		settings.ConfirmationWindow = MenuScenes.ConfirmationWindow();
+		
+		// The in-game options, with the main menu's page tree; nothing in the level opens them
+		EZOptionsInGame options = settings.OptionsInGame = Object<EZOptionsInGame>("OptionsInGame", gui);
+		options.backButton = Button("OptionsBack", "BACK", options.transform);
+		options.background = Sprite("OptionsBackground", options.transform);
+		options.PlacementContainers = None();
+		options.PageNode = MenuScenes.OptionsPages(options.transform);
 	}
 	
 	/// <summary>

@@ -22,6 +22,7 @@ public class LevelGlobalSettings : MonoBehaviour
 	public EZNotification Notification;
 	public EZNotificationsWindow NotificationsWindow;
 	public GameObject ConfirmationWindow;
+	public EZOptionsInGame OptionsInGame;	// where the level holds one
 	
 	private EZPauseMenu pauseMenu = new EZPauseMenu();
 	private EZGameOverMenu gameOverMenu = new EZGameOverMenu();
@@ -90,6 +91,11 @@ public class LevelGlobalSettings : MonoBehaviour
 		Notification.Init();
 		NotificationsWindow.Init(NotificationClosed);
 		NotificationsWindow.SetShowNextDelegate(LevelSpawnController.ChallengeTrackerInstance.HandleNextNotification);
+		if(OptionsInGame != null)
+		{
+			OptionsInGame.Init();
+			OptionsInGame.Hide(true);
+		}
 		
 		ShowStory = !SeenIntro;
 		if(ShowStory)
