@@ -19,6 +19,7 @@ public class EZOptionsInGame : EZOptions
 	public override void Init()
 	{
 		backButton.AddInputDelegate(ClickBackOptions);
+		current = EZMainMenuController.MainMenuState.Options;
 		PageNode.Init(null, this);
 	}
 	
