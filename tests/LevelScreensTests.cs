@@ -4,10 +4,7 @@ using Xunit;
 
 public class LevelScreensTests : GameTest
 {
-	private static string SavePath
-	{
-		get { return Path.Combine(DataPath, "saveData.bin"); }
-	}
+	private static readonly string SavePath = Path.Combine(DataPath, "saveData.bin");
 
 	[Fact]
 	public void StoryPlaysUntilSkippedThenTheWavesStart()
@@ -60,7 +57,7 @@ public class LevelScreensTests : GameTest
 		Run("tap PauseButton", "frames 2", "tap " + button, "frames 15");
 		Assert.Contains(question, Show("ConfirmationText"));
 		Run(answer, "frames 15");
-		Assert.Null(Find("ConfirmationText").active ? "shown" : null);
+		Assert.False(Find("ConfirmationText").active);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.DoesNotContain("hidden", Show("ResumeButton"));
 		Assert.Equal("Level1", Engine.CurrentScene);

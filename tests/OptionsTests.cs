@@ -4,10 +4,7 @@ using Xunit;
 
 public class OptionsTests : GameTest
 {
-	private static string OptionsPath
-	{
-		get { return Path.Combine(DataPath, "options.bin"); }
-	}
+	private static readonly string OptionsPath = Path.Combine(DataPath, "options.bin");
 
 	private static Options.Controls.Thumbstick[] Thumbsticks
 	{
