@@ -16,6 +16,7 @@ public class EnemyMovementBoss : MonoBehaviour
 		go = GO;
 		go.SetActiveRecursively(false);
 		enemyStatus = gameObject.GetComponent<EnemyStatus>();
+		enemyStatus.Initialize();
 		fsm.Setup(gameObject,enemyKnowledge);	
 		
 		
