@@ -245,6 +245,7 @@ public class PlayerInformation : MonoBehaviour {
 		else
 		{
 			Key = 0;
+			CurrentHealth = DefaultHealth;
 			CurrentScore = 0;
 			currentWeapon = Weapon.Glock;
 			ClaimedWeapons = GetWeaponFlag(Weapon.Glock);
@@ -280,9 +281,6 @@ public class PlayerInformation : MonoBehaviour {
 		this.HasReloaded = false;
 		this.UpdateWeaponInfo = false;
 		this.PlayerSpoke = false;
-		
-		// Full health
-		this.CurrentHealth = DefaultHealth;
 		
 		// Get Damage of Weapon being used 
 		SetWeaponDamage();
