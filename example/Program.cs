@@ -86,7 +86,15 @@ public static class Program
 				Engine.TypeGui(int.Parse(words[1]), rest.Substring(words[1].Length).Trim());
 				break;
 			case "move":
-				Find(words[1]).transform.position = new Vector3(Number(words[2]), Number(words[3]), Number(words[4]));
+				GameObject moved = Find(words[1]);
+				if(moved == null)
+				{
+					output.WriteLine(words[1] + ": not found");
+				}
+				else
+				{
+					moved.transform.position = new Vector3(Number(words[2]), Number(words[3]), Number(words[4]));
+				}
 				break;
 			case "show":
 				GameObject shownObject = Find(rest);
