@@ -22,10 +22,10 @@ public static class MenuScenes
 		EZMainMenuController controller = Object<EZMainMenuController>("MainMenuController", null);
 		controller.MainMenuMusic = Audio("MainMenuMusic", controller.transform);
 		// In the order of EZMainMenuController.MainMenuState
-		controller.panels = new UIPanel[] { Main(), StartGame(), OptionsMenu(), HowToPlayMenu(), CreditsMenu(), DifficultyMenu() };
+		controller.panels = new UIPanel[] { MainPanel(), StartGame(), OptionsMenu(), HowToPlayMenu(), CreditsMenu(), DifficultyMenu() };
 	}
 	
-	private static UIPanel Main()
+	private static UIPanel MainPanel()
 	{
 		UIPanel panel = Panel("Main", null);
 		EZMainMenu menu = panel.gameObject.AddComponent<EZMainMenu>();
