@@ -245,6 +245,7 @@ public class PlayerInformation : MonoBehaviour {
 		else
 		{
 			Key = 0;
+			CurrentHealth = DefaultHealth;
 			CurrentScore = 0;
 			CurrentHealth = DefaultHealth;
 			currentWeapon = Weapon.Glock;
