@@ -245,7 +245,6 @@ public class PlayerInformation : MonoBehaviour {
 		else
 		{
 			Key = 0;
-			CurrentHealth = DefaultHealth;
 			CurrentScore = 0;
 			CurrentHealth = DefaultHealth;
 			currentWeapon = Weapon.Glock;
