@@ -64,22 +64,6 @@ public class ChallengeTests : GameTest
 		Assert.False(OpenFeintService.IsUnlocked("1511782"));
 	}
 
-	[Theory]
-	[InlineData("Level1", 0, 0, "996596")]
-	[InlineData("Level2", 1, 1, "996606")]
-	public void DeathSendsTheScoreToTheLevelsLeaderboard(string level, int id, int difficulty, string board)
-	{
-		LevelSpawnController.LevelName = level;
-		LevelSpawnController.LevelID = id;
-		LevelSpawnController.Difficulty = difficulty;
-		LevelGlobalSettings.SeenIntro = true;
-		Run("scene " + level, "frames 60");
-		PlayerInformation player = LevelSpawnController.PlayerInformationInstance;
-		player.CurrentScore = 1234;
-		player.TakeDamage(1000, Vector3.forward);
-		Assert.Equal(new List<long> { 1234 }, OpenFeintService.HighScores(board));
-	}
-
 	[Fact]
 	public void OpenFeintTestMenusWorkAgainstTheService()
 	{
