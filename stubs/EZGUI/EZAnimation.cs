@@ -6,8 +6,7 @@ public abstract class EZAnimation : MonoBehaviour
 {
 	public enum ANIM_MODE
 	{
-		By,
-		To
+		By
 	}
 
 	public enum EASING_TYPE
@@ -24,17 +23,11 @@ public abstract class EZAnimation : MonoBehaviour
 
 	private float duration;
 
-	private float delay;
-
 	private float elapsed;
-
-	private bool begun;
 
 	// A copy made by Instantiate does not go on with the original's fade.
 	[NonSerialized]
 	private bool running;
-
-	private CompletionDelegate startDelegate;
 
 	private CompletionDelegate endDelegate;
 
@@ -48,36 +41,17 @@ public abstract class EZAnimation : MonoBehaviour
 		return start + delta * (time / duration);
 	}
 
-	protected void Begin(Interpolator interp, float duration, float delay, CompletionDelegate startDel, CompletionDelegate endDel)
+	// Starts at once (the game asks for no delay and gives both delegates).
+	protected void Begin(Interpolator interp, float duration, CompletionDelegate startDel, CompletionDelegate endDel)
 	{
-		interpolator = interp ?? GetInterpolator(EASING_TYPE.Linear);
+		interpolator = interp;
 		this.duration = duration;
-		this.delay = delay;
-		startDelegate = startDel;
 		endDelegate = endDel;
 		elapsed = 0f;
-		begun = false;
 		running = true;
 		enabled = true;
-		if (delay <= 0f)
-		{
-			TryStart();
-		}
-	}
-
-	private void TryStart()
-	{
-		if (!running || begun || elapsed < delay)
-		{
-			return;
-		}
-		begun = true;
-		elapsed = 0f;
 		OnStart();
-		if (startDelegate != null)
-		{
-			startDelegate(this);
-		}
+		startDel(this);
 	}
 
 	// Protected so the engine finds it on the derived animations.
@@ -88,11 +62,6 @@ public abstract class EZAnimation : MonoBehaviour
 			return;
 		}
 		elapsed += Time.deltaTime;
-		if (!begun)
-		{
-			TryStart();
-			return;
-		}
 		if (elapsed < duration)
 		{
 			Step(elapsed, duration);
@@ -101,10 +70,7 @@ public abstract class EZAnimation : MonoBehaviour
 		running = false;
 		enabled = false;
 		Finish();
-		if (endDelegate != null)
-		{
-			endDelegate(this);
-		}
+		endDelegate(this);
 	}
 
 	// Captures the start values.

@@ -1,11 +1,9 @@
-// Stand-in for the EZ GUI asset's FadeText: fades a SpriteText's colour by or to a colour over time.
+// Stand-in for the EZ GUI asset's FadeText: fades a SpriteText's colour by a colour over time.
 using UnityEngine;
 
 public class FadeText : EZAnimation
 {
 	private SpriteText subject;
-
-	private ANIM_MODE mode;
 
 	private Color amount;
 
@@ -13,7 +11,8 @@ public class FadeText : EZAnimation
 
 	private Color to;
 
-	// A text has one fade at a time: a new one replaces the running one.
+	// A text has one fade at a time: a new one replaces the running one. The game asks for no delay,
+	// so the fade starts at once.
 	public static FadeText Do(SpriteText text, ANIM_MODE mode, Color color, Interpolator interp, float duration, float delay, CompletionDelegate startDelegate, CompletionDelegate endDelegate)
 	{
 		FadeText fade = text.GetComponent<FadeText>();
@@ -22,16 +21,15 @@ public class FadeText : EZAnimation
 			fade = text.gameObject.AddComponent<FadeText>();
 		}
 		fade.subject = text;
-		fade.mode = mode;
 		fade.amount = color;
-		fade.Begin(interp, duration, delay, startDelegate, endDelegate);
+		fade.Begin(interp, duration, startDelegate, endDelegate);
 		return fade;
 	}
 
 	protected override void OnStart()
 	{
 		from = subject.color;
-		to = mode == ANIM_MODE.By ? new Color(from.r + amount.r, from.g + amount.g, from.b + amount.b, from.a + amount.a) : amount;
+		to = new Color(from.r + amount.r, from.g + amount.g, from.b + amount.b, from.a + amount.a);
 	}
 
 	protected override void Step(float time, float duration)

@@ -13,11 +13,6 @@ public abstract class SpriteRoot : MonoBehaviour
 		hidden = tf;
 	}
 
-	public bool IsHidden()
-	{
-		return hidden;
-	}
-
 	public virtual void SetColor(Color c)
 	{
 		color = c;

@@ -10,10 +10,7 @@ namespace UnityEngine
 	{
 		Default = 0,
 		Once = 1,
-		Clamp = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
+		Loop = 2
 	}
 
 	public enum PlayMode
@@ -33,19 +30,11 @@ namespace UnityEngine
 		public string name;
 		public AnimationClip clip;
 		public float time;
-		public float speed = 1f;
-		public float weight;
 		public int layer;
 		public bool enabled;
 		public WrapMode wrapMode;
 
 		public float length { get { return clip != null ? clip.length : 0f; } }
-
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
 
 		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 	}
@@ -54,7 +43,6 @@ namespace UnityEngine
 	{
 		[System.NonSerialized] List<AnimationState> states = new List<AnimationState>();
 		public AnimationClip clip;
-		public WrapMode wrapMode;
 
 		/// Adds (or replaces) the named clip; the first clip added becomes the default clip.
 		public void AddClip(AnimationClip clip, string newName)
@@ -69,13 +57,6 @@ namespace UnityEngine
 
 		public void RemoveClip(string clipName) { states.RemoveAll(s => s.name == clipName); }
 
-		public AnimationClip GetClip(string name)
-		{
-			AnimationState s = this[name];
-			return s != null ? s.clip : null;
-		}
-
-		public int GetClipCount() { return states.Count; }
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
@@ -117,37 +98,16 @@ namespace UnityEngine
 				state.time = 0f;
 			}
 			state.enabled = true;
-			state.weight = 1f;
 			return true;
 		}
 
-		public void CrossFade(string animation) { Play(animation, PlayMode.StopSameLayer); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation, PlayMode.StopSameLayer); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 
 		public void Stop()
 		{
 			foreach (AnimationState s in states)
 			{
 				s.enabled = false;
-				s.time = 0f;
-			}
-		}
-
-		public void Stop(string name)
-		{
-			AnimationState s = this[name];
-			if (s != null)
-			{
-				s.enabled = false;
-				s.time = 0f;
-			}
-		}
-
-		public void Rewind()
-		{
-			foreach (AnimationState s in states)
-			{
 				s.time = 0f;
 			}
 		}
@@ -169,17 +129,11 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				s.time += dt * s.speed;
-				WrapMode mode = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
-				bool ends = mode == WrapMode.Default || mode == WrapMode.Once;
-				if (ends && (s.time >= s.length || s.time < 0f))
+				s.time += dt;
+				if (s.wrapMode != WrapMode.Loop && s.time >= s.length)
 				{
 					s.enabled = false;
 					s.time = 0f;
-				}
-				else if (mode == WrapMode.ClampForever)
-				{
-					s.time = Mathf.Clamp(s.time, 0f, s.length);
 				}
 			}
 		}

@@ -11,62 +11,27 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		[System.NonSerialized] bool playing;
-		[System.NonSerialized] bool paused;
 		[System.NonSerialized] float startedAt;
-		[System.NonSerialized] float pausedAt;
 
 		public bool isPlaying
 		{
-			get { return playing && !paused && clip != null && (loop || clip.length <= 0f || time < clip.length); }
+			get { return playing && clip != null && (loop || clip.length <= 0f || (float)Time.realNow - startedAt < clip.length); }
 		}
 
-		/// Seconds into the clip.
-		public float time { get { return playing ? (paused ? pausedAt : Time.realtimeSinceStartup - startedAt) * pitch : 0f; } }
-
-		/// Plays the clip from its start (or resumes it after Pause); a source without a clip plays nothing.
+		/// Plays the clip from its start; a source without a clip plays nothing.
 		public void Play()
 		{
-			if (clip == null)
-			{
-				playing = false;
-				return;
-			}
-			if (playing && paused)
-			{
-				startedAt = Time.realtimeSinceStartup - pausedAt;
-			}
-			else
-			{
-				startedAt = Time.realtimeSinceStartup;
-			}
-			playing = true;
-			paused = false;
+			playing = clip != null;
+			startedAt = (float)Time.realNow;
 		}
 
-		public void Stop()
-		{
-			playing = false;
-			paused = false;
-		}
-
-		public void Pause()
-		{
-			if (playing && !paused)
-			{
-				pausedAt = Time.realtimeSinceStartup - startedAt;
-				paused = true;
-			}
-		}
+		public void Stop() { playing = false; }
 
 		/// Plays a clip over whatever the source plays; it does not change the source's own clip or state.
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
-
-		/// The last clip PlayOneShot played, for the host to see.
-		[System.NonSerialized] public AudioClip lastOneShot;
+		public void PlayOneShot(AudioClip clip, float volumeScale)
+		{
+		}
 	}
 }

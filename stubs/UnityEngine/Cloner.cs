@@ -9,25 +9,15 @@ namespace UnityEngine
 {
 	static class Cloner
 	{
-		/// Copies the original's whole object (or, for an asset that is no GameObject, the asset) into the
-		/// scene and returns the copy of the original; the copy's scripts get Awake when it is active.
-		internal static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
+		/// Copies the original object (the game copies only whole objects) with its children into the scene
+		/// and returns the copy; the copy's scripts get Awake when it is active.
+		internal static GameObject Clone(Object original)
 		{
 			if (!Object.Alive(original))
 			{
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			}
-			GameObject source = original as GameObject;
-			if (source == null && original is Component)
-			{
-				source = ((Component)original).gameObject;
-			}
-			if (source == null)
-			{
-				Object copy = original.ShallowCopy();
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+			GameObject source = (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			List<GameObject> made = new List<GameObject>();
@@ -47,11 +37,6 @@ namespace UnityEngine
 				CopyFields(pair.Key, pair.Value, map);
 				pair.Value.CopiedFrom(pair.Key);
 			}
-			if (place)
-			{
-				root.transform.position = position;
-				root.transform.rotation = rotation;
-			}
 			foreach (GameObject go in made)
 			{
 				go.inScene = true;
@@ -59,7 +44,7 @@ namespace UnityEngine
 			}
 			Engine.version++;
 			Engine.Wake(made);
-			return map[original];
+			return root;
 		}
 
 		static GameObject CopyObject(Transform from, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs, List<GameObject> made)

@@ -30,7 +30,7 @@ namespace UnityEngine
 		public abstract Bounds bounds { get; }
 
 		/// The first point where the ray enters the shape (none when it starts inside, as in the engine).
-		internal abstract bool Hit(Ray ray, out float distance, out Vector3 normal);
+		internal abstract bool Hit(Ray ray, out float distance);
 
 		internal static float MaxAbs(float a, float b) { return Math.Max(Math.Abs(a), Math.Abs(b)); }
 	}
@@ -56,20 +56,19 @@ namespace UnityEngine
 			}
 		}
 
-		internal override bool Hit(Ray ray, out float distance, out Vector3 normal)
+		internal override bool Hit(Ray ray, out float distance)
 		{
 			Vector3 a, b;
 			float r;
 			Segment(out a, out b, out r);
 			distance = float.PositiveInfinity;
-			normal = Vector3.zero;
 			Vector3 o = ray.origin, d = ray.direction;
 			if (Shapes.SegmentDistance(o, o, a, b) < r)
 			{
 				return false;
 			}
-			Shapes.RaySphere(o, d, a, r, ref distance, ref normal);
-			Shapes.RaySphere(o, d, b, r, ref distance, ref normal);
+			Shapes.RaySphere(o, d, a, r, ref distance);
+			Shapes.RaySphere(o, d, b, r, ref distance);
 			Vector3 axis = b - a;
 			float len = axis.magnitude;
 			if (len > 1e-6f)
@@ -86,7 +85,6 @@ namespace UnityEngine
 					if (t >= 0f && t < distance && along >= 0f && along <= len)
 					{
 						distance = t;
-						normal = (o + d * t - (a + u * along)).normalized;
 					}
 				}
 			}
@@ -104,21 +102,19 @@ namespace UnityEngine
 		}
 	}
 
+	/// Upright: along its transform's y axis.
 	public class CapsuleCollider : RoundCollider
 	{
 		public float height = 2f;
-		/// The axis of the capsule: 0 x, 1 y, 2 z.
-		public int direction = 1;
 
 		internal override void Segment(out Vector3 a, out Vector3 b, out float r)
 		{
 			Vector3 s = transform.lossyScale;
-			Vector3 axis = direction == 0 ? Vector3.right : direction == 2 ? Vector3.forward : Vector3.up;
-			float along = Math.Abs(s[direction]);
-			r = radius * MaxAbs(s[(direction + 1) % 3], s[(direction + 2) % 3]);
+			float along = Math.Abs(s.y);
+			r = radius * MaxAbs(s.z, s.x);
 			float half = Math.Max(0f, height * along * 0.5f - r);
 			Vector3 c = transform.TransformPoint(center);
-			Vector3 w = transform.rotation * axis;
+			Vector3 w = transform.rotation * Vector3.up;
 			a = c - w * half;
 			b = c + w * half;
 		}
@@ -165,7 +161,7 @@ namespace UnityEngine
 			return (local - clamped).magnitude;
 		}
 
-		internal override bool Hit(Ray ray, out float distance, out Vector3 normal)
+		internal override bool Hit(Ray ray, out float distance)
 		{
 			Vector3 c, half;
 			Quaternion rot;
@@ -173,10 +169,7 @@ namespace UnityEngine
 			Quaternion inv = Quaternion.Inverse(rot);
 			Vector3 o = inv * (ray.origin - c), d = inv * ray.direction;
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			int axis = 0;
-			float sign = 1f;
 			distance = 0f;
-			normal = Vector3.zero;
 			for (int i = 0; i < 3; i++)
 			{
 				if (Math.Abs(d[i]) < 1e-9f)
@@ -197,8 +190,6 @@ namespace UnityEngine
 				if (t1 > tmin)
 				{
 					tmin = t1;
-					axis = i;
-					sign = d[i] > 0f ? -1f : 1f;
 				}
 				tmax = Math.Min(tmax, t2);
 			}
@@ -206,10 +197,7 @@ namespace UnityEngine
 			{
 				return false;
 			}
-			Vector3 n = Vector3.zero;
-			n[axis] = sign;
 			distance = tmin;
-			normal = rot * n;
 			return true;
 		}
 	}
@@ -217,7 +205,7 @@ namespace UnityEngine
 	/// Geometry shared by the colliders.
 	static class Shapes
 	{
-		internal static void RaySphere(Vector3 o, Vector3 d, Vector3 c, float r, ref float best, ref Vector3 normal)
+		internal static void RaySphere(Vector3 o, Vector3 d, Vector3 c, float r, ref float best)
 		{
 			Vector3 m = o - c;
 			float b = Vector3.Dot(m, d), disc = b * b - (Vector3.Dot(m, m) - r * r);
@@ -229,7 +217,6 @@ namespace UnityEngine
 			if (t >= 0f && t < best)
 			{
 				best = t;
-				normal = (o + d * t - c).normalized;
 			}
 		}
 
@@ -316,12 +303,6 @@ namespace UnityEngine
 		public Vector3 extents { get { return size * 0.5f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 lo = min, hi = max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
 
 		public bool Intersects(Bounds other)
 		{

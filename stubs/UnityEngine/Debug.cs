@@ -4,18 +4,11 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Write(message); }
-		public static void Log(object message, Object context) { Write(message); }
 		public static void LogWarning(object message) { Write(message); }
-		public static void LogWarning(object message, Object context) { Write(message); }
 		public static void LogError(object message) { Write(message); }
-		public static void LogError(object message, Object context) { Write(message); }
 
 		/// The engine draws this line only in the editor's scene view; a player shows nothing.
 		public static void DrawRay(Vector3 start, Vector3 dir)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color)
 		{
 		}
 

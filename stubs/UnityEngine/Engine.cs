@@ -18,15 +18,8 @@ namespace UnityEngine
 		public static Dictionary<string, int> ScriptOrder = new Dictionary<string, int>();
 		public static List<string> GuiShown = new List<string>();
 		public static Action<string> LogSink = Console.WriteLine;
-		/// Assets that Resources.Load finds, by path.
-		public static Dictionary<string, Object> ResourceAssets = new Dictionary<string, Object>();
-		/// Values that Input.GetAxis returns, by axis name (0 when absent).
-		public static Dictionary<string, float> Axes = new Dictionary<string, float>();
-		/// The touches Input reports (none unless the host adds some).
-		public static List<Touch> Touches = new List<Touch>();
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static int version;
 		internal static bool inFrame;
 		internal static bool inFixed;
@@ -41,8 +34,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<string> sceneOrder = new List<string>();
 		static readonly List<GameObject> assets = new List<GameObject>();
-		static readonly List<Object> toDestroy = new List<Object>();
-		static readonly List<KeyValuePair<float, Object>> timedDestroy = new List<KeyValuePair<float, Object>>();
+		static readonly List<GameObject> toDestroy = new List<GameObject>();
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 		static HashSet<KeyCode> keysPending = new HashSet<KeyCode>();
 		static List<string> clicksPending = new List<string>();
@@ -61,9 +53,7 @@ namespace UnityEngine
 			}
 			objects.Clear();
 			assets.Clear();
-			coroutines.Clear();
 			toDestroy.Clear();
-			timedDestroy.Clear();
 			scenes.Clear();
 			sceneOrder.Clear();
 			CurrentScene = null;
@@ -78,16 +68,9 @@ namespace UnityEngine
 			typedPending.Clear();
 			typedNow.Clear();
 			GuiShown.Clear();
-			ResourceAssets.Clear();
-			Axes.Clear();
-			Touches.Clear();
 			Time.Reset();
 			Random.seed = 0;
-			Screen.width = 800;
-			Screen.height = 480;
-			Screen.sleepTimeout = -2f;
 			GUI.enabled = true;
-			GUI.skin = null;
 			LightmapSettings.lightmaps = new LightmapData[0];
 			Physics.Reset();
 			version++;
@@ -131,9 +114,9 @@ namespace UnityEngine
 			}
 		}
 
-		/// One frame: input, time, Start, fixed steps (FixedUpdate and physics), Update, coroutines,
-		/// animation, LateUpdate, OnGUI, then the frame's destroys and a level load asked for during it.
-		public static void Frame()
+		/// One frame: input, time, Start, fixed steps (FixedUpdate and physics), Update, animation,
+		/// LateUpdate, OnGUI, then the frame's destroys and a level load asked for during it.
+		static void Frame()
 		{
 			inFrame = true;
 			keysBefore = keysNow;
@@ -161,18 +144,6 @@ namespace UnityEngine
 					inFixed = false;
 				}
 				CallAll("Update");
-				foreach (Coroutine c in coroutines.ToArray())
-				{
-					if (!Alive(c.owner) || !c.owner.gameObject.active)
-					{
-						c.done = true;
-					}
-					if (c.lastFrame != Time.frameCount)
-					{
-						c.Step();
-					}
-				}
-				coroutines.RemoveAll(c => c.done);
 				foreach (GameObject go in objects.ToArray())
 				{
 					Animation anim = go.active && !go.destroyed ? go.GetComponent<Animation>() : null;
@@ -189,21 +160,12 @@ namespace UnityEngine
 					if (Runs(mb) && Method(mb.GetType(), "OnGUI", 0) != null)
 					{
 						GUI.enabled = true;
-						GUI.skin = null;
 						Call(mb, "OnGUI");
 					}
 				}
-				foreach (KeyValuePair<float, Object> t in timedDestroy.ToArray())
+				foreach (GameObject go in toDestroy.ToArray())
 				{
-					if (Time.time >= t.Key)
-					{
-						timedDestroy.Remove(t);
-						toDestroy.Add(t.Value);
-					}
-				}
-				foreach (Object o in toDestroy.ToArray())
-				{
-					DestroyNow(o);
+					DestroyNow(go);
 				}
 				toDestroy.Clear();
 			}
@@ -261,9 +223,7 @@ namespace UnityEngine
 					}
 				}
 				toDestroy.Clear();
-				timedDestroy.Clear();
 				CurrentScene = name;
-				Time.LevelLoaded();
 				building = true;
 				try
 				{
@@ -290,9 +250,6 @@ namespace UnityEngine
 				loading = false;
 			}
 		}
-
-		internal static int LevelIndex(string name) { return sceneOrder.IndexOf(name); }
-		internal static string LevelName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null; }
 
 		internal static void Register(GameObject go)
 		{
@@ -348,7 +305,7 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour mb in list.OrderBy(Order).ToList())
 			{
-				if (!mb.awoken && Alive(mb) && mb.gameObject.active)
+				if (!mb.awoken && Object.Alive(mb) && mb.gameObject.active)
 				{
 					mb.awoken = true;
 					Call(mb, "Awake");
@@ -383,11 +340,7 @@ namespace UnityEngine
 			if (!mb.started)
 			{
 				mb.started = true;
-				object result = Call(mb, "Start");
-				if (result is System.Collections.IEnumerator)
-				{
-					mb.StartCoroutine((System.Collections.IEnumerator)result);
-				}
+				Call(mb, "Start");
 			}
 		}
 
@@ -438,10 +391,13 @@ namespace UnityEngine
 			return found;
 		}
 
-		static object Call(MonoBehaviour mb, string method)
+		static void Call(MonoBehaviour mb, string method)
 		{
 			MethodInfo m = Method(mb.GetType(), method, 0);
-			return m == null ? null : Invoke(m, mb, null);
+			if (m != null)
+			{
+				Invoke(m, mb, null);
+			}
 		}
 
 		/// SendMessage's call: false when the script has no such method.
@@ -464,74 +420,42 @@ namespace UnityEngine
 		}
 
 		/// Runs a script's method; an exception is logged and the loop goes on, as the engine does.
-		static object Invoke(MethodInfo m, object target, object[] args)
+		static void Invoke(MethodInfo m, object target, object[] args)
 		{
 			try
 			{
-				return m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
+				m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
 			}
 			catch (Exception e)
 			{
-				LogException(e);
-				return null;
+				string trace = e.StackTrace ?? "";
+				int nl = trace.IndexOf('\n');
+				Debug.LogError(e.GetType().Name + ": " + e.Message + " " + (nl > 0 ? trace.Substring(0, nl) : trace).Trim());
 			}
 		}
 
-		internal static void LogException(Exception e)
+		/// At the end of the current frame, at once outside a frame.
+		internal static void Destroy(GameObject go)
 		{
-			string trace = e.StackTrace ?? "";
-			int nl = trace.IndexOf('\n');
-			Debug.LogError(e.GetType().Name + ": " + e.Message + " " + (nl > 0 ? trace.Substring(0, nl) : trace).Trim());
-		}
-
-		internal static void Destroy(Object obj, float t)
-		{
-			if ((object)obj == null)
+			if ((object)go == null)
 			{
 				return;
 			}
-			if (t > 0f)
+			if (inFrame)
 			{
-				timedDestroy.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
-			}
-			else if (inFrame)
-			{
-				toDestroy.Add(obj);
+				toDestroy.Add(go);
 			}
 			else
 			{
-				DestroyNow(obj);
+				DestroyNow(go);
 			}
 		}
 
-		/// Removes the object (with its children) or component now, calling OnDestroy on woken scripts.
-		internal static void DestroyNow(Object obj)
+		/// Removes the object with its children now, calling OnDestroy on woken scripts.
+		static void DestroyNow(GameObject go)
 		{
-			if (!Alive(obj))
+			if (!Object.Alive(go))
 			{
-				return;
-			}
-			Component comp = obj as Component;
-			if (comp is Transform)
-			{
-				Debug.LogError("Destroying the transform component is not allowed");
-				return;
-			}
-			if (comp != null)
-			{
-				if (comp is MonoBehaviour && ((MonoBehaviour)comp).awoken)
-				{
-					Call((MonoBehaviour)comp, "OnDestroy");
-				}
-				comp.destroyed = true;
-				comp.gameObject.components.Remove(comp);
-				version++;
-				return;
-			}
-			GameObject go = obj as GameObject;
-			if (go == null)
-			{
-				obj.destroyed = true;
 				return;
 			}
 			List<GameObject> all = new List<GameObject>();
@@ -564,8 +488,6 @@ namespace UnityEngine
 				c.destroyed = true;
 			}
 		}
-
-		internal static bool Alive(Object o) { return (object)o != null && !o.destroyed; }
 
 		internal static bool GuiButton(string caption)
 		{

@@ -9,29 +9,17 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		static GUISkin currentSkin;
-		static readonly GUISkin defaultSkin = new GUISkin { name = "Default" };
-
 		/// Reset to true before each script's OnGUI, as the engine does; a disabled control takes no input.
 		public static bool enabled = true;
 
-		public static GUISkin skin
-		{
-			get { return currentSkin ?? defaultSkin; }
-			set { currentSkin = value; }
-		}
+		/// The game sets it; nothing is drawn with it.
+		public static GUISkin skin;
 
 		public static bool Button(Rect position, string text) { return Engine.GuiButton(text); }
 
 		/// An image button: its caption is the texture's name.
 		public static bool Button(Rect position, Texture image) { return Engine.GuiButton(image != null ? image.name : ""); }
 		public static string TextField(Rect position, string text) { return Engine.GuiTextField(text); }
-
-		public static string TextField(Rect position, string text, int maxLength)
-		{
-			string typed = Engine.GuiTextField(text);
-			return typed.Length > maxLength ? typed.Substring(0, maxLength) : typed;
-		}
 
 		public static void Label(Rect position, string text) { Engine.GuiShown.Add(text); }
 

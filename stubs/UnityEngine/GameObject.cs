@@ -28,16 +28,6 @@ namespace UnityEngine
 			Engine.Register(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-			{
-				AddComponent(t);
-			}
-		}
-
-		public GameObject gameObject { get { return this; } }
-
 		/// Unity 3's own flag of the object; making an object active wakes its scripts that have not had Awake.
 		public bool active
 		{
@@ -75,8 +65,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		internal void Attach(Component c)
 		{
 			c.owner = this;
@@ -86,12 +74,7 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component
 		{
-			return (T)AddComponent(typeof(T));
-		}
-
-		public Component AddComponent(Type componentType)
-		{
-			Component c = (Component)Activator.CreateInstance(componentType, true);
+			T c = (T)Activator.CreateInstance(typeof(T), true);
 			Attach(c);
 			if (c is MonoBehaviour && isActive)
 			{
@@ -114,46 +97,19 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-		public Component GetComponent(string type)
+		public T[] GetComponents<T>() { return (T[])(object)Gather(typeof(T), false); }
+
+		public T GetComponentInChildren<T>()
 		{
-			foreach (Component c in components)
-			{
-				if (c.GetType().Name == type && !c.destroyed)
-				{
-					return c;
-				}
-			}
-			return null;
+			Component[] all = Gather(typeof(T), true);
+			return all.Length > 0 ? (T)(object)all[0] : default(T);
 		}
 
-		public Component[] GetComponents(Type type) { return Gather(type, false, false); }
-		public T[] GetComponents<T>() { return (T[])(object)Gather(typeof(T), false, false); }
+		public T[] GetComponentsInChildren<T>() { return (T[])(object)Gather(typeof(T), true); }
 
-		public Component GetComponentInChildren(Type type)
-		{
-			Component[] all = Gather(type, true, false);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			return Gather(type, true, includeInactive);
-		}
-
-		public Component[] GetComponentsInChildren(Type type) { return Gather(type, true, false); }
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			return (T[])(object)Gather(typeof(T), true, includeInactive);
-		}
-
-		public T[] GetComponentsInChildren<T>() { return (T[])(object)Gather(typeof(T), true, false); }
-
-		/// The components of the type on this object (first) and, when asked, its children depth first,
-		/// in an array of that element type; inactive objects only when includeInactive.
-		Component[] Gather(Type type, bool children, bool includeInactive)
+		/// The components of the type on this object (first) and, when asked, its active children depth
+		/// first, in an array of that element type.
+		Component[] Gather(Type type, bool children)
 		{
 			List<GameObject> objects = new List<GameObject>();
 			if (children)
@@ -167,7 +123,7 @@ namespace UnityEngine
 			List<Component> found = new List<Component>();
 			foreach (GameObject go in objects)
 			{
-				if (children && !includeInactive && !go.isActive)
+				if (children && !go.isActive)
 				{
 					continue;
 				}
@@ -188,13 +144,6 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		/// Calls the method (public or not, with no parameter or one) on every script of the object.
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -243,8 +192,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's Input: the keys the host presses (Engine.PressKey, held for one frame),
-// axes the host sets (Engine.Axes) and touches it adds (Engine.Touches).
+// Stand-in for the Unity engine's Input: the keys the host presses (Engine.PressKey, held for one frame).
 namespace UnityEngine
 {
 	public static class Input
@@ -7,51 +6,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return Engine.keysNow.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return Engine.keysNow.Contains(key) && !Engine.keysBefore.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !Engine.keysNow.Contains(key) && Engine.keysBefore.Contains(key); }
-		public static bool anyKey { get { return Engine.keysNow.Count > 0; } }
-
-		public static bool anyKeyDown
-		{
-			get
-			{
-				foreach (KeyCode k in Engine.keysNow)
-				{
-					if (!Engine.keysBefore.Contains(k))
-					{
-						return true;
-					}
-				}
-				return false;
-			}
-		}
-
-		public static float GetAxis(string axisName)
-		{
-			float v;
-			return Engine.Axes.TryGetValue(axisName, out v) ? v : 0f;
-		}
-
-		public static int touchCount { get { return Engine.Touches.Count; } }
-		public static Touch[] touches { get { return Engine.Touches.ToArray(); } }
-		public static Touch GetTouch(int index) { return Engine.Touches[index]; }
-	}
-
-	public enum TouchPhase
-	{
-		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled
-	}
-
-	public struct Touch
-	{
-		public int fingerId;
-		public Vector2 position;
-		public Vector2 deltaPosition;
-		public float deltaTime;
-		public int tapCount;
-		public TouchPhase phase;
 	}
 
 	public enum KeyCode

@@ -19,7 +19,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public int GetInstanceID() { return id; }
 		internal static bool Alive(Object o) { return (object)o != null && !o.destroyed; }
 		public static implicit operator bool(Object o) { return Alive(o); }
 
@@ -38,25 +37,11 @@ namespace UnityEngine
 		public override int GetHashCode() { return id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Clone(original, false, Vector3.zero, Quaternion.identity);
-		}
+		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)(Object)Cloner.Clone(original); }
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Clone(original, true, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Cloner.Clone(original, false, Vector3.zero, Quaternion.identity);
-		}
-
-		/// Destroys at the end of the current frame (at once outside a frame), or after t seconds.
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+		/// Destroys at the end of the current frame (at once outside a frame); the game destroys only whole objects.
+		public static void Destroy(GameObject obj) { Engine.Destroy(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -77,7 +62,7 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 
-		/// The active scene objects (or their components) of the type, in an array of that element type.
+		/// The components of the type on active scene objects, in an array of that element type.
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -87,10 +72,6 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				if (type.IsInstanceOfType(go))
-				{
-					found.Add(go);
-				}
 				foreach (Component c in go.components)
 				{
 					if (type.IsInstanceOfType(c) && !c.destroyed)
@@ -98,10 +79,6 @@ namespace UnityEngine
 						found.Add(c);
 					}
 				}
-			}
-			if (!typeof(Object).IsAssignableFrom(type))
-			{
-				return found.ToArray();
 			}
 			Array result = Array.CreateInstance(type, found.Count);
 			for (int i = 0; i < found.Count; i++)
@@ -112,12 +89,5 @@ namespace UnityEngine
 		}
 
 		public static Object[] FindSceneObjectsOfType(Type type) { return FindObjectsOfType(type); }
-
-		internal Object ShallowCopy()
-		{
-			Object copy = (Object)MemberwiseClone();
-			copy.id = ++lastId;
-			return copy;
-		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Physics, Ray, RaycastHit, Rigidbody, Collision and LayerMask: raycasts
+// Stand-in for the Unity engine's Physics, Ray, RaycastHit, Rigidbody and Collision: raycasts
 // against the enabled colliders of active objects, and in each fixed step rigidbody velocity and the
 // trigger messages (OnTriggerEnter/Stay/Exit) of colliders touching a trigger. No solid collision response.
 using System.Collections.Generic;
@@ -8,7 +8,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = ~0;
 
 		static readonly HashSet<long> ignored = new HashSet<long>();
 		static Dictionary<long, Collider[]> touching = new Dictionary<long, Collider[]>();
@@ -61,23 +60,6 @@ namespace UnityEngine
 			return found;
 		}
 
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Raycast(ray, out hit, distance, layerMask);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
-		}
-
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			return RaycastAll(new Ray(origin, direction), distance, layerMask);
@@ -94,10 +76,9 @@ namespace UnityEngine
 			foreach (Collider c in Colliders())
 			{
 				float t;
-				Vector3 normal;
-				if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Hit(ray, out t, out normal) && t <= distance)
+				if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Hit(ray, out t) && t <= distance)
 				{
-					hits.Add(new RaycastHit { point = ray.GetPoint(t), normal = normal, distance = t, collider = c });
+					hits.Add(new RaycastHit { point = ray.GetPoint(t), distance = t, collider = c });
 				}
 			}
 			return hits.ToArray();
@@ -129,7 +110,7 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.objects.ToArray())
 			{
 				Rigidbody rb = go.active && !go.destroyed ? go.rigidbody : null;
-				if (rb != null && !rb.isKinematic && !rb.IsSleeping())
+				if (rb != null && !rb.IsSleeping())
 				{
 					go.transform.position += rb.velocity * dt;
 				}
@@ -203,24 +184,20 @@ namespace UnityEngine
 		}
 
 		public Vector3 GetPoint(float distance) { return origin + dir * distance; }
-		public override string ToString() { return "Origin: " + origin + ", Dir: " + dir; }
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
 		public float distance;
 		public Collider collider;
 
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public class Rigidbody : Component
 	{
 		public float mass = 1f;
-		public bool isKinematic;
 		Vector3 currentVelocity;
 		[System.NonSerialized] bool sleeping;
 
@@ -240,24 +217,11 @@ namespace UnityEngine
 			currentVelocity = Vector3.zero;
 		}
 
-		public void WakeUp() { sleeping = false; }
 		public bool IsSleeping() { return sleeping; }
 	}
 
 	/// Handed to OnCollisionEnter handlers; the stand-in simulates no solid contacts, so none are sent.
 	public class Collision
 	{
-	}
-
-	public struct LayerMask
-	{
-		public int value;
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-
-		public static implicit operator LayerMask(int intVal)
-		{
-			return new LayerMask { value = intVal };
-		}
 	}
 }

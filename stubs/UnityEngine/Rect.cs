@@ -1,31 +1,15 @@
-// Stand-in for the Unity engine's Rect: a screen rectangle (x, y, width, height).
+// Stand-in for the Unity engine's Rect: a screen rectangle; only its size is read back.
 namespace UnityEngine
 {
 	public struct Rect
 	{
-		public float x;
-		public float y;
 		public float width;
 		public float height;
 
 		public Rect(float left, float top, float width, float height)
 		{
-			x = left;
-			y = top;
 			this.width = width;
 			this.height = height;
-		}
-
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
-		public float yMax { get { return y + height; } }
-		public Vector2 center { get { return new Vector2(x + width * 0.5f, y + height * 0.5f); } }
-		public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
-
-		public override string ToString()
-		{
-			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
 		}
 	}
 }

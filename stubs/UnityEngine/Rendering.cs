@@ -5,23 +5,18 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public int width;
-		public int height;
 	}
 
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height)
 		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 
 		public Material()
 		{
@@ -31,7 +26,6 @@ namespace UnityEngine
 		{
 			name = source.name;
 			color = source.color;
-			mainTexture = source.mainTexture;
 		}
 	}
 
@@ -71,15 +65,13 @@ namespace UnityEngine
 
 	public class ParticleEmitter : Component
 	{
-		public bool enabled = true;
 		/// Whether it emits particles continuously.
 		public bool emit;
-		/// How many times Emit was called (for the host to read).
-		[System.NonSerialized] public int emitCount;
 
 		/// Emits a burst of particles at once.
-		public void Emit() { emitCount++; }
-		public void Emit(int count) { emitCount++; }
+		public void Emit()
+		{
+		}
 	}
 
 	public sealed class LightmapData

@@ -7,8 +7,8 @@ namespace UnityEngine
 		static float frameDelta;
 		static double now;
 		static double fixedNow;
-		static double realNow;
-		static double levelStart;
+		/// Unscaled seconds since the start, for the audio stand-in.
+		internal static double realNow;
 
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
@@ -18,17 +18,13 @@ namespace UnityEngine
 		/// The frame's scaled step; inside FixedUpdate the fixed step, as the engine reports it there.
 		public static float deltaTime { get { return Engine.inFixed ? fixedDeltaTime : frameDelta; } }
 		public static float time { get { return (float)(Engine.inFixed ? fixedNow : now); } }
-		public static float fixedTime { get { return (float)fixedNow; } }
-		public static float realtimeSinceStartup { get { return (float)realNow; } }
-		public static float timeSinceLevelLoad { get { return (float)(now - levelStart); } }
 
 		internal static void Reset()
 		{
 			frameDelta = 0f;
-			now = fixedNow = realNow = levelStart = 0.0;
+			now = fixedNow = realNow = 0.0;
 			frameCount = 0;
 			timeScale = 1f;
-			fixedDeltaTime = 0.02f;
 		}
 
 		internal static void BeginFrame(float step)
@@ -39,12 +35,10 @@ namespace UnityEngine
 			realNow += step;
 		}
 
-		internal static void LevelLoaded() { levelStart = now; }
-
 		/// Moves the fixed clock one step when it is behind the scaled time; false when it has caught up.
 		internal static bool NextFixedStep()
 		{
-			if (fixedDeltaTime <= 0f || fixedNow + fixedDeltaTime > now + 1e-6)
+			if (fixedNow + fixedDeltaTime > now + 1e-6)
 			{
 				return false;
 			}
