@@ -8,7 +8,6 @@ public class UIProgressBar : AutoSpriteControlBase
 
 	public float Value
 	{
-		get { return val; }
 		set { val = Mathf.Clamp01(value); }
 	}
 

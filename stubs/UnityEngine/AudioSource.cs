@@ -28,10 +28,5 @@ namespace UnityEngine
 		}
 
 		public void Stop() { playing = false; }
-
-		/// Plays a clip over whatever the source plays; it does not change the source's own clip or state.
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-		}
 	}
 }

@@ -120,15 +120,15 @@ namespace UnityEngine
 		}
 	}
 
+	/// Centred on its transform.
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
 		internal void Box(out Vector3 c, out Quaternion rot, out Vector3 half)
 		{
 			Vector3 s = transform.lossyScale;
-			c = transform.TransformPoint(center);
+			c = transform.position;
 			rot = transform.rotation;
 			half = new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)) * 0.5f;
 		}

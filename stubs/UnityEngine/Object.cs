@@ -43,18 +43,8 @@ namespace UnityEngine
 		/// Destroys at the end of the current frame (at once outside a frame); the game destroys only whole objects.
 		public static void Destroy(GameObject obj) { Engine.Destroy(obj); }
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject;
-			if (go == null && target is Component)
-			{
-				go = ((Component)target).gameObject;
-			}
-			if (go != null)
-			{
-				go.transform.root.gameObject.kept = true;
-			}
-		}
+		/// Keeps the script's whole object (from its root) over level loads; the game keeps only scripts.
+		public static void DontDestroyOnLoad(Component target) { target.transform.root.gameObject.kept = true; }
 
 		public static Object FindObjectOfType(Type type)
 		{

@@ -26,26 +26,13 @@ namespace UnityEngine
 
 		public static void IgnoreCollision(Collider collider1, Collider collider2)
 		{
-			IgnoreCollision(collider1, collider2, true);
-		}
-
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
-		{
-			if (collider1 == null || collider2 == null)
-			{
-				return;
-			}
-			if (ignore)
+			if (collider1 != null && collider2 != null)
 			{
 				ignored.Add(Key(collider1, collider2));
 			}
-			else
-			{
-				ignored.Remove(Key(collider1, collider2));
-			}
 		}
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
 			bool found = false;
@@ -60,13 +47,13 @@ namespace UnityEngine
 			return found;
 		}
 
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask = DefaultRaycastLayers)
 		{
 			return RaycastAll(new Ray(origin, direction), distance, layerMask);
 		}
 
 		/// Every collider the ray enters within the distance, in scene order (not sorted).
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
 			if (ray.direction.sqrMagnitude < 1e-12f)
