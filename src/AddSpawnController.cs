@@ -1,7 +1,7 @@
 /*
  * Spawns a boss's adds through EnemyManager. Each add comes in by the entry route whose door is
  * closest to the given room (any route when the room is not found), the adds following the path
- * clockwise and counter-clockwise in turn.
+ * clockwise and counter-clockwise in turn, each add raising the wave's kill target.
  */
 using UnityEngine;
 
@@ -45,6 +45,9 @@ public class AddSpawnController : MonoBehaviour
 			}
 		}
 
-		enemyManager.ActivateEnemy(type, route, spawnedAdds++ % 2);
+		if(enemyManager.ActivateEnemy(type, route, spawnedAdds++ % 2) != null)
+		{
+			LevelSpawnController.WaveControllerInstance.AddOneToMaxText();
+		}
 	}
 }

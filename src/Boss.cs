@@ -170,6 +170,7 @@ public class Boss : BossBase
 	public void Death()
 	{
 		fsm.ChangeState("Death");
+		LevelSpawnController.WaveControllerInstance.AddKill();
 		audioManager.PlayPackage("BossDeath", audio);
 		LevelSpawnController.PlayerInformationInstance.SpeakFrase("GOT THAT BASTARD!");
 	}

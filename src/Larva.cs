@@ -105,6 +105,7 @@ public class Larva : MonoBehaviour
 	{
 		fsm.ChangeState("Death");
 		alive = false;
+		LevelSpawnController.WaveControllerInstance.AddKill();
 		
 		//disable collider when Larva dies. This eliminates stopping of spit projectiles before Larva animation has ended
 		this.collider.isTrigger = true;

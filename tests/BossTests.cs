@@ -36,6 +36,34 @@ public class BossTests : GameTest
 		Assert.Contains("0/5", Show("WaveKills"));
 	}
 
+	[Fact]
+	public void SpitFallsOnAPlayerInSightSevenUnitsAway()
+	{
+		StartBossWave();
+		Run("move Player 0 1 -5");
+		Log.Clear();
+		Run("frames 300");
+		Assert.Contains("Damage Recieved : 20", Log);
+	}
+
+	[Fact]
+	public void KillsOfTheBossItsLarvaeAndItsAddsReachTheWavesTarget()
+	{
+		EnemyStatus boss = StartBossWave();
+		Run("move Player 5 1 8", "frames 10");
+		for(int i = 0; i < 6; ++i)
+		{
+			boss.HitByBullet(1, 0);
+			Run("frames 1");
+		}
+		Run("frames 600");
+		foreach(EnemyStatus enemy in Engine.SceneObjects().Where(go => go.active).Select(go => go.GetComponent<EnemyStatus>()).Where(e => e != null).ToArray())
+		{
+			enemy.HitByBullet(100000, 0);
+		}
+		Assert.Contains("7/7", Show("WaveKills"));
+	}
+
 	[Theory]
 	[InlineData(0f, -2f, 0)]
 	[InlineData(5f, 8f, 2)]

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Physics, Ray, RaycastHit, Rigidbody and Collision: raycasts
-// against the enabled colliders of active objects, and in each fixed step rigidbody velocity and the
+// against the enabled colliders of active objects, and in each fixed step rigidbody gravity and velocity and the
 // trigger messages (OnTriggerEnter/Stay/Exit) of colliders touching a trigger. No solid collision response.
 using System.Collections.Generic;
 
@@ -8,6 +8,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		static readonly HashSet<long> ignored = new HashSet<long>();
 		static Dictionary<long, Collider[]> touching = new Dictionary<long, Collider[]>();
@@ -91,7 +92,7 @@ namespace UnityEngine
 			return list;
 		}
 
-		/// One fixed step: rigidbodies move by their velocity, then trigger contacts begin, stay or end.
+		/// One fixed step: awake rigidbodies fall and move by their velocity, then trigger contacts begin, stay or end.
 		internal static void Step(float dt)
 		{
 			foreach (GameObject go in Engine.objects.ToArray())
@@ -99,6 +100,10 @@ namespace UnityEngine
 				Rigidbody rb = go.active && !go.destroyed ? go.rigidbody : null;
 				if (rb != null && !rb.IsSleeping())
 				{
+					if (rb.useGravity)
+					{
+						rb.velocity += gravity * dt;
+					}
 					go.transform.position += rb.velocity * dt;
 				}
 			}
@@ -185,6 +190,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public float mass = 1f;
+		public bool useGravity = true;
 		Vector3 currentVelocity;
 		[System.NonSerialized] bool sleeping;
 
