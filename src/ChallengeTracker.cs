@@ -1608,10 +1608,10 @@ public class ChallengeTracker {
             if(notification.notificationType!=NotificationType.Unknown){
 				notifications.Add(notification);
 			}
-            if(!LevelSpawnController.PauseControllerInstance.Paused){
+            if(!LevelSpawnController.PauseControllerInstance.Paused&&!LevelGlobalSettings.NotificationWindowVisible()){
                 HandleNextNotification();
             }else{
-                Debug.Log("Did not handle the next notification cause the game was paused");
+                Debug.Log("Did not handle the next notification cause the game was paused or the window is up");
             }
             LevelGlobalSettings.AddNotification();
         }

@@ -42,7 +42,7 @@ public class EZGuiMessageHandler
 			}
 			else
 			{
-				FadeText.Do(this.text, EZAnimation.ANIM_MODE.By, new Color(0f, 0f, 0f, 0f), EZAnimation.GetInterpolator(EZAnimation.EASING_TYPE.Linear), 1f, 0f, new EZAnimation.CompletionDelegate(this.AnimationTest), new EZAnimation.CompletionDelegate(this.AnimationFadeOutComplete));
+				FadeText.Do(this.text, EZAnimation.ANIM_MODE.By, new Color(-1f, -1f, -1f, -1f), EZAnimation.GetInterpolator(EZAnimation.EASING_TYPE.Linear), 1f, 0f, new EZAnimation.CompletionDelegate(this.AnimationTest), new EZAnimation.CompletionDelegate(this.AnimationFadeOutComplete));
 			}
 		}
 

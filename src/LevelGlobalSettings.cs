@@ -116,6 +116,8 @@ public class LevelGlobalSettings : MonoBehaviour
 	/// </summary>
 	public void Restart()
 	{
+		// A new challenge session: the difficulty is registered again, as ResetState does the wave
+		Difficulty = difficulty;
 		ResetState();
 		pauseMenu.Restart();
 		gameOverMenu.Hide();
@@ -187,6 +189,11 @@ public class LevelGlobalSettings : MonoBehaviour
 		{
 			LevelSpawnController.GlobalLevelInstance.NotificationsWindow.Show(title + "\n" + context, System.Array.IndexOf(NotificationTitles, title));
 		}
+	}
+	
+	public static bool NotificationWindowVisible()
+	{
+		return LevelSpawnController.GlobalLevelInstance != null && LevelSpawnController.GlobalLevelInstance.NotificationsWindow.Visible();
 	}
 	
 	private void NotificationClosed(int result)

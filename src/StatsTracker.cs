@@ -206,11 +206,14 @@ public class StatsTracker
     Dictionary<string, List<string>> stringTotalListeners;
 
     /// <summary>
-    /// Empties only the session table; totals keep growing across sessions.
+    /// Sets only the session values back to 0, keeping their listeners; totals keep growing across sessions.
     /// </summary>
     public void NewSession()
     {
-        sessionStats.Clear();
+        foreach (StatData dat in sessionStats.Values)
+        {
+            dat.val = 0;
+        }
     }
 
     /// <summary>

@@ -53,6 +53,27 @@ public class ChallengeTests : GameTest
 	}
 
 	[Fact]
+	public void TwoChallengesUnlockedByOneKillAreBothShown()
+	{
+		StartLevel();
+		Kill(1, true);
+		Run("frames 20");
+		Assert.Contains("Challenge Unlocked\\nPerform 1000 head shots with Handgun", Show("NotificationsText"));
+		Run("tap NextButton", "frames 20");
+		Assert.Contains("Challenge Unlocked\\nKill 500 zombies with Handgun", Show("NotificationsText"));
+	}
+
+	[Fact]
+	public void SessionAchievementIsCheckedAgainAfterARestart()
+	{
+		LevelSpawnController.Difficulty = 1;
+		StartLevel();
+		Run("tap PauseButton", "frames 2", "tap RestartButton", "frames 15", "tap Yes", "frames 90");
+		Kill(150, false);
+		Assert.True(OpenFeintService.IsUnlocked("1511782"));
+	}
+
+	[Fact]
 	public void HandgunKillsOnEasyEarnRonnyRaygun()
 	{
 		StartLevel();

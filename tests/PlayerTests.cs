@@ -98,6 +98,17 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
+	public void HitMessageFadesOut()
+	{
+		StartLevel();
+		Zombie(-3f, 1000);
+		Player.autoAim.HitSomething(Shot(2f));
+		Run("frames 150");
+		Assert.Contains(Engine.SceneObjects().Where(go => go.name == "HitMessage(Clone)").Select(go => EZInput.Describe(go)),
+			text => text.Contains("\"HEADSHOT\", color (1, 1, 1, 0)"));
+	}
+
+	[Fact]
 	public void ReloadButtonTapReloadsAndSwipeSkipsWeaponsNotClaimed()
 	{
 		StartLevel();
