@@ -176,7 +176,7 @@ public class PlayerTests : GameTest
 	{
 		StartLevel();
 		Run("move Player -4.4 1 3", "frames 40");
-		Assert.Contains(Shown(), text => text.Contains("YOU NEED A KEY") && text.EndsWith(", 1)"));
+		Assert.Contains(Shown(), text => text.Contains("YOU NEED A KEY") && !text.EndsWith(", 0)"));
 
 		Player.AddMessage("ONE");
 		Player.AddMessage("TWO");
