@@ -30,6 +30,9 @@ public class LevelSpawnController : MonoBehaviour
 	public static AudioController AudioControllerInstance;
 	public static AudioManager AudioManagerInstance;
 	
+	// Given back by a restart: the player hides the nailgun when he claims it
+	private static GameObject nailgun;
+	
 	private void Awake()
 	{
 		StartSingeltons();
@@ -44,6 +47,7 @@ public class LevelSpawnController : MonoBehaviour
 		WaveControllerInstance = FindObjectOfType(typeof(WaveController)) as WaveController;
 		AudioControllerInstance = FindObjectOfType(typeof(AudioController)) as AudioController;
 		AudioManagerInstance = FindObjectOfType(typeof(AudioManager)) as AudioManager;
+		nailgun = GameObject.FindGameObjectWithTag("Nailgun");
 		
 		// Only the level scene holds a player
 		if(PlayerInformationInstance == null)
@@ -53,6 +57,8 @@ public class LevelSpawnController : MonoBehaviour
 		
 		SaveData.Init();
 		ChallengeTrackerInstance.Initialize();
+		// A pause controller of the level's own: the last one may still hold the last level's objects
+		PauseControllerInstance = new PauseController();
 		PauseControllerInstance.Restart();
 		
 		GlobalLevelInstance.Init();
@@ -99,5 +105,7 @@ public class LevelSpawnController : MonoBehaviour
 		NavigationInstance.Restart();
 		PlayerInformationInstance.Restart();
 		WaveControllerInstance.Restart();
+		(FindObjectOfType(typeof(SafeOpenYourself)) as SafeOpenYourself).Restart();
+		nailgun.active = true;
 	}
 }

@@ -91,6 +91,30 @@ public class LevelScreensTests : GameTest
 	}
 
 	[Fact]
+	public void RestartGivesBackTheNailgunAndTheSafesRifle()
+	{
+		StartLevel();
+		PlayerInformation player = LevelSpawnController.PlayerInformationInstance;
+		player.Key = 1;
+		Run("move Player -4.2 1 3", "frames 60", "move Player -4 1 -3.5", "frames 5", "move Player 0 1 -2", "frames 5");
+		Assert.True(player.HaveWeapon(PlayerInformation.Weapon.Nailgun));
+		Assert.False(Find("Plane01").renderer.enabled);
+		Run("tap PauseButton", "frames 2", "tap RestartButton", "frames 15", "tap Yes", "frames 90");
+		Assert.True(Find("Plane01").renderer.enabled);
+		Run("move Player -4 1 -3.5", "frames 5");
+		Assert.True(player.HaveWeapon(PlayerInformation.Weapon.Nailgun));
+	}
+
+	[Fact]
+	public void NewGameAfterQuittingFromThePauseMenuPlaysItsFirstWave()
+	{
+		StartLevel();
+		Run("tap PauseButton", "frames 2", "tap QuitToMainButton", "frames 15", "tap Yes", "frames 200");
+		Run("tap NewGame", "frames 5", "tap Easy", "frames 180", "tap SkipButton", "frames 90");
+		Assert.Contains("WAVE 1 START", Show("WaveText"));
+	}
+
+	[Fact]
 	public void QuitToMainSavesTheStatsAndLoadsTheMainMenu()
 	{
 		StartLevel();

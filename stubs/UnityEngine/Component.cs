@@ -1,12 +1,23 @@
 // Stand-in for the Unity engine's Component and Behaviour: parts attached to a GameObject, with the
-// shortcuts to the object's other parts; a Behaviour can be enabled or disabled.
+// shortcuts to the object's other parts; a Behaviour can be enabled or disabled. A destroyed component's
+// gameObject throws MissingReferenceException.
 namespace UnityEngine
 {
 	public class Component : Object
 	{
 		internal GameObject owner;
 
-		public GameObject gameObject { get { return owner; } }
+		public GameObject gameObject
+		{
+			get
+			{
+				if (destroyed)
+				{
+					throw new MissingReferenceException("The " + GetType().Name + " has been destroyed but is still accessed.");
+				}
+				return owner;
+			}
+		}
 		public Transform transform { get { return owner.transform; } }
 
 		public override string name { get { return owner.name; } }
@@ -28,6 +39,13 @@ namespace UnityEngine
 		/// Called on the copy made by Instantiate after its fields were copied, for engine parts that
 		/// keep state of their own (animation clips).
 		internal virtual void CopiedFrom(Component original)
+		{
+		}
+	}
+
+	public class MissingReferenceException : System.Exception
+	{
+		public MissingReferenceException(string message) : base(message)
 		{
 		}
 	}

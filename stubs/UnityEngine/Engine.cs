@@ -213,7 +213,7 @@ namespace UnityEngine
 				List<GameObject> kept = new List<GameObject>();
 				foreach (GameObject go in objects.ToArray())
 				{
-					if (go.transform.root.gameObject.kept)
+					if (go.transform.root.owner.kept)
 					{
 						kept.Add(go);
 					}
