@@ -18,6 +18,19 @@ public class BossTests : GameTest
 		return Find("LarvaKing(Clone)").GetComponent<EnemyStatus>();
 	}
 
+	/// <summary>
+	/// Six hits on the boss, the player standing at x, z
+	/// </summary>
+	private void HitSixTimes(EnemyStatus boss, float x, float z)
+	{
+		Run("move Player " + x + " 1 " + z, "frames 10");
+		for(int i = 0; i < 6; ++i)
+		{
+			boss.HitByBullet(1, 0);
+			Run("frames 1");
+		}
+	}
+
 	private static GameObject[] Larvae()
 	{
 		return Engine.SceneObjects().Where(go => go.name == "Larva(Clone)" && go.active).ToArray();
@@ -50,12 +63,7 @@ public class BossTests : GameTest
 	public void KillsOfTheBossItsLarvaeAndItsAddsReachTheWavesTarget()
 	{
 		EnemyStatus boss = StartBossWave();
-		Run("move Player 5 1 8", "frames 10");
-		for(int i = 0; i < 6; ++i)
-		{
-			boss.HitByBullet(1, 0);
-			Run("frames 1");
-		}
+		HitSixTimes(boss, 5f, 8f);
 		Run("frames 600");
 		foreach(EnemyStatus enemy in Engine.SceneObjects().Where(go => go.active).Select(go => go.GetComponent<EnemyStatus>()).Where(e => e != null).ToArray())
 		{
@@ -70,12 +78,7 @@ public class BossTests : GameTest
 	public void HitsWhileTheBossCannotSeeThePlayerBringAdds(float x, float z, int adds)
 	{
 		EnemyStatus boss = StartBossWave();
-		Run("move Player " + x + " 1 " + z, "frames 10");
-		for(int i = 0; i < 6; ++i)
-		{
-			boss.HitByBullet(1, 0);
-			Run("frames 1");
-		}
+		HitSixTimes(boss, x, z);
 		Assert.Equal(adds, LevelSpawnController.EnemyManagerInstance.ActiveEnemies());
 	}
 
@@ -83,12 +86,7 @@ public class BossTests : GameTest
 	public void WaveEndsWhenTheBossAndItsAddsAreDead()
 	{
 		EnemyStatus boss = StartBossWave();
-		Run("move Player 5 1 8", "frames 10");
-		for(int i = 0; i < 6; ++i)
-		{
-			boss.HitByBullet(1, 0);
-			Run("frames 1");
-		}
+		HitSixTimes(boss, 5f, 8f);
 		boss.HitByBullet(100000, 0);
 		Run("frames 10");
 		Assert.Contains("GOT THAT BASTARD!", Show("PlayerFraseText"));
