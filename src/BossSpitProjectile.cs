@@ -39,7 +39,6 @@ public class BossSpitProjectile : MonoBehaviour
 				{
 					list[i].Restart();
 					EnableModel(list[i].Projectile, false);
-					return;
 				}
 			}
 		}

@@ -185,7 +185,7 @@ public class DropManager : MonoBehaviour
 	{
 		int rand = Random.Range(0, 100);
 	
-		float actual = (float)currentDropped / Mathf.Max(1, dropTries);
+		float actual = (float)currentDropped * 100f / Mathf.Max(1, dropTries);
 		
 		if(actual < dropTemp)
 		{
@@ -212,6 +212,10 @@ public class DropManager : MonoBehaviour
 			while(!canUseDrop(dropIndex))
 			{
 				dropIndex = convertDrop(dropIndex);
+			}
+			while(currentActive[dropIndex] < MaxActive && dropItems[dropIndex, currentActive[dropIndex]].IsActive())
+			{
+				currentActive[dropIndex]++;
 			}
 
 			if(currentActive[dropIndex] < MaxActive)
@@ -288,6 +292,10 @@ public class DropManager : MonoBehaviour
 			{
 				index = convertDrop(index);
 			}
+		}
+		while(currentActive[index] < MaxActive && dropItems[index, currentActive[index]].IsActive())
+		{
+			currentActive[index]++;
 		}
 
 		if(currentActive[index] >= MaxActive)

@@ -59,10 +59,10 @@ public class EnemyManager : MonoBehaviour
 	{
 		get
 		{
-			int totalCount = 0;
+			int totalCount = 1;
 			for(int i = 0; i < enemies.Rank; ++i)
 			{
-				totalCount += enemies.GetLength(i);
+				totalCount *= enemies.GetLength(i);
 			}
 			return totalCount;
 		}
@@ -70,8 +70,8 @@ public class EnemyManager : MonoBehaviour
 
 	public Enemy GetEnemy(int index)
 	{
-		int x = index % enemies.Rank;
-		int y = index / enemies.GetLength(x);
+		int x = index % enemies.GetLength(1);
+		int y = index / enemies.GetLength(1);
 		
 		return enemies[y, x];
 	}

@@ -18,6 +18,7 @@ public class NavigationScript : MonoBehaviour{
 	MiniBossSpawnPosition[] miniBossSpawnPositions;
 	private NavigationNode[] _nodes;
 	private Node[] _path;//contains the path when searching
+	private bool[] _visited;//the nodes already in the path
 	private int _pathIndex;
 	private int _pathLength;
 	private Ray ray;
@@ -93,6 +94,7 @@ public class NavigationScript : MonoBehaviour{
 		}
 
 		_path = new Node[_nodes.Length];
+		_visited = new bool[_nodes.Length];
 
 	}
 
@@ -317,12 +319,14 @@ public class NavigationScript : MonoBehaviour{
 
 		_path[0].id = start.id;
 		_path[0].parent = -1;
+		System.Array.Clear(_visited, 0, _visited.Length);
+		_visited[start.id] = true;
 
 		AddSearchableNodesCW( start, -1);
 		AddSearchableNodesCCW( start, -1);
 		
 		//find the shortest path
-		while(_pathIndex < _pathLength && _pathLength < _path.Length){
+		while(_pathIndex < _pathLength){
 
 			NavigationNode currentNode = _nodes[ _path[_pathIndex].id ];
 
@@ -398,6 +402,9 @@ public class NavigationScript : MonoBehaviour{
 
 
 		foreach(NavigationNode node in currentNode.neighborsCW){
+			if(_visited[node.id])
+				continue;
+			_visited[node.id] = true;
 			_path[_pathLength].CW = true;
 			_path[_pathLength].id = node.id;
 			_path[_pathLength].parent = parent;
@@ -408,6 +415,9 @@ public class NavigationScript : MonoBehaviour{
 	public void AddSearchableNodesCCW(NavigationNode currentNode, int parent){
 
 		foreach(NavigationNode node in currentNode.neighborsCCW){
+			if(_visited[node.id])
+				continue;
+			_visited[node.id] = true;
 			_path[_pathLength].CW = false;
 			_path[_pathLength].id = node.id;
 			_path[_pathLength].parent = parent;

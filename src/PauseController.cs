@@ -22,7 +22,7 @@ public class PauseController {
 	
 	public void Pause(bool val){
 		
-		if( val || pauseComponents == null ){
+		if( pauseComponents == null ){
 			Time.timeScale = 0.0f;
 			pauseComponents = Object.FindSceneObjectsOfType(typeof(PauseComponent)) as PauseComponent[];
 		}

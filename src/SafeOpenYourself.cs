@@ -29,6 +29,7 @@ public class SafeOpenYourself : MonoBehaviour
 
     public void Restart()
     {
+        OpenSafe = false;
         elapsedTime = 0f;
         isOpen = false;
         SafeDoor.rotation = oriRotation;

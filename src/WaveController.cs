@@ -134,7 +134,7 @@ public class WaveController : MonoBehaviour
 			this.uiHandler.Init();
 			this._levelGlobalSettings = LevelSpawnController.GlobalLevelInstance;
 
-			this._initialized = GenerateWaves();
+			this._initialized = this._initialized && GenerateWaves();
 		}
 
 		Reset();

@@ -80,6 +80,7 @@ public class WeaponScript : MonoBehaviour {
 
 	public void BringInWeapon()
 	{
+		bringOut = false;
 		base.gameObject.SetActiveRecursively(true);
 
 		if(MuzzleFlash != null)

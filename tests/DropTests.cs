@@ -54,6 +54,20 @@ public class DropTests : GameTest
 		Assert.Equal(!left, shown.Contains("9MM X25"));
 	}
 
+	[Fact]
+	public void PickingUpOneOfSeveralDropsLeavesTheOthersWhereTheyLie()
+	{
+		StartLevel();
+		Player.CurrentHealth = 10;
+		for(int i = 0; i < 3; ++i)
+		{
+			Drops.ForceDrop(DropTypes.Health, new Vector3(2f * i - 2f, 0f, -4f));
+		}
+		Run("move Player 0 1 -4", "frames 5", "move Player 0 1 -1");
+		Drops.ForceDrop(DropTypes.Health, new Vector3(3f, 0f, -1f));
+		Assert.Equal(new float[] { -2f, 2f, 3f }, Active("MedKit").Select(go => go.transform.position.x).OrderBy(x => x));
+	}
+
 	[Theory]
 	[InlineData(false, 50, 80), InlineData(false, 90, 100), InlineData(true, 20, 100)]
 	public void WalkingOntoHealthHeals(bool large, int health, int healed)

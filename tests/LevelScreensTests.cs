@@ -48,6 +48,16 @@ public class LevelScreensTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 	}
 
+	[Fact]
+	public void PausingAgainWhilePausedKeepsWhatResumeShows()
+	{
+		StartLevel();
+		Run("tap PauseButton", "frames 2");
+		LevelSpawnController.PauseControllerInstance.Pause(true);
+		Run("tap ResumeButton", "frames 2");
+		Assert.True(Find("MoveStick").active);
+	}
+
 	[Theory]
 	[InlineData("RestartButton", "RESTART GAME. ARE YOU SURE?", "tap No")]
 	[InlineData("QuitToMainButton", "EXIT TO MAIN MENU. ARE YOU SURE?", "key Escape")]

@@ -122,6 +122,38 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
+	public void WeaponSwitchedBackWhileHidingStaysDrawn()
+	{
+		StartLevel();
+		Player.ClaimedWeapons |= PlayerInformation.GetWeaponFlag(PlayerInformation.Weapon.Nailgun);
+		Player.container[2].Ammo.CurrentClip = 0;
+		Player.container[2].Ammo.CurrentAmmo = 0;
+		Run("frames 40", "drag ReloadButton 50 0", "frames 2", "release ReloadButton", "tap RotateStick", "frames 40");
+		Assert.Equal(PlayerInformation.Weapon.Glock, Player.currentWeapon);
+		Assert.True(Find("Gun01").active);
+	}
+
+	[Fact]
+	public void NailgunSpreadsAlongTheWorldForwardAxis()
+	{
+		StartLevel();
+		LevelSpawnController.WaveControllerInstance.spawnMin = LevelSpawnController.WaveControllerInstance.spawnMax = 1000f;
+		Player.ClaimedWeapons |= PlayerInformation.GetWeaponFlag(PlayerInformation.Weapon.Nailgun);
+		Player.ChangeWeapon(PlayerInformation.Weapon.Nailgun);
+		Find("Player").transform.rotation = Quaternion.identity;
+		LevelSpawnController.EnemyManagerInstance.Cheat();
+		// Beyond the hit box, so not aimed at: only a spread nail reaches it
+		EnemyStatus zombie = Zombie(0.7f, 1000);
+		zombie.GetComponent<EnemyMovementFsm>().enabled = false;
+		Run("seed 1", "move Player 0 1 7", "move " + zombie.name + " 0.7 0 33");
+		for(int i = 0; i < 40; ++i)
+		{
+			Run("tap RotateStick", "frames 6");
+		}
+		Assert.True(zombie.Health < 1000);
+	}
+
+	[Fact]
 	public void ZombiesHurtAndKillThePlayer()
 	{
 		StartLevel();

@@ -70,6 +70,33 @@ public class WaveTests : GameTest
 		Assert.InRange(boss.transform.position.magnitude, 3.2f, 4.5f);
 	}
 
+	[Fact]
+	public void BestNodeIsFoundAcrossTheRingAndWhereThePathForks()
+	{
+		StartLevel();
+		Run("move Player 4 1 -9");
+		NavigationScript navigation = LevelSpawnController.NavigationInstance;
+		NavigationNode[] nodes = Enumerable.Range(1, 8).Select(i => Find("Node" + i).GetComponent<NavigationNode>()).ToArray();
+		int direction = -1;
+		Assert.Same(nodes[4], navigation.GetBestNode(nodes[4].position, nodes[0].position, ref direction));
+
+		for(int i = 0; i < 8; ++i)
+		{
+			nodes[i].neighborsCW = new NavigationNode[] { nodes[(i + 1) % 8], nodes[(i + 2) % 8] };
+			nodes[i].neighborsCCW = new NavigationNode[] { nodes[(i + 7) % 8], nodes[(i + 6) % 8] };
+		}
+		Assert.Same(nodes[3], navigation.GetBestNode(nodes[3].position, nodes[0].position, ref direction));
+	}
+
+	[Fact]
+	public void EnemyPoolHandsOutEachOfItsEnemiesByIndex()
+	{
+		StartLevel();
+		EnemyManager enemies = LevelSpawnController.EnemyManagerInstance;
+		Assert.Equal(30, enemies.EnemyCount);
+		Assert.Equal(30, Enumerable.Range(0, 30).Select(enemies.GetEnemy).Distinct().Count());
+	}
+
 	[Theory]
 	[InlineData("Table"), InlineData("Stove")]
 	public void ZombieIsPushedOutOfVolumes(string volume)
