@@ -9,7 +9,7 @@ using System.Runtime.Serialization;
 ///
 /// <class-usage> 
 /// Save to file
-/// Call static method FileHelper.WriteFile<T>(string relative_path, T object, bool encrypted) and the object will be saved to file. 
+/// Call static method FileHelper.WriteFile<T>(string relative_path, T object, bool encrypted) and the object will be saved to file; it returns false when the save failed. 
 /// Note: Use Application.persistentDataPath to get the correct path
 ///
 /// Read from file 
@@ -50,7 +50,7 @@ class FileHelper {
         return loadedObj;
     }
 
-    public static void WriteFile<T>(string file,T bObj, bool encrypt) {
+    public static bool WriteFile<T>(string file,T bObj, bool encrypt) {
         BinaryFormatter bFormatter = new BinaryFormatter();
 
         using (FileStream fileStream = new FileStream(file, FileMode.Create)) {
@@ -71,7 +71,9 @@ class FileHelper {
                 }
             } catch {
                 Debug.Log("Filehelper: Failed to save the file " + file + " , that should " + (encrypt ? string.Empty : " not") + " be encrypted");
+                return false;
             }
         }
+        return true;
     }
 }

@@ -84,7 +84,7 @@ public class GoalTracker {
 			System.IO.File.Delete(saveFileName);
 		}
 		
-		System.IO.FileStream steam = new System.IO.FileStream(saveFileName, System.IO.FileMode.Create);
+		using System.IO.FileStream steam = new System.IO.FileStream(saveFileName, System.IO.FileMode.Create);
 		System.IO.BinaryWriter writer = new System.IO.BinaryWriter(steam);
 		
 		bool completed = false;
@@ -150,7 +150,7 @@ public class GoalTracker {
 		
 		try
 		{
-			System.IO.FileStream stream = new System.IO.FileStream(saveFileName, System.IO.FileMode.Open);
+			using System.IO.FileStream stream = new System.IO.FileStream(saveFileName, System.IO.FileMode.Open);
 			System.IO.BinaryReader reader = new System.IO.BinaryReader(stream);
 			
 			int version = reader.ReadInt32();

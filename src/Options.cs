@@ -365,7 +365,7 @@ public class Options {
 			System.IO.File.Delete (saveFileName);
 		}
 		
-		System.IO.FileStream writer = new System.IO.FileStream (saveFileName, System.IO.FileMode.Create);
+		using System.IO.FileStream writer = new System.IO.FileStream (saveFileName, System.IO.FileMode.Create);
 
 		System.IO.BinaryWriter binaryWriter = new System.IO.BinaryWriter (writer);
 		
@@ -400,7 +400,7 @@ public class Options {
 
 		try
 		{
-			System.IO.FileStream reader = new System.IO.FileStream (saveFileName, System.IO.FileMode.Open);
+			using System.IO.FileStream reader = new System.IO.FileStream (saveFileName, System.IO.FileMode.Open);
 			System.IO.BinaryReader binaryReader = new System.IO.BinaryReader (reader);
 			
 			bool _a = false;

@@ -128,7 +128,7 @@ public class SaveData {
 				return false;
 			}
 			
-			System.IO.FileStream fs = new System.IO.FileStream(saveFileName, System.IO.FileMode.Create);
+			using System.IO.FileStream fs = new System.IO.FileStream(saveFileName, System.IO.FileMode.Create);
 			System.IO.BinaryWriter write = new System.IO.BinaryWriter(fs);
 			
 			// Save version
@@ -179,7 +179,7 @@ public class SaveData {
 		// Save data
 		try
 		{
-			System.IO.FileStream fs = new System.IO.FileStream(saveFileName, System.IO.FileMode.Open);
+			using System.IO.FileStream fs = new System.IO.FileStream(saveFileName, System.IO.FileMode.Open);
 			System.IO.BinaryReader read = new System.IO.BinaryReader(fs);
 			
 			int version = 0;

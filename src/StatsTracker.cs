@@ -56,7 +56,7 @@ public class StatsTracker
             File.Delete(saveFileName);
         }
 
-        FileStream fs = new FileStream(saveFileName, FileMode.Create);
+        using FileStream fs = new FileStream(saveFileName, FileMode.Create);
         BinaryWriter bw = new BinaryWriter(fs);
 
         bool success = false;
@@ -89,9 +89,9 @@ public class StatsTracker
     }
 
     /// <summary>
-    /// Returns false without changing anything when no save exists. Otherwise both tables are
-    /// emptied before reading, so they are replaced by the file's contents and never merged with
-    /// it.
+    /// Returns false without changing anything when no save exists. Otherwise both tables' values
+    /// are set to 0 before reading, so they are replaced by the file's contents and never merged
+    /// with it, while the entries keep their listeners.
     /// </summary>
     public bool Load()
     {
@@ -99,13 +99,19 @@ public class StatsTracker
         {
             return false;
         }
-        sessionStats.Clear();
-        totalStats.Clear();
+        foreach (StatData dat in sessionStats.Values)
+        {
+            dat.val = 0;
+        }
+        foreach (StatData dat in totalStats.Values)
+        {
+            dat.val = 0;
+        }
 
 
         try
         {
-            FileStream fs = new FileStream(saveFileName, FileMode.Open);
+            using FileStream fs = new FileStream(saveFileName, FileMode.Open);
             BinaryReader br = new BinaryReader(fs);
 
             int fileVerson = br.ReadInt32();
@@ -119,14 +125,23 @@ public class StatsTracker
                     int sessionCount = br.ReadInt32();
                     for (int i = 0; i < sessionCount; i++)
                     {
-                        // Add throws on a key that is already present, so a duplicate name in the
-                        // file ends in the catch block and returns false.
-                        sessionStats.Add(br.ReadString(), new StatData(br.ReadInt32()));
+                        // An entry already present takes the file's value and keeps its listeners.
+                        string name = br.ReadString();
+                        StatData data;
+                        if (sessionStats.TryGetValue(name, out data))
+                            data.val = br.ReadInt32();
+                        else
+                            sessionStats.Add(name, new StatData(br.ReadInt32()));
                     }
                     int totalCount = br.ReadInt32();
                     for (int i = 0; i < totalCount; i++)
                     {
-                        totalStats.Add(br.ReadString(), new StatData(br.ReadInt32()));
+                        string name = br.ReadString();
+                        StatData data;
+                        if (totalStats.TryGetValue(name, out data))
+                            data.val = br.ReadInt32();
+                        else
+                            totalStats.Add(name, new StatData(br.ReadInt32()));
                     }
                     success = true;
                     foreach(KeyValuePair<string, StatData> kvp in sessionStats)
@@ -159,8 +174,8 @@ public class StatsTracker
         }
         catch
         {
-            // The tables were cleared before the read began, so after a failure they hold only the
-            // entries read before it.
+            // The values were set to 0 before the read began, so after a failure they hold only the
+            // values read before it.
             Debug.LogError("Stats Tracker Load failed");
             return false;
         }
@@ -274,8 +289,8 @@ public class StatsTracker
     }
 
     /// <summary>
-    /// Overwrites the value in both tables with val and creates missing entries. The callback is
-    /// invoked only after the session update.
+    /// Overwrites the value in both tables with val and creates missing entries, firing each entry's
+    /// callback after its update.
     /// </summary>
     public void setStat(string stat, int val)
     {
@@ -304,6 +319,8 @@ public class StatsTracker
             data.val = val;
             totalStats.Add(stat, data);
         }
+        if (data.callback != null)
+            data.callback();
     }
 
     /// <summary>
@@ -458,18 +475,22 @@ public class StatsTracker
     }
 
     /// <summary>
-    /// Only detaches the delegate from the entry; the listener maps are left unchanged. Removing a
-    /// delegate that was never added leaves the entry's callback as it was.
+    /// Detaches the delegate from the entry and drops the stat from the delegate's listener map, so
+    /// it can be attached again. Removing a delegate that was never added leaves the entry's
+    /// callback as it was.
     /// </summary>
     public void RemoveListener(string stat, bool total, VoidNoParametresDelegate callback)
     {
         StatData data;
+        List<string> stats;
         if (total)
         {
             if (totalStats.TryGetValue(stat, out data))
             {
                 data.callback -= callback;
             }
+            if (totalListeners.TryGetValue(callback, out stats))
+                stats.Remove(stat);
         }
         else
         {
@@ -477,6 +498,8 @@ public class StatsTracker
             {
                 data.callback -= callback;
             }
+            if (sessionListeners.TryGetValue(callback, out stats))
+                stats.Remove(stat);
         }
     }
 
@@ -513,7 +536,7 @@ public class StatsTracker
         List<string> stats;
         if (sessionListeners.TryGetValue(function, out stats))
         {
-            foreach (string stat in stats)
+            foreach (string stat in stats.ToArray())
             {
                 RemoveListener(stat, false, function);
             }
@@ -521,7 +544,7 @@ public class StatsTracker
         }
         if (totalListeners.TryGetValue(function, out stats))
         {
-            foreach (string stat in stats)
+            foreach (string stat in stats.ToArray())
             {
                 RemoveListener(stat, true, function);
             }

@@ -138,6 +138,32 @@ public class ChallengeTests : GameTest
 		Assert.Equal(2, calls);
 	}
 
+	[Fact]
+	public void TruncatedStatsFailToLoadAndLeaveTheFileFree()
+	{
+		string file = Path.Combine(DataPath, "stats.bin");
+		File.WriteAllBytes(file, new byte[] { 1, 0, 0, 0, 5, 0, 0, 0 });
+		Assert.False(new StatsTracker().Load());
+		File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+	}
+
+	[Fact]
+	public void ListenerFiresAfterALoadAReAddAndASetStat()
+	{
+		StatsTracker stats = new StatsTracker();
+		int calls = 0;
+		GoalTracker.VoidNoParametresDelegate count = () => calls++;
+		stats.AddListener("kills", true, count);
+		Assert.True(stats.Save());
+		Assert.True(stats.Load());
+		stats.ModifyStat("kills", 1);
+		Assert.Equal(1, calls);
+		stats.RemoveListener("kills", true, count);
+		stats.AddListener("kills", true, count);
+		stats.setStat("kills", 5);
+		Assert.Equal(2, calls);
+	}
+
 	[Theory]
 	[InlineData(StatComparision.Less, 1, true)]
 	[InlineData(StatComparision.Equal, 0, true)]
