@@ -360,7 +360,8 @@ public static class LevelScenes
 		EZJoystick move = Stick("MoveStick", hud.transform, -10f);
 		EZJoystick rotate = Stick("RotateStick", hud.transform, 10f);
 		UIButton fastTurn = Button("FastTurnButton", null, hud.transform);
-		Pausing(fastTurn.gameObject, hud.ReloadButton.gameObject, hud.PauseButton.gameObject, hud.WeaponCrosshair[0].gameObject);
+		Pausing(fastTurn.gameObject, hud.ReloadButton.gameObject, hud.PauseButton.gameObject, hud.WeaponCrosshair[0].gameObject,
+			hud.WeaponCrosshair[1].gameObject, hud.WeaponCrosshair[2].gameObject);
 		
 		EZGuiController controller = hud.gameObject.AddComponent<EZGuiController>();
 		controller.joysticks = new EZJoystick[] { move, rotate };

@@ -134,9 +134,9 @@ public class EZConfirmationWindow : MonoBehaviour
 				this._timer = 0f;
 				this._state = EZConfirmationWindow.States.IDLE;
 				this._answere = this._tempAnswere;
-				this._delegate(this._answere);
 				this._visible = false;
 				base.gameObject.SetActiveRecursively(false);
+				this._delegate(this._answere);
 			}
 			float a2 = this._timer / this._fadeTime;
 			this.text.color.a = a2;

@@ -111,6 +111,9 @@ public class EZGameOverMenu
 		this.mainMenu.controlIsEnabled = true;
 		this.restart.gameObject.SetActiveRecursively(true);
 		this.mainMenu.gameObject.SetActiveRecursively(true);
+		this.playerName.gameObject.SetActiveRecursively(true);
+		this.pointText.gameObject.SetActiveRecursively(true);
+		this.killsText.gameObject.SetActiveRecursively(true);
 		this.roundText.gameObject.SetActiveRecursively(true);
 		this.gameOverButton.gameObject.SetActiveRecursively(true);
 		this.killsText.Text = this.globalSettings.PlayerKills.ToString();

@@ -21,7 +21,7 @@ public class EZGuiController : MonoBehaviour
 		{
 			this.weaponIcon.Hide(status);
 			this.weaponCrosshair.Hide(status);
-			this.ammoIcon.Hide(true);
+			this.ammoIcon.Hide(status);
 			this.weaponIcon.controlIsEnabled = !status;
 		}
 	}
@@ -76,7 +76,7 @@ public class EZGuiController : MonoBehaviour
 		for (int i = 0; i < this.weaponGuis.Length; i++)
 		{
 			this.weaponGuis[i] = new EZGuiController.SingleWeaponGui();
-			this.weaponGuis[i].Set((UIButton)this.contentLoader.WeaponIcons[i].transform.FindChild("Image").gameObject.GetComponent(typeof(UIButton)), this.contentLoader.WeaponCrosshair[0], this.contentLoader.WeaponAmmo[i]);
+			this.weaponGuis[i].Set((UIButton)this.contentLoader.WeaponIcons[i].transform.FindChild("Image").gameObject.GetComponent(typeof(UIButton)), this.contentLoader.WeaponCrosshair[i], this.contentLoader.WeaponAmmo[i]);
 			this.weaponGuis[i].Hide(true);
 		}
 		this.weaponGuis[0].Hide(false);

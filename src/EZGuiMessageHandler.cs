@@ -140,8 +140,9 @@ public class EZGuiMessageHandler
 			{
 				this.currentActive = 0;
 			}
-			for (int i = this.currentActive; i < this.messages.Length; i++)
+			for (int j = 0; j < this.messages.Length; j++)
 			{
+				int i = (this.currentActive + j) % this.messages.Length;
 				if (this.messages[i].UseAgain)
 				{
 					this.currentActive = i + 1;

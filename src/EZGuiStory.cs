@@ -110,7 +110,7 @@ public class EZGuiStory : MonoBehaviour
 	
 	private bool Switch()
 	{
-		if(currentSlide > 0)
+		if(currentSlide >= 0)
 		{
 			storySlide[currentSlide].HideSlide(true);
 		}

@@ -57,6 +57,7 @@ public class EZNotificationsWindow : MonoBehaviour
 			case States.IDLE:
                 if(androidInputManager.BackDown) {
                     _answere = buttons.Length;
+                    _tempAnswere = buttons.Length;
                     Hide();
                 }
 				break;
@@ -223,6 +224,8 @@ public class EZNotificationsWindow : MonoBehaviour
 				for (int i = 0; i < buttons.Length; i++)
 				{
 					buttons[i].transform.gameObject.active = false;
+					if (buttons[i] == ptr.targetObj)
+						_tempAnswere = i;
 				}
 				
 				Hide();

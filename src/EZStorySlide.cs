@@ -161,7 +161,7 @@ public class EZStorySlide
                     {
                         audioQueue.Stop();
                         
-                        textTempSpeed = sumText;
+                        textTempSpeed = textSpeed;
                         
                         playerHasTouched = false;
                     }

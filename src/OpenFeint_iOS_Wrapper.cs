@@ -48,9 +48,9 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
             scrollViewHeight *= 2;
         }       
 
-        // Centres the column: a 320-wide screen gives (320 - 280) / 2 = 20, and a 640-wide screen
-        // gives (640 - 560) / 2 = 40.
-        float leftPos = (Screen.width - buttonWidthHalf) / 2;
+        // Centres the column in the scroll view: a 320-wide view gives (320 - 280) / 2 = 20, and a
+        // 640-wide view gives (640 - 560) / 2 = 40.
+        float leftPos = (scrollViewWidth - buttonWidthHalf) / 2;
 
         // Replaced native iOS scrolling with Unity3D one
         scrollPosition = GUI.BeginScrollView(scrollViewPosition, scrollPosition, new Rect(0, 0, scrollViewWidth, scrollViewHeight));
@@ -102,9 +102,12 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         }
         if(GUI.Button(new Rect(leftPos+buttonWidthHalf/2+5, yPos, buttonWidthHalf/2-10, buttonHeight), "Update Achievement"))
         {
-            // Uses the ID from the unlock row above; the percentage field must hold an integer
-            // string, since Convert.ToInt32 parses it.
-            OpenFeint_iOS.UpdateAchievement(inputAchievementID, System.Convert.ToInt32(inputAchievementPercentage), true);
+            // Uses the ID from the unlock row above; a percentage that is not an integer sends nothing.
+            int percentage;
+            if(int.TryParse(inputAchievementPercentage, out percentage))
+            {
+                OpenFeint_iOS.UpdateAchievement(inputAchievementID, percentage, true);
+            }
         }
 
         yPos += ySpacing;
@@ -123,8 +126,12 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         if(GUI.Button(new Rect(leftPos+buttonWidthHalf/3*2+10, yPos, buttonWidthHalf/3-5, buttonHeight), "Submit High Score"))
         {
             // Submits the stored field values, which match the typed input after the updates
-            // above.
-            OpenFeint_iOS.SubmitHighScore(System.Convert.ToInt32(mHighscore), mLeaderboardID);
+            // above; a score that is not an integer sends nothing.
+            int score;
+            if(int.TryParse(mHighscore, out score))
+            {
+                OpenFeint_iOS.SubmitHighScore(score, mLeaderboardID);
+            }
         }
 
         yPos += ySpacing;

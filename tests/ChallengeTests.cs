@@ -63,6 +63,17 @@ public class ChallengeTests : GameTest
 		Assert.Contains("Challenge Unlocked\\nKill 500 zombies with Handgun", Show("NotificationsText"));
 	}
 
+	[Theory]
+	[InlineData("tap NextButton", 0)]
+	[InlineData("key Escape", 1)]
+	public void ClosedNotificationsWindowHandsOnItsAnswer(string close, int answer)
+	{
+		StartLevel();
+		Kill(1, true);
+		Run("frames 20", "tap NextButton", "frames 20", close, "frames 20");
+		Assert.Contains("Notification closed " + answer, Log);
+	}
+
 	[Fact]
 	public void SessionAchievementIsCheckedAgainAfterARestart()
 	{
