@@ -41,11 +41,9 @@ public class EZConfirmationWindow : MonoBehaviour
 		this._answere = -1;
 		this._visible = false;
 		this._delegate = del;
-		UIButton[] array = this.buttons;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.buttons.Length; i++)
 		{
-			UIButton uIButton = array[i];
-			uIButton.AddInputDelegate(new EZInputDelegate(this.ClickAnswere));
+			this.buttons[i].AddInputDelegate(new EZInputDelegate(this.ClickAnswere));
 		}
 		base.gameObject.SetActiveRecursively(false);
 		this.background.enabled = false;
@@ -98,37 +96,34 @@ public class EZConfirmationWindow : MonoBehaviour
 		{
 		case EZConfirmationWindow.States.FADE_IN:
 		{
-			float num = Time.deltaTime;
-			if (num == 0f)
+			float dTime = Time.deltaTime;
+			if (dTime == 0f)
 			{
-				num = Time.fixedDeltaTime;
+				dTime = Time.fixedDeltaTime;
 			}
-			this._timer += num;
+			this._timer += dTime;
 			if (this._timer >= this._fadeTime)
 			{
 				this._timer = this._fadeTime;
 				this._state = EZConfirmationWindow.States.IDLE;
 			}
-			float a = this._timer / this._fadeTime;
-			this.text.color.a = a;
+			this.text.color.a = this._timer / this._fadeTime;
 			this.text.SetColor(this.text.color);
-			UIButton[] array = this.buttons;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < this.buttons.Length; i++)
 			{
-				UIButton uIButton = array[i];
-				uIButton.SetColor(this.text.color);
+				this.buttons[i].SetColor(this.text.color);
 			}
 			this.background.SetColor(this.text.color);
 			break;
 		}
 		case EZConfirmationWindow.States.FADE_OUT:
 		{
-			float num2 = Time.deltaTime;
-			if (num2 == 0f)
+			float dTime = Time.deltaTime;
+			if (dTime == 0f)
 			{
-				num2 = Time.fixedDeltaTime;
+				dTime = Time.fixedDeltaTime;
 			}
-			this._timer -= num2;
+			this._timer -= dTime;
 			if (this._timer <= 0f)
 			{
 				this._timer = 0f;
@@ -138,14 +133,11 @@ public class EZConfirmationWindow : MonoBehaviour
 				base.gameObject.SetActiveRecursively(false);
 				this._delegate(this._answere);
 			}
-			float a2 = this._timer / this._fadeTime;
-			this.text.color.a = a2;
+			this.text.color.a = this._timer / this._fadeTime;
 			this.text.SetColor(this.text.color);
-			UIButton[] array2 = this.buttons;
-			for (int j = 0; j < array2.Length; j++)
+			for (int j = 0; j < this.buttons.Length; j++)
 			{
-				UIButton uIButton2 = array2[j];
-				uIButton2.SetColor(this.text.color);
+				this.buttons[j].SetColor(this.text.color);
 			}
 			this.background.SetColor(this.text.color);
 			break;

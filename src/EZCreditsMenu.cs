@@ -66,9 +66,9 @@ public class EZCreditsMenu : MonoBehaviour
 		Vector3 position = this.creditsRoller.transform.position;
 		if (!this.creditsGrabbed)
 		{
-			float num = 4f * timeDelta;
-			position.y += num;
-			if (this.creditsRoller.localPosition.y + num > 55f)
+			float scroll = EZCreditsMenu.CreditsFinalSpeed * timeDelta;
+			position.y += scroll;
+			if (this.creditsRoller.localPosition.y + scroll > 55f)
 			{
 				position.y = this.startPositionY;
 			}

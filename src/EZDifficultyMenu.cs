@@ -21,13 +21,12 @@ public class EZDifficultyMenu : MonoBehaviour
 		}
 		for (int j = 0; j < this.DifficultyButtons.Length; j++)
 		{
-			UIButton uIButton = this.DifficultyButtons[j];
-			uIButton.AddInputDelegate(new EZInputDelegate(this.ClickDifficulty));
-			uIButton.gameObject.SetActiveRecursively(false);
+			this.DifficultyButtons[j].AddInputDelegate(new EZInputDelegate(this.ClickDifficulty));
+			this.DifficultyButtons[j].gameObject.SetActiveRecursively(false);
 		}
 	}
 
-	private void ClickBackCredits(ref POINTER_INFO ptr)
+	private void ClickBackDifficulty(ref POINTER_INFO ptr)
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
 		{
@@ -53,7 +52,7 @@ public class EZDifficultyMenu : MonoBehaviour
 
 	public void Init()
 	{
-		this.backButton.AddInputDelegate(new EZInputDelegate(this.ClickBackCredits));
+		this.backButton.AddInputDelegate(new EZInputDelegate(this.ClickBackDifficulty));
 	}
 
 	public EZMainMenuController.MainMenuState DifficultyUpdate(float timeDelta)

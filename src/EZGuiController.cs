@@ -46,7 +46,7 @@ public class EZGuiController : MonoBehaviour
 
 	private EZGuiContentLoader contentLoader;
 
-	private EZGuiController.SingleWeaponGui[] weaponGuis = new EZGuiController.SingleWeaponGui[3];
+	private EZGuiController.SingleWeaponGui[] weaponGuis = new EZGuiController.SingleWeaponGui[(int)PlayerInformation.Weapon.Count];
 
 	private void OnApplicationPause()
 	{
@@ -69,18 +69,17 @@ public class EZGuiController : MonoBehaviour
 		this.fraseTimer = 0f;
 		this.contentLoader.PlayerFraseText.Hide(true);
 		this.contentLoader.ReloadButton.AddInputDelegate(new EZInputDelegate(this.playerInformation.ButtonInput));
-		UIButton component = GameObject.Find("CheatButton").GetComponent<UIButton>();
-		component.AddInputDelegate(new EZInputDelegate(this.CheatClicked));
-		int num = (int)this.playerInformation.currentWeapon;
-		this.previousWeapon = ((num != 0) ? 0 : 1);
+		GameObject.Find("CheatButton").GetComponent<UIButton>().AddInputDelegate(new EZInputDelegate(this.CheatClicked));
+		int currentWeapon = (int)this.playerInformation.currentWeapon;
+		this.previousWeapon = ((currentWeapon != 0) ? 0 : 1);
 		for (int i = 0; i < this.weaponGuis.Length; i++)
 		{
 			this.weaponGuis[i] = new EZGuiController.SingleWeaponGui();
-			this.weaponGuis[i].Set((UIButton)this.contentLoader.WeaponIcons[i].transform.FindChild("Image").gameObject.GetComponent(typeof(UIButton)), this.contentLoader.WeaponCrosshair[i], this.contentLoader.WeaponAmmo[i]);
+			this.weaponGuis[i].Set(this.contentLoader.WeaponIcons[i].transform.FindChild("Image").gameObject.GetComponent<UIButton>(), this.contentLoader.WeaponCrosshair[i], this.contentLoader.WeaponAmmo[i]);
 			this.weaponGuis[i].Hide(true);
 		}
 		this.weaponGuis[0].Hide(false);
-		this.previousWeapon = num;
+		this.previousWeapon = currentWeapon;
 		this.currentAmmo = this.playerInformation.GetCurrentAmmo();
 		this.currentClip = this.playerInformation.GetCurrentClip();
 	}
@@ -102,7 +101,7 @@ public class EZGuiController : MonoBehaviour
 		int currentHealth = this.playerInformation.GetCurrentHealth();
 		if (this.previousHealth != currentHealth)
 		{
-			this.contentLoader.ProgressBar.Value = (float)currentHealth / 100f;
+			this.contentLoader.ProgressBar.Value = currentHealth / 100f;
 			this.contentLoader.ProgressBarPanel.StartTransition(UIPanelManager.SHOW_MODE.BringInForward);
 		}
 		this.previousHealth = currentHealth;
@@ -110,15 +109,15 @@ public class EZGuiController : MonoBehaviour
 		{
 			this.playerInformation.GunHasBeenSwitched = false;
 			this.textHasChanged = true;
-			int num = (int)this.playerInformation.currentWeapon;
+			int currentWeapon = (int)this.playerInformation.currentWeapon;
 			for (int i = 0; i < this.weaponGuis.Length; i++)
 			{
-				this.weaponGuis[i].Hide(i != num);
+				this.weaponGuis[i].Hide(i != currentWeapon);
 			}
-			this.weaponGuis[num].Hide(false);
+			this.weaponGuis[currentWeapon].Hide(false);
 			this.currentAmmo = this.playerInformation.GetCurrentAmmo();
 			this.currentClip = this.playerInformation.GetCurrentClip();
-			this.previousWeapon = num;
+			this.previousWeapon = currentWeapon;
 		}
 		else if (this.playerInformation.HasReloaded)
 		{
@@ -158,12 +157,7 @@ public class EZGuiController : MonoBehaviour
 		if (this.textHasChanged)
 		{
 			this.textHasChanged = false;
-			this.contentLoader.ReloadText.Text = string.Concat(new object[]
-			{
-				this.currentClip,
-				"/",
-				this.currentAmmo
-			});
+			this.contentLoader.ReloadText.Text = this.currentClip + "/" + this.currentAmmo;
 			Vector3 position = this.weaponGuis[(int)this.playerInformation.currentWeapon].ammoIcon.transform.position;
 			position.x = this.contentLoader.ReloadText.transform.position.x - this.contentLoader.ReloadText.TotalWidth - 0.5f;
 			this.weaponGuis[(int)this.playerInformation.currentWeapon].ammoIcon.transform.position = position;

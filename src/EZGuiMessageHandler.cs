@@ -71,7 +71,7 @@ public class EZGuiMessageHandler
 
 		public void MoveUp(int amount)
 		{
-			this.text.transform.position += new Vector3(0f, (float)amount * EZGuiMessageHandler.GuiMessage.aspectRatio * 0.7f, 0f);
+			this.text.transform.position += new Vector3(0f, amount * EZGuiMessageHandler.GuiMessage.aspectRatio * 0.7f, 0f);
 		}
 
 		public bool UpdateCurrent(float timeDelta)
@@ -124,11 +124,9 @@ public class EZGuiMessageHandler
 	{
 		this.activeMessages.Clear();
 		this.queMessage.Clear();
-		EZGuiMessageHandler.GuiMessage[] array = this.messages;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.messages.Length; i++)
 		{
-			EZGuiMessageHandler.GuiMessage guiMessage = array[i];
-			guiMessage.Inactivate();
+			this.messages[i].Inactivate();
 		}
 	}
 
