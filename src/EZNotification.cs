@@ -92,13 +92,13 @@ public class EZNotification : MonoBehaviour
 	
 	private void UpdateTrasparency()
 	{
-		float dt = 0;
+		float alpha = 0;
 		if( fadeValue != 0 )
 		{
-			dt = fadeValue / FadeTime;
+			alpha = fadeValue / FadeTime;
 		}
 		
-		text.color.a = dt;
+		text.color.a = alpha;
 		text.SetColor(text.color);
 		
 		background.SetColor(text.color);

@@ -14,7 +14,7 @@ public class EZStorySlide
 	float fadeInTimer;
 	float alpha;
 	float textSpeed;
-	float textTempSpeed;
+	float textTimer;
 	string slideText;
 	Renderer textBackgroundRenderer;
 	float originalTextBackgroundAlpha;
@@ -42,7 +42,7 @@ public class EZStorySlide
 		textSpeed = speed;
 		slideText = text;
 		sumText = text.Length;
-		textTempSpeed = 0;
+		textTimer = 0;
 		waitToSeeStory = 3;
 		
 		current = SlideState.FadeIn;
@@ -161,14 +161,14 @@ public class EZStorySlide
                     {
                         audioQueue.Stop();
                         
-                        textTempSpeed = textSpeed;
+                        textTimer = textSpeed;
                         
                         playerHasTouched = false;
                     }
 
-                    textTempSpeed += timeDelta;
+                    textTimer += timeDelta;
 
-                    int aantal = (int)((textTempSpeed / textSpeed) * sumText);
+                    int aantal = (int)((textTimer / textSpeed) * sumText);
 
 					if(aantal > sumText)
 					{

@@ -22,7 +22,7 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         // New - implicitly notify player that content is scrollable.
         // See more below.
         float buttonHeight = 40;
-        float buttonWidthHalf = 280;
+        float buttonWidth = 280;
         // Each row moves down by the button height plus 10 pixels: 50 at base size, or 100 when
         // doubled.
         float ySpacing = 10 + buttonHeight;
@@ -38,7 +38,7 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         // proportions on wider screens.
         if(Screen.width>=640)
         {
-            buttonWidthHalf *= 2;
+            buttonWidth *= 2;
             buttonHeight *= 2;
             ySpacing *= 2;
             yPos *= 2;
@@ -50,13 +50,13 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
 
         // Centres the column in the scroll view: a 320-wide view gives (320 - 280) / 2 = 20, and a
         // 640-wide view gives (640 - 560) / 2 = 40.
-        float leftPos = (scrollViewWidth - buttonWidthHalf) / 2;
+        float leftPos = (scrollViewWidth - buttonWidth) / 2;
 
         // Replaced native iOS scrolling with Unity3D one
         scrollPosition = GUI.BeginScrollView(scrollViewPosition, scrollPosition, new Rect(0, 0, scrollViewWidth, scrollViewHeight));
 
         // Dashboard
-        if(GUI.Button(new Rect(leftPos, yPos, buttonWidthHalf, buttonHeight), "Dashboard"))
+        if(GUI.Button(new Rect(leftPos, yPos, buttonWidth, buttonHeight), "Dashboard"))
         {
             OpenFeint_iOS.LaunchDashboard();
         }
@@ -64,7 +64,7 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         yPos += ySpacing;
 
         // Leaderboards
-        if(GUI.Button(new Rect(leftPos, yPos, buttonWidthHalf, buttonHeight), "Leaderboards"))
+        if(GUI.Button(new Rect(leftPos, yPos, buttonWidth, buttonHeight), "Leaderboards"))
         {
             OpenFeint_iOS.LaunchDashboard(OpenFeint_iOS.eDashboardPage.Leaderboards);
         }
@@ -72,7 +72,7 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         yPos += ySpacing;
 
         // Achievements
-        if(GUI.Button(new Rect(leftPos, yPos, buttonWidthHalf, buttonHeight), "Achievements"))
+        if(GUI.Button(new Rect(leftPos, yPos, buttonWidth, buttonHeight), "Achievements"))
         {
             OpenFeint_iOS.LaunchDashboard(OpenFeint_iOS.eDashboardPage.Achievements);
         }
@@ -80,14 +80,14 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         yPos += ySpacing;
 
         // Achievement Unlocking
-        String inputAchievementID = GUI.TextField(new Rect(leftPos, yPos, buttonWidthHalf/2-5, buttonHeight), mAchievementID);
+        String inputAchievementID = GUI.TextField(new Rect(leftPos, yPos, buttonWidth/2-5, buttonHeight), mAchievementID);
         // GUI.TextField returns the edited text each frame, and writing it back is what keeps
         // typing from being lost on the next draw.
         if (inputAchievementID != mAchievementID)
         {
             mAchievementID = inputAchievementID;
         }
-        if(GUI.Button(new Rect(leftPos+buttonWidthHalf/2+5, yPos, buttonWidthHalf/2-10, buttonHeight), "Unlock Achievement"))
+        if(GUI.Button(new Rect(leftPos+buttonWidth/2+5, yPos, buttonWidth/2-10, buttonHeight), "Unlock Achievement"))
         {
             OpenFeint_iOS.UnlockAchievement(inputAchievementID);
         }
@@ -95,12 +95,12 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         yPos += ySpacing;
 
         // Achievement Updating
-        String inputAchievementPercentage = GUI.TextField(new Rect(leftPos, yPos, buttonWidthHalf/2-5, buttonHeight), mAchievementPercentage);
+        String inputAchievementPercentage = GUI.TextField(new Rect(leftPos, yPos, buttonWidth/2-5, buttonHeight), mAchievementPercentage);
         if(inputAchievementPercentage != mAchievementPercentage)
         {
             mAchievementPercentage = inputAchievementPercentage;
         }
-        if(GUI.Button(new Rect(leftPos+buttonWidthHalf/2+5, yPos, buttonWidthHalf/2-10, buttonHeight), "Update Achievement"))
+        if(GUI.Button(new Rect(leftPos+buttonWidth/2+5, yPos, buttonWidth/2-10, buttonHeight), "Update Achievement"))
         {
             // Uses the ID from the unlock row above; a percentage that is not an integer sends nothing.
             int percentage;
@@ -113,17 +113,17 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         yPos += ySpacing;
 
         // Score Submitting
-        String inputLeaderboardID = GUI.TextField(new Rect(leftPos,  yPos, buttonWidthHalf/3-5, buttonHeight), mLeaderboardID);
+        String inputLeaderboardID = GUI.TextField(new Rect(leftPos,  yPos, buttonWidth/3-5, buttonHeight), mLeaderboardID);
         if (inputLeaderboardID != mLeaderboardID)
         {
             mLeaderboardID = inputLeaderboardID;
         }
-        String inputHighscore = GUI.TextField(new Rect(leftPos+buttonWidthHalf/3, yPos, buttonWidthHalf/3-5, buttonHeight), mHighscore);
+        String inputHighscore = GUI.TextField(new Rect(leftPos+buttonWidth/3, yPos, buttonWidth/3-5, buttonHeight), mHighscore);
         if (mHighscore != inputHighscore)
         {
             mHighscore = inputHighscore;
         }
-        if(GUI.Button(new Rect(leftPos+buttonWidthHalf/3*2+10, yPos, buttonWidthHalf/3-5, buttonHeight), "Submit High Score"))
+        if(GUI.Button(new Rect(leftPos+buttonWidth/3*2+10, yPos, buttonWidth/3-5, buttonHeight), "Submit High Score"))
         {
             // Submits the stored field values, which match the typed input after the updates
             // above; a score that is not an integer sends nothing.
@@ -137,7 +137,7 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         yPos += ySpacing;
 
         // In-game notification of an unlocked achievement or new highscore
-        if(GUI.Button(new Rect(leftPos, yPos, buttonWidthHalf, buttonHeight), "In-game Notification"))
+        if(GUI.Button(new Rect(leftPos, yPos, buttonWidth, buttonHeight), "In-game Notification"))
         {
             OpenFeint_iOS.InGameNotification("notification");
         }
@@ -145,7 +145,7 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         yPos += ySpacing;
 
         // Switch Game Feed
-        if(GUI.Button(new Rect(leftPos, yPos, buttonWidthHalf, buttonHeight), "Switch Game Feed"))
+        if(GUI.Button(new Rect(leftPos, yPos, buttonWidth, buttonHeight), "Switch Game Feed"))
         {
             OpenFeint_iOS.SwitchGameFeed();
         }
@@ -153,7 +153,7 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         yPos += ySpacing;
 
         // Refresh Game Feed
-        if(GUI.Button(new Rect(leftPos, yPos, buttonWidthHalf, buttonHeight), "Refresh Game Feed"))
+        if(GUI.Button(new Rect(leftPos, yPos, buttonWidth, buttonHeight), "Refresh Game Feed"))
         {
             OpenFeint_iOS.RefreshGameFeed();
         }
@@ -161,14 +161,14 @@ public class OpenFeint_iOS_Wrapper : MonoBehaviour
         yPos += ySpacing;
 
         // Switch Customize Game Feed
-        if(GUI.Button(new Rect(leftPos, yPos, buttonWidthHalf, buttonHeight), "Switch Customize Game Feed"))
+        if(GUI.Button(new Rect(leftPos, yPos, buttonWidth, buttonHeight), "Switch Customize Game Feed"))
         {
             OpenFeint_iOS.SwitchCustomizeGameFeed();
         }
         yPos += ySpacing;
 
         // Version Numbers
-        GUI.Label(new Rect(leftPos, yPos, buttonWidthHalf, buttonHeight), OpenFeint_iOS.releaseVersionString);
+        GUI.Label(new Rect(leftPos, yPos, buttonWidth, buttonHeight), OpenFeint_iOS.releaseVersionString);
 
         // End scrollable area
         GUI.EndScrollView();

@@ -117,12 +117,10 @@ public class Options {
                     {
                         case 1:
                             {
-                                int _a;
                                 _data = new float[ reader.ReadInt32() ][];
                                 for ( int i = 0; i < _data.Length; i++ )
                                 {
-                                    _a = reader.ReadInt32();
-                                    _data[ i ] = new float[ _a ];
+                                    _data[ i ] = new float[ reader.ReadInt32() ];
                                     for ( int j = 0; j < _data[ i ].Length; j++ )
                                         _data[ i ][ j ] = reader.ReadSingle();
                                 }
@@ -369,14 +367,14 @@ public class Options {
 
 		System.IO.BinaryWriter binaryWriter = new System.IO.BinaryWriter (writer);
 		
-		bool _a = false;
+		bool saved = false;
         try
         {
 		    binaryWriter.Write( SAVE_VERSION );
-		    _a = controls.Save( binaryWriter );
+		    saved = controls.Save( binaryWriter );
 
-            if( _a )
-		        _a = general.Save( binaryWriter );
+            if( saved )
+		        saved = general.Save( binaryWriter );
 
             binaryWriter.Close();
         }
@@ -385,7 +383,7 @@ public class Options {
             return false;
         }
 		
-		return _a;
+		return saved;
 	}
 
 	public bool Load()
@@ -403,18 +401,18 @@ public class Options {
 			using System.IO.FileStream reader = new System.IO.FileStream (saveFileName, System.IO.FileMode.Open);
 			System.IO.BinaryReader binaryReader = new System.IO.BinaryReader (reader);
 			
-			bool _a = false;
+			bool loaded = false;
 			switch( binaryReader.ReadInt32() )
 			{
 			    case 1: // initial
-				    _a = controls.Load( binaryReader );
+				    loaded = controls.Load( binaryReader );
                     general.Defaults();
 				    break;
                 case 2: // added show intro movie
-                    _a = controls.Load( binaryReader );
+                    loaded = controls.Load( binaryReader );
 
-				    if( _a )
-					    _a = general.Load( binaryReader );
+				    if( loaded )
+					    loaded = general.Load( binaryReader );
 				    break;
 			    default:
 				    Debug.LogError( "Load failed" );
@@ -423,13 +421,13 @@ public class Options {
 
 	        binaryReader.Close();
 
-	        if ( !_a )
+	        if ( !loaded )
 	        {
                 // couldn't load so delete it
 		        System.IO.File.Delete (saveFileName);
 	        }
 
-		    return _a;
+		    return loaded;
 		}
 		catch
 		{
