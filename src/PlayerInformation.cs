@@ -86,7 +86,7 @@ public class PlayerInformation : MonoBehaviour {
 	// Sounds
 	public AudioSource pickupSound;
 	
-	// Ez2D Stuff
+	// EZ GUI Stuff
 	private EZGuiMessageHandler pickupHandler;
 	private EZGuiMessageHandler hitHandler;
 	
@@ -180,7 +180,7 @@ public class PlayerInformation : MonoBehaviour {
 		this.mainCamera = GameObject.FindGameObjectWithTag("MainCamera").camera;
 		this.crosshairCamera = GameObject.Find("CrosshairCamera").camera;
 		
-		// Ez2D Stuff
+		// EZ GUI Stuff
 		this.pickupHandler = new EZGuiMessageHandler();
 		this.pickupHandler.Init(3, new Vector3(-13.9f, -18f, -9.09f),false);
 		
@@ -288,7 +288,7 @@ public class PlayerInformation : MonoBehaviour {
 		// Update Score
 		UpdateScore();
 		
-		// Reset ez2d messages
+		// Reset EZ GUI messages
 		if(pickupHandler != null)
 		{
 			pickupHandler.Restart();
@@ -345,10 +345,10 @@ public class PlayerInformation : MonoBehaviour {
 		
 		if(SaveData.playerTotalAmmos == null)
 		{
-			SaveData.playerTotalAmmos = new int[3];
+			SaveData.playerTotalAmmos = new int[(int)Weapon.Count];
 		}
 		
-		for(int i = 0; i < 3; ++i)
+		for(int i = 0; i < (int)Weapon.Count; ++i)
 		{
 			SaveData.playerTotalAmmos[i] = this.container[i].Ammo.TotalAmmo();
 		}
@@ -372,7 +372,7 @@ public class PlayerInformation : MonoBehaviour {
 		this.currentWeapon = (Weapon)SaveData.playerCurrentWeapon;
 		this.previousWeapon = SaveData.playerPreviousWeapon;
 		
-		for(int i = 0; i < 3; ++i)
+		for(int i = 0; i < (int)Weapon.Count; ++i)
 		{
 			int totalAmmo = SaveData.playerTotalAmmos[i];
 			int clipBullets = Mathf.Min(totalAmmo, container[i].Ammo.ClipSize);
@@ -686,7 +686,7 @@ public class PlayerInformation : MonoBehaviour {
 		string scoreString = this.CurrentScore.ToString();
 		scoreString = scoreString.PadLeft(8, '0');
 		
-		// Update score in the EZ2D text object
+		// Update score in the EZ GUI text object
 		ScoreText.Text = "SCORE: " + scoreString;
 	}
 	
@@ -828,7 +828,7 @@ public class PlayerInformation : MonoBehaviour {
 	}
 		
 	/// <summary>
-	/// Adds the message using Hit ez2d component and sets it where the player has 
+	/// Adds the message using Hit EZ GUI component and sets it where the player has 
 	/// to lock the crosshair to get a pickup
 	/// </summary>
 	/// <param name='text'>
@@ -840,7 +840,7 @@ public class PlayerInformation : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Adds the message using AddMessage ez2d component and sets it where the player can
+	/// Adds the message using AddMessage EZ GUI component and sets it where the player can
 	/// the object just by getting close and overlapping it.
 	/// </summary>
 	/// <param name='text'>
@@ -860,29 +860,29 @@ public class PlayerInformation : MonoBehaviour {
 	public void AddSpecial(int type)
 	{
 		// Medium and small items
-		if(type == 3 || type == 5)
+		if(type == (int)DropTypes.Health || type == (int)DropTypes.LargeHealth)
 		{
 			AddHealth(type);			
 		}
-		else if (type == 6)
+		else if (type == (int)DropTypes.DropGlockSpecial)
 		{
 			PickupSpecial("9MM X20");
 			this.container[0].AddDrop();
 			dropManager.InactivateAmmoGlock();
 		}
-		else if(type == 7)
+		else if(type == (int)DropTypes.DropRifleSpecial)
 		{
 			PickupSpecial("RIFLE X12");
 			this.container[1].AddDrop();
 			dropManager.InactivateAmmoRifle();
 		}
-		else if(type == 8)
+		else if(type == (int)DropTypes.DropNailgunSpecial)
 		{
 			PickupSpecial("NAILGUN X50");
 			this.container[2].AddDrop();
 			dropManager.InactivateAmmoNailgun();
 		}
-		else if(type == 9)
+		else if(type == (int)DropTypes.DropKey)
 		{
 			// Key 
 			// Set Key to be 1 from 0 
@@ -903,7 +903,7 @@ public class PlayerInformation : MonoBehaviour {
 		int maxHealth = DefaultHealth + LevelSpawnController.ChallengeTrackerInstance.GetHealthBonus(DefaultHealth);
 		if(this.CurrentHealth < maxHealth)
 		{
-			if(type == 3)
+			if(type == (int)DropTypes.Health)
 			{
 				this.CurrentHealth += 30 + LevelSpawnController.ChallengeTrackerInstance.GetHealBonus(30);
 				this.CurrentHealth = Mathf.Min(this.CurrentHealth, maxHealth);
@@ -951,7 +951,7 @@ public class PlayerInformation : MonoBehaviour {
 			this.listObject = other.gameObject.GetComponent<ListObject>();
 			int type = listObject.Type;
 			
-			if(type > 2)
+			if(type > (int)DropTypes.AmmoNailgun)
 			{
 				this.AddSpecial(type);
 			}

@@ -53,7 +53,7 @@ public class SaveData {
 			initialized = true;
 			
 			saveFileName = Application.persistentDataPath + "/saveData.bin";
-			playerTotalAmmos = new int[3];
+			playerTotalAmmos = new int[(int)PlayerInformation.Weapon.Count];
 			
 			Load();
 		}

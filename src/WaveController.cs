@@ -202,10 +202,10 @@ public class WaveController : MonoBehaviour
 		this._queuedEnemies = 0;
 
 		if(this._currentWave == 2)
-			this._playerInformation.AddSpecial(9); // 9 = Key
+			this._playerInformation.AddSpecial((int)DropTypes.DropKey);
 
 		for(int i = 0; i < 10; i++)
-			this._playerInformation.AddSpecial(6); // 6 = SpecialGlock
+			this._playerInformation.AddSpecial((int)DropTypes.DropGlockSpecial);
 	}
 
 	public void AddOneToMaxText()
@@ -483,7 +483,7 @@ public class WaveController : MonoBehaviour
 
 			while(this._spawnTimer <= 0)
 			{
-				this._spawnTimer += this.spawnMin + (float)(UnityEngine.Random.Range(0, 100))*0.01f*(this.spawnMax-this.spawnMin);
+				this._spawnTimer += this.spawnMin + UnityEngine.Random.Range(0, 100)*0.01f*(this.spawnMax-this.spawnMin);
 
 				if(this._levelGlobalSettings.Difficulty == 0)
 					this._spawnTimer *= 2;

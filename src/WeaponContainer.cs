@@ -195,8 +195,7 @@ public class WeaponContainer
 	private Vector3 RandomOffset(Vector3 org, float angle)
 	{
 		Vector3 temp = Quaternion.AngleAxis(UnityEngine.Random.Range(0.0f, angle), Vector3.Cross(org, Vector3.up)) * org;
-		Vector3 orgFinal = Quaternion.AngleAxis(((float)UnityEngine.Random.Range(0, 360)), org) * temp;
-		return orgFinal;
+		return Quaternion.AngleAxis(UnityEngine.Random.Range(0, 360), org) * temp;
 	}
 
 	public void ReloadWeapon()
