@@ -7,8 +7,8 @@ using UnityEngine;
 public class BossNotSeePlayerTransition : BossSeePlayerTransition 
 {
 	
-	public BossNotSeePlayerTransition( string fromString, string toString )
-		: base(fromString, toString)
+	public BossNotSeePlayerTransition( string fromState, string toState )
+		: base(fromState, toState)
 	{
 		
 	}

@@ -29,22 +29,21 @@ public class BossSeePlayerTransition : FSMTransition
 
 		Vector3 targetPosition = this.playerTransform.position;
 		Vector3 currentPosition = this.gameObject.transform.position;
-		// The test starts 1.8 units up, whatever the boss's actual height.
 		currentPosition.y = 1.8f;
 
 		Vector3 testVector = (targetPosition - currentPosition);
 		testVector.y = 0;
 
-		bool Found = false;
+		bool found = false;
 		
 		if(testVector.magnitude > 0)
 		{
-			Found = LevelSpawnController.NavigationInstance.Collision(currentPosition, (testVector).normalized , 25.0f, layerMask);
+			found = LevelSpawnController.NavigationInstance.Collision(currentPosition, (testVector).normalized , 25.0f, layerMask);
 		}
 		
 		
-		myEnemyKnowledge.SawPlayer = Found;
+		myEnemyKnowledge.SawPlayer = found;
 		
-		return Found;
+		return found;
 	}
 }

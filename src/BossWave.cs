@@ -10,9 +10,9 @@ public class BossWave : Wave
     BossBase boss = null;
     GameObject bossInstance = null;
 
-    public BossWave(GameObject boss):base(1)
+    public BossWave(GameObject bossPrefab):base(1)
     {
-        bossInstance = UnityEngine.Object.Instantiate(boss) as GameObject;
+        bossInstance = UnityEngine.Object.Instantiate(bossPrefab) as GameObject;
         this.boss = bossInstance.GetComponent<BossBase>();
         this.boss.Init();
     }
@@ -31,13 +31,13 @@ public class BossWave : Wave
     }
 
     /// <summary>
-    /// Skips building a spawn list; setting the index to 1 makes GetNextEnemy return false and
+    /// Skips building a spawn list; setting the index to the end makes GetNextEnemy return false and
     /// WaveEmpty true at once.
     /// </summary>
     public override void Start()
     {
         boss.Spawn();
-        _enemyIndex = 1;
+        _enemyIndex = _nrEnemies;
     }
 
     public override void End()

@@ -76,9 +76,9 @@ public class FollowPathState : FSMState
 			position = enemyTransform.position;
 			position.y = 0f;
 			
-			float playerDistance = (position - followPosition).magnitude;
+			float nodeDistance = (position - followPosition).magnitude;
 
-			if(playerDistance < 0.1f)
+			if(nodeDistance < 0.1f)
 			{
 				NavigationNode node = navigation.GetNextNode(currentFollowNode, MyKnowledgeBase.forwOrBack);
 				currentFollowNode = node.id;
@@ -87,10 +87,10 @@ public class FollowPathState : FSMState
 			}
 
 
-			Vector3 playerVector = (followPosition - position);
+			Vector3 nodeVector = (followPosition - position);
 			
-			UpdatePosition(playerVector, timeDelta);
-			enemyTransform.rotation = Quaternion.Slerp (enemyTransform.rotation, Quaternion.LookRotation(-playerVector), turnSpeed);
+			UpdatePosition(nodeVector, timeDelta);
+			enemyTransform.rotation = Quaternion.Slerp (enemyTransform.rotation, Quaternion.LookRotation(-nodeVector), turnSpeed);
 			
 			if(enemyAnimation != null && !enemyAnimation.isPlaying)
 			{

@@ -81,10 +81,10 @@ public class LarvaFollowPathState : FSMState
 
 			// Positions are flattened to y = 0 so a height difference never stops a node from
 			// counting as reached.
-			float playerDistance = (position - followPosition).magnitude;
+			float nodeDistance = (position - followPosition).magnitude;
 
 			//increment to next node if distance is close
-			if(playerDistance < 0.1f)
+			if(nodeDistance < 0.1f)
 			{
 				NavigationNode node = navigation.GetNextNode(currentFollowNode, MyKnowledgeBase.forwOrBack);
 				currentFollowNode = node.id;
@@ -93,10 +93,10 @@ public class LarvaFollowPathState : FSMState
 			}
 
 
-			Vector3 playerVector = (followPosition - position);
+			Vector3 nodeVector = (followPosition - position);
 			
-			UpdatePosition(playerVector, timeDelta);
-			enemyTransform.rotation = Quaternion.Slerp (enemyTransform.rotation, Quaternion.LookRotation(-playerVector), turnSpeed);
+			UpdatePosition(nodeVector, timeDelta);
+			enemyTransform.rotation = Quaternion.Slerp (enemyTransform.rotation, Quaternion.LookRotation(-nodeVector), turnSpeed);
 			
 			if(enemyAnimation != null && !enemyAnimation.isPlaying)
 			{

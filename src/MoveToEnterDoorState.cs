@@ -81,9 +81,9 @@ public class MoveToEnterDoorState : FSMState
 				Vector3 position = enemyTransform.position;
 				position.y = 0f;
 				
-				float playerDistance = (position - followPosition).magnitude;
+				float waypointDistance = (position - followPosition).magnitude;
 				
-				if(playerDistance < 0.15f)
+				if(waypointDistance < 0.15f)
 				{
 					currentNode++;
 			
@@ -104,10 +104,10 @@ public class MoveToEnterDoorState : FSMState
 						return;
 					}
 				}
-				Vector3 playerVector = (followPosition - position);
+				Vector3 waypointVector = (followPosition - position);
 				
-				UpdatePosition(playerVector, timeDelta);
-				enemyTransform.rotation = Quaternion.Slerp (enemyTransform.rotation, Quaternion.LookRotation(-playerVector), turnSpeed);
+				UpdatePosition(waypointVector, timeDelta);
+				enemyTransform.rotation = Quaternion.Slerp (enemyTransform.rotation, Quaternion.LookRotation(-waypointVector), turnSpeed);
 				
 				if(!enemyAnimation.isPlaying)
 				{

@@ -174,7 +174,7 @@ public class NavigationScript : MonoBehaviour{
 		}
 	}
 
-	public Vector3 GetClosestEntryPoint( Vector3 enemyPosition, out int routeToFollowID ){	//this returns the entry point closest to the player and then returns it.
+	public Vector3 GetClosestEntryPoint( Vector3 enemyPosition, out int routeToFollowID ){	//this returns the entry point closest to the enemy and then returns it.
 
 		Start();
 

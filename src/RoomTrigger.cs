@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class RoomTrigger : MonoBehaviour {
-	private static string playerName = "Player";
+	private static string playerTag = "Player";
 	// Use this for initialization
 	void Start () {
 	
@@ -14,7 +14,7 @@ public class RoomTrigger : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other)
 	{	
-		if(other.tag == playerName)
+		if(other.tag == playerTag)
 			LevelSpawnController.PlayerInformationInstance.InRoom = transform.name;
 	}
 }
