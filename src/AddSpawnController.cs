@@ -45,7 +45,7 @@ public class AddSpawnController : MonoBehaviour
 			}
 		}
 
-		if(enemyManager.ActivateEnemy(type, route, spawnedAdds++ % 2) != null)
+		if(enemyManager.ActivateEnemy(type, route, spawnedAdds++ % (int)EnemyMovementDirection.Count) != null)
 		{
 			LevelSpawnController.WaveControllerInstance.AddOneToMaxText();
 		}

@@ -67,7 +67,7 @@ public class BezierCurve {
 		
 		for (int i = 0; i < controlPoints.Length; i++)
 		{
-				float factor = coefficients[i] * Pow((float)(1f - t), n - i) * Pow((float)t, i);
+				float factor = coefficients[i] * Pow(1f - t, n - i) * Pow(t, i);
 				final += factor * controlPoints[i];
 				
 		}

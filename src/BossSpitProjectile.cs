@@ -163,9 +163,7 @@ public class BossSpitProjectile : MonoBehaviour
 		
 		gameObject.transform.position = startPosition;
 		
-		Vector3 b = gameObject.rigidbody.mass * shootDirection * (speed * SpeedScale);
-		
-		gameObject.rigidbody.velocity = b;
+		gameObject.rigidbody.velocity = gameObject.rigidbody.mass * shootDirection * (speed * SpeedScale);
 
 		TravelParticleSystem.particleEmitter.renderer.enabled = true;
 		TravelParticleSystem.particleEmitter.emit = true;

@@ -8,7 +8,7 @@ public class CameraResizeScript : MonoBehaviour
 	{
 		Camera c = gameObject.GetComponent<Camera>();
 		
-		float ratio = (float)Screen.width/(float)Screen.height;
+		float ratio = (float)Screen.width/Screen.height;
 		c.orthographicSize = 30 / (ratio * 2);
 	}
 }
