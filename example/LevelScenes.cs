@@ -62,7 +62,7 @@ public static class LevelScenes
 	{
 		Transform cabin = Object("Cabin", null).transform;
 		DoorScript[] doors = new DoorScript[4];
-		for(int i = 0; i < 4; ++i)
+		for(int i = 0; i < doors.Length; ++i)
 		{
 			Vector3 normal = Outward[i];
 			Vector3 along = new Vector3(normal.z, 0f, -normal.x);
@@ -147,7 +147,7 @@ public static class LevelScenes
 	private static void Navigation(DoorScript[] doors)
 	{
 		NavigationScript navigation = Object<NavigationScript>("Navigation", null);
-		for(int i = 0; i < 4; ++i)
+		for(int i = 0; i < doors.Length; ++i)
 		{
 			Vector3 normal = Outward[i];
 			Vector3 along = new Vector3(normal.z, 0f, -normal.x);
@@ -310,7 +310,7 @@ public static class LevelScenes
 		hud.ReloadText.transform.localPosition = new Vector3(12f, 0f, 0f);
 		hud.ReloadButton = Button("ReloadButton", null, bottom);
 		string[] weapons = { "Glock", "Rifle", "Nailgun" };
-		for(int i = 0; i < 3; ++i)
+		for(int i = 0; i < weapons.Length; ++i)
 		{
 			hud.WeaponIcons[i] = Button(weapons[i] + "Icon", null, bottom);
 			Button("Image", null, hud.WeaponIcons[i].transform);
@@ -344,7 +344,7 @@ public static class LevelScenes
 		hud.PickupShow2 = Engine.CreatePrefab("PickupMessage");
 		hud.PickupShow2.AddComponent<SpriteText>().color = new Color(1f, 1f, 1f, 0f);
 		string[] sides = { "BloodFront", "BloodRight", "BloodBack", "BloodLeft" };
-		for(int i = 0; i < 4; ++i)
+		for(int i = 0; i < sides.Length; ++i)
 		{
 			hud.BloodMarkers[i] = Sprite(sides[i], gui.transform).gameObject;
 			hud.BloodMarkers[i].AddComponent<MeshRenderer>();
@@ -557,9 +557,9 @@ public static class LevelScenes
 		GameObject spit = Engine.CreatePrefab("BossSpit");
 		BossSpitProjectile projectile = spit.AddComponent<BossSpitProjectile>();
 		spit.AddComponent<Rigidbody>();
-		SphereCollider drop = spit.AddComponent<SphereCollider>();
-		drop.radius = 0.3f;
-		drop.isTrigger = true;
+		SphereCollider spitCollider = spit.AddComponent<SphereCollider>();
+		spitCollider.radius = 0.3f;
+		spitCollider.isTrigger = true;
 		projectile.Model = Object<MeshRenderer>("Model", spit.transform).gameObject;
 		projectile.TravelParticleSystem = Particles("TravelParticles", spit.transform);
 		projectile.HitParticleSystem = Particles("HitParticles", spit.transform);

@@ -26,18 +26,18 @@ public class WaveTests : GameTest
 		wave.AddRuleBindObjectToEnemy(19, 1, DropTypes.DropKey);
 		wave.AddRuleEnemyAtPosition(3, 0);
 		wave.Start();
-		int[] types = new int[5];
+		int[] typeCounts = new int[5];
 		WaveEnemySpawnData data = new WaveEnemySpawnData();
 		for(int i = 0; wave.GetNextEnemy(ref data); ++i)
 		{
-			types[data.enemyType]++;
+			typeCounts[data.enemyType]++;
 			Assert.Equal(i == 19 && miniBosses == 1, data.miniBoss);
 			Assert.Equal(i == 19 && miniBosses == 1 ? DropTypes.DropKey : DropTypes.None, data.itemType);
 			Assert.True(i != 0 || data.enemyType == 3);
 		}
 		Assert.True(wave.WaveEmpty());
 		// 10 % takes Ceil(2) slots first, then 45 % nine each until the slots run out
-		Assert.Equal(new int[] { 19 - 2 - 9 - miniBosses, 9, 2, 1, miniBosses }, types);
+		Assert.Equal(new int[] { 19 - 2 - 9 - miniBosses, 9, 2, 1, miniBosses }, typeCounts);
 	}
 
 	[Fact]
@@ -80,10 +80,10 @@ public class WaveTests : GameTest
 		int direction = -1;
 		Assert.Same(nodes[4], navigation.GetBestNode(nodes[4].position, nodes[0].position, ref direction));
 
-		for(int i = 0; i < 8; ++i)
+		for(int i = 0; i < nodes.Length; ++i)
 		{
-			nodes[i].neighborsCW = new NavigationNode[] { nodes[(i + 1) % 8], nodes[(i + 2) % 8] };
-			nodes[i].neighborsCCW = new NavigationNode[] { nodes[(i + 7) % 8], nodes[(i + 6) % 8] };
+			nodes[i].neighborsCW = new NavigationNode[] { nodes[(i + 1) % nodes.Length], nodes[(i + 2) % nodes.Length] };
+			nodes[i].neighborsCCW = new NavigationNode[] { nodes[(i + 7) % nodes.Length], nodes[(i + 6) % nodes.Length] };
 		}
 		Assert.Same(nodes[3], navigation.GetBestNode(nodes[3].position, nodes[0].position, ref direction));
 	}

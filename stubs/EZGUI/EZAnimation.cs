@@ -54,7 +54,6 @@ public abstract class EZAnimation : MonoBehaviour
 		startDel(this);
 	}
 
-	// Protected so the engine finds it on the derived animations.
 	protected void Update()
 	{
 		if (!running)

@@ -24,10 +24,10 @@ namespace UnityEngine
 
 		public static bool operator ==(Object a, Object b)
 		{
-			bool la = Alive(a), lb = Alive(b);
-			if (!la || !lb)
+			bool aliveA = Alive(a), aliveB = Alive(b);
+			if (!aliveA || !aliveB)
 			{
-				return la == lb;
+				return aliveA == aliveB;
 			}
 			return ReferenceEquals(a, b);
 		}

@@ -79,8 +79,8 @@ namespace UnityEngine
 				}
 				position = pos;
 				rotation = rot;
-				Vector3 ps = value == null ? Vector3.one : value.lossyScale;
-				localScl = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+				Vector3 parentScale = value == null ? Vector3.one : value.lossyScale;
+				localScl = new Vector3(Div(scale.x, parentScale.x), Div(scale.y, parentScale.y), Div(scale.z, parentScale.z));
 				if (value != null && value.gameObject.inScene != gameObject.inScene)
 				{
 					Engine.SetInScene(gameObject, value.gameObject.inScene);
