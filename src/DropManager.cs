@@ -10,8 +10,8 @@ public class DropManager : MonoBehaviour
 	
 	//THe order of these drops matter, the droplist contains indexes to this array
 	public GameObject[] drops;
-	private int[] currentActive = new int[4];
-	private Drop[,] dropItems = new Drop[4,MaxActive];
+	private int[] currentActive = new int[(int)DropTypes.Count];
+	private Drop[,] dropItems = new Drop[(int)DropTypes.Count,MaxActive];
 	
 	private Drop largeHealthPack = new Drop();
 	private Drop dropAmmoRifle = new Drop();
@@ -25,7 +25,7 @@ public class DropManager : MonoBehaviour
 	public float DropRateStart;
 	public float dropRateWave;
 	
-	private float dropTemp;
+	private float dropRate;
 	
 	private int currentWave;
 
@@ -56,7 +56,7 @@ public class DropManager : MonoBehaviour
 	
 	void Start ()
 	{
-		for(int dropType = 0; dropType < 4; dropType++)
+		for(int dropType = 0; dropType < (int)DropTypes.Count; dropType++)
 		{
 			for(int dropItem = 0; dropItem < MaxActive; dropItem++)
 			{
@@ -67,9 +67,9 @@ public class DropManager : MonoBehaviour
 		}
 		
 		largeHealthPack.Init((GameObject)Instantiate(dropLargeHealth), DropTypes.LargeHealth, 0);
-		dropAmmoRifle.Init((GameObject)Instantiate(drops[1]), DropTypes.DropRifleSpecial, 0);
-		dropAmmoGlock.Init((GameObject)Instantiate(drops[0]), DropTypes.DropGlockSpecial, 0);
-		dropAmmoNailgun.Init((GameObject)Instantiate(drops[2]), DropTypes.DropNailgunSpecial, 0);
+		dropAmmoRifle.Init((GameObject)Instantiate(drops[(int)DropTypes.AmmoRifle]), DropTypes.DropRifleSpecial, 0);
+		dropAmmoGlock.Init((GameObject)Instantiate(drops[(int)DropTypes.AmmoGlock]), DropTypes.DropGlockSpecial, 0);
+		dropAmmoNailgun.Init((GameObject)Instantiate(drops[(int)DropTypes.AmmoNailgun]), DropTypes.DropNailgunSpecial, 0);
 		dropKey.Init((GameObject)Instantiate(key), DropTypes.DropKey, 0);
 				
 		Restart();
@@ -82,7 +82,7 @@ public class DropManager : MonoBehaviour
 		dropTries = 0;
 		failedDrops = 0;
 		dropModifier = 0;
-		dropTemp = DropRateStart;
+		dropRate = DropRateStart;
 		
 		GenerateNewDropList();
 
@@ -95,7 +95,7 @@ public class DropManager : MonoBehaviour
 		InactivateAmmoNailgun();
 		InactivateKey();
 		InactivateLargeHealth();
-		for(int dropType = 0; dropType < 4; dropType++)
+		for(int dropType = 0; dropType < (int)DropTypes.Count; dropType++)
 		{
 			for(int dropItem = 0; dropItem < MaxActive; dropItem++)
 			{
@@ -107,7 +107,7 @@ public class DropManager : MonoBehaviour
 	
 	private void GenerateNewDropList()
 	{
-		int[] tempGeneratedDrop = new int[4];
+		int[] tempGeneratedDrop = new int[(int)DropTypes.Count];
 		tempGeneratedDrop[0] = 5;
 		tempGeneratedDrop[1] = 5;
 		tempGeneratedDrop[2] = 5;
@@ -116,7 +116,7 @@ public class DropManager : MonoBehaviour
 		if(dropList == null)
 		{
 			int totalDrops = 0;
-			for(int i = 0; i < 4; i++)
+			for(int i = 0; i < (int)DropTypes.Count; i++)
 			{
 				totalDrops += tempGeneratedDrop[i];
 			}
@@ -127,11 +127,11 @@ public class DropManager : MonoBehaviour
 		{
 		    int dropFailSafe = 0;
 			int dropIndex = Random.Range(0, 12);
-			dropIndex %= 4;
+			dropIndex %= (int)DropTypes.Count;
 			while(tempGeneratedDrop[dropIndex] <= 0  && dropFailSafe++ <= 4)
 			{
 				dropIndex += 1;
-				dropIndex %= 4;
+				dropIndex %= (int)DropTypes.Count;
 			}
 			tempGeneratedDrop[dropIndex] -= 1;
 			dropList[i] = dropIndex;
@@ -141,7 +141,7 @@ public class DropManager : MonoBehaviour
 	
 	public void RestartWaves()
 	{
-		dropTemp = 70.0f;
+		dropRate = 70.0f;
 		currentDropped = 0;
 		dropTries = 0;
 		
@@ -185,19 +185,19 @@ public class DropManager : MonoBehaviour
 	{
 		int rand = Random.Range(0, 100);
 	
-		float actual = (float)currentDropped * 100f / Mathf.Max(1, dropTries);
+		float actual = currentDropped * 100f / Mathf.Max(1, dropTries);
 		
-		if(actual < dropTemp)
+		if(actual < dropRate)
 		{
 			dropModifier += 10;
 		}
 		
-		int dropPercentage = (int)dropTemp + Mathf.Max(0, (increase - 1) * 5) + dropModifier;
+		int dropPercentage = (int)dropRate + Mathf.Max(0, (increase - 1) * 5) + dropModifier;
 		if(globalSettings.Difficulty == 2)
 		{
 			dropPercentage -= 5;	
 		}
-		if(rand < dropPercentage && actual < dropTemp)
+		if(rand < dropPercentage && actual < dropRate)
 		{	
 			currentDropped++;
 			if(droppedItems >= dropList.Length)
@@ -280,7 +280,7 @@ public class DropManager : MonoBehaviour
 	public void ForceDrop(DropTypes type, Vector3 position)
 	{
 		int index = (int)type;
-		if(index == 9)//this is the key index).
+		if(type == DropTypes.DropKey)
 		{
 			dropKey.Activate(position);
 			return;
@@ -308,7 +308,7 @@ public class DropManager : MonoBehaviour
 	
 	private bool isDropAmmo(DropTypes type)
 	{
-		if((int)type == 0)
+		if(type == DropTypes.AmmoGlock)
 		{
 			return true;	
 		}
@@ -378,8 +378,8 @@ public class DropManager : MonoBehaviour
 			currentDropped = 0;
 			dropTries = 0;
 			dropModifier = 0;
-			dropTemp -= dropRateWave;
-			dropTemp = Mathf.Max(dropTemp, 30.0f);
+			dropRate -= dropRateWave;
+			dropRate = Mathf.Max(dropRate, 30.0f);
 		}
 	}
 }

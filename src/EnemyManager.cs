@@ -46,9 +46,9 @@ public class EnemyManager : MonoBehaviour
 
 	public void Restart()
 	{
-		for(int type = 0; type < 5; ++type)
+		for(int type = 0; type < (int)EnemyTypes.Count; ++type)
 		{
-			for(int enemyIndex = 0; enemyIndex < 6; ++enemyIndex)
+			for(int enemyIndex = 0; enemyIndex < BufferSpawnMax; ++enemyIndex)
 			{
 				this.InactivateEnemy(type, enemyIndex);
 			}
@@ -138,15 +138,15 @@ public class EnemyManager : MonoBehaviour
 	{
 		for(int i = 0; i < BufferSpawnMax; ++i)
 		{
-			Enemy enemY = enemies[enemyType, i];
+			Enemy enemy = enemies[enemyType, i];
 
 			// AddEnemyType fills slots from 0 upward, so the first uninitialized slot ends the
 			// scan with null.
-			if(!enemY.Initialized()) return null;
+			if(!enemy.Initialized()) return null;
 
 			// The first inactive slot is reused. With all six active the loop ends and null is
 			// returned, so callers must handle a full pool.
-			if(!enemY.IsActive())
+			if(!enemy.IsActive())
 			{
 				enemies[enemyType, i].Activate(miniBoss);
 				globalSettings.TotalSpawned++;
@@ -165,11 +165,11 @@ public class EnemyManager : MonoBehaviour
 	{
 		for(int i = 0; i < BufferSpawnMax; ++i)
 		{
-			Enemy enemY = enemies[enemyType, i];
+			Enemy enemy = enemies[enemyType, i];
 
-			if(!enemY.Initialized()) return null;
+			if(!enemy.Initialized()) return null;
 
-			if(!enemY.IsActive())
+			if(!enemy.IsActive())
 			{
 				enemies[enemyType, i].Activate(startRoute, direction);
 				globalSettings.TotalSpawned++;
@@ -194,12 +194,12 @@ public class EnemyManager : MonoBehaviour
 		{
 			for(int j = 0; j < BufferSpawnMax; ++j)
 			{
-				Enemy enemY = enemies[i, j];
+				Enemy enemy = enemies[i, j];
 
-				if(!enemY.Initialized()) continue;
+				if(!enemy.Initialized()) continue;
 
 				// Only active enemies are hit, with 10000 damage and no score.
-				if( enemY.IsActive())
+				if( enemy.IsActive())
 				{
 					enemies[i, j].EnemyStatus.HitByBullet(10000,0);
 				}

@@ -71,7 +71,7 @@ public class EnemyMovementFsm : MonoBehaviour
 	public void StartupEnemy(bool miniBoss)
 	{
 		StartNewEnemy(transform.position);
-		knowledge.forwOrBack = Random.Range(0, 2);
+		knowledge.forwOrBack = Random.Range(0, (int)EnemyMovementDirection.Count);
 
 		if(miniBoss)
 		{
