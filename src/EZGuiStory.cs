@@ -3,7 +3,7 @@ using UnityEngine;
 public class EZGuiStory : MonoBehaviour
 {
 	
-	private const int CurrentStory = 5;
+	private const int SlideCount = 5;
 	
 	public UIButton skipButton;
 	public AudioSource TypeWriter;
@@ -14,9 +14,9 @@ public class EZGuiStory : MonoBehaviour
 	private bool skipStory;
 	private bool setToBlack;
 	
-	private EZStorySlide[] storySlide = new EZStorySlide[CurrentStory];
-	private string[] storyText = new string[CurrentStory];
-	private float[] timerText = new float[CurrentStory];
+	private EZStorySlide[] storySlide = new EZStorySlide[SlideCount];
+	private string[] storyText = new string[SlideCount];
+	private float[] timerText = new float[SlideCount];
 	
 	private int currentSlide = -1;
 	private Color color;
@@ -25,9 +25,9 @@ public class EZGuiStory : MonoBehaviour
 	private float alpha;
 	
 	private EZLoadingScreen loadingScreen;
-	public Transform[] slideContainer = new Transform[CurrentStory];
+	public Transform[] slideContainer = new Transform[SlideCount];
 	
-	private UIButton[] slides = new UIButton[CurrentStory];
+	private UIButton[] slides = new UIButton[SlideCount];
 	
 	private GameObject player;
 	
@@ -63,7 +63,7 @@ public class EZGuiStory : MonoBehaviour
 		storyText[4] += "Hide the family in the bathroom and then send some of \nthese clowns back to their grave.";
 		timerText[4] = 6.6f;
 		
-		for(int i = 0; i < CurrentStory; ++i)
+		for(int i = 0; i < SlideCount; ++i)
 		{
 			storySlide[i] = new EZStorySlide();
 			slides[i] = slideContainer[i].gameObject.transform.FindChild("Background").gameObject.GetComponent<UIButton>();
@@ -117,7 +117,7 @@ public class EZGuiStory : MonoBehaviour
 		
 		currentSlide ++;
 		
-		if(currentSlide > CurrentStory-1 || skipStory)
+		if(currentSlide > SlideCount-1 || skipStory)
 		{
 			player.active = true;
 			return true;

@@ -24,12 +24,12 @@ public class EZHowToPlay : MonoBehaviour
 	
 	public void Init()
 	{
-		backButton.AddInputDelegate(ClickBackOptions);
+		backButton.AddInputDelegate(ClickBackHowToPlay);
 		
 		current = EZMainMenuController.MainMenuState.HowToPlay;
 	}
 	
-	private void ClickBackOptions(ref POINTER_INFO ptr)
+	private void ClickBackHowToPlay(ref POINTER_INFO ptr)
 	{
 		if( ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
 		{

@@ -138,7 +138,7 @@ public class EZMainMenuController : MonoBehaviour
 			MainMenuMusic.Play();
 		}
 		
-		previousState = (MainMenuState)currentState;
+		previousState = currentState;
 		
 		switch( currentState )
 		{

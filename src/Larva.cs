@@ -90,9 +90,9 @@ public class Larva : MonoBehaviour
 
 	public void Start()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
 
-		Vector3 look = gameObject.transform.position - transform.position;
+		Vector3 look = player.transform.position - transform.position;
 		look.y = 0;
 	}
 

@@ -14,7 +14,7 @@ public class LarvaAttackState : FSMState
 	Transform[] targetTransforms;
 	PlayerInformation playerInformation;
 
-	float getNewSoundID;
+	float soundTimer;
 
 	public LarvaeController larvaController;
 
@@ -22,7 +22,7 @@ public class LarvaAttackState : FSMState
 	{
 		Restart();
 
-		getNewSoundID = 0.3f;
+		soundTimer = 0.3f;
 		
 		transform = this.gameObject.transform;
 		
@@ -69,7 +69,7 @@ public class LarvaAttackState : FSMState
 
 			if(playerVector.magnitude > 1.8f)
 			{
-				getNewSoundID -= timeDelta;
+				soundTimer -= timeDelta;
 
 				// Weights pursuit against avoidance 10 to 5, e.g. a target 3 units away
 				// contributes 30 units before the avoidance term is added.
@@ -78,9 +78,9 @@ public class LarvaAttackState : FSMState
 				
 				UpdatePosition(playerVector, timeDelta);
 				
-				if (getNewSoundID < 0)
+				if (soundTimer < 0)
 				{
-					getNewSoundID = 2.5f;
+					soundTimer = 2.5f;
 				}
 
 				if (!enemyAnimation.isPlaying)

@@ -19,7 +19,7 @@ public class LarvaeController
 			larvae[i].GetComponent<Larva>().Initialize(i);
 		}
 		
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
 		
 		for(int i = 0; i < maxLarvas; i++)
 		{
@@ -27,9 +27,9 @@ public class LarvaeController
 			Collider[] list = larvae[i].transform.GetComponentsInChildren<Collider>();
 			foreach(Collider c in list)
 			{
-				Physics.IgnoreCollision(gameObject.collider, c);
+				Physics.IgnoreCollision(player.collider, c);
 			}
-			Physics.IgnoreCollision(gameObject.collider, larvae[i].collider);
+			Physics.IgnoreCollision(player.collider, larvae[i].collider);
 		}
 
 		foreach(GameObject g in larvae)
