@@ -125,23 +125,12 @@ public class StatsTracker
                     int sessionCount = br.ReadInt32();
                     for (int i = 0; i < sessionCount; i++)
                     {
-                        // An entry already present takes the file's value and keeps its listeners.
-                        string name = br.ReadString();
-                        StatData data;
-                        if (sessionStats.TryGetValue(name, out data))
-                            data.val = br.ReadInt32();
-                        else
-                            sessionStats.Add(name, new StatData(br.ReadInt32()));
+                        ReadEntry(br, sessionStats);
                     }
                     int totalCount = br.ReadInt32();
                     for (int i = 0; i < totalCount; i++)
                     {
-                        string name = br.ReadString();
-                        StatData data;
-                        if (totalStats.TryGetValue(name, out data))
-                            data.val = br.ReadInt32();
-                        else
-                            totalStats.Add(name, new StatData(br.ReadInt32()));
+                        ReadEntry(br, totalStats);
                     }
                     success = true;
                     foreach(KeyValuePair<string, StatData> kvp in sessionStats)
@@ -179,6 +168,20 @@ public class StatsTracker
             Debug.LogError("Stats Tracker Load failed");
             return false;
         }
+    }
+
+    /// <summary>
+    /// Reads one name and value into the table. An entry already present takes the file's value
+    /// and keeps its listeners.
+    /// </summary>
+    static void ReadEntry(BinaryReader br, Dictionary<string, StatData> stats)
+    {
+        string name = br.ReadString();
+        StatData data;
+        if (stats.TryGetValue(name, out data))
+            data.val = br.ReadInt32();
+        else
+            stats.Add(name, new StatData(br.ReadInt32()));
     }
     #endregion
 
